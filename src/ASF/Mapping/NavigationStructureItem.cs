@@ -1,0 +1,20 @@
+namespace CALRIBEX.ASF.Mapping
+{
+    /// <summary>
+    /// Describes one navigation entry; every value is a plain string and may be null.
+    /// </summary>
+    public class NavigationStructureItem
+    {
+        public string Path { get; set; }
+
+        public string Filter { get; set; }
+
+        public string Artwork { get; set; }
+
+        public string ToolTip { get; set; }
+
+        public string ModuleName { get; set; }
+
+        public string SubModuleName { get; set; }
+    }
+}

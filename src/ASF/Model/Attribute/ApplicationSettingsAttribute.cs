@@ -1,0 +1,9 @@
+namespace CALRIBEX.ASF.Model.Attribute
+{
+    /// <summary>
+    /// Marker attribute with no behaviour of its own.
+    /// </summary>
+    public class ApplicationSettingsAttribute : MappingBaseAttribute
+    {
+    }
+}

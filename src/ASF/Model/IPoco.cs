@@ -1,0 +1,14 @@
+using CALRIBEX.ASF.Model.Attribute;
+using System;
+
+namespace CALRIBEX.ASF.Model
+{
+    public interface IPoco
+    {
+        /// <summary>
+        /// Every persisted entity is identified by this Guid, mapped under the name "ID".
+        /// </summary>
+        [Identifier(Name = "ID")]
+        Guid ID { get; set; }
+    }
+}

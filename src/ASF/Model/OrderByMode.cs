@@ -1,0 +1,11 @@
+namespace CALRIBEX.ASF.Model
+{
+    /// <summary>
+    /// Ascending is 0, so sorting defaults to ascending.
+    /// </summary>
+    public enum OrderByMode
+    {
+        Ascending,
+        Descending
+    }
+}

@@ -1,0 +1,69 @@
+using CALRIBEX.ASF.Security.Principal;
+using System;
+using System.Collections.Generic;
+
+namespace CALRIBEX.ASF.Security.KeyIssuer
+{
+    public class KeyIssuerStore
+    {
+        private static Dictionary<string, IKeyIssuer> _issuers = new Dictionary<string, IKeyIssuer>();
+        static KeyIssuerStore()
+        {
+            foreach(var k in Application.Current.Mapping.Security.KeyIssuers)
+            {
+                var ki = (IKeyIssuer)Activator.CreateInstance(k.Value);
+                _issuers.Add(k.Key, ki);
+            }
+        }
+
+        private static IKeyIssuer GetKeyIssuer(string name)
+        {
+            if(String.IsNullOrEmpty(name))
+            {
+                throw new SecurityException("Key issuer not found");
+            }
+            var n = name.ToLower();
+            if(_issuers.ContainsKey(n) == false)
+            {
+                throw new SecurityException("Key issuer not found");
+            }
+            return _issuers[n];
+        }
+
+        public static ISecurityProfile GetSigninInformation(AuthenticationToken key)
+        {
+
+            var issuer = GetKeyIssuer(key.Type);
+            if(issuer == null)
+            {
+                return null;
+            }
+            var result = issuer.GetSigninInformation(key.Token);
+            if(result == null || result.IsAllowedLogin() == false)
+            {
+                throw new InvalidTokenException();
+            }
+            return result;
+        }
+
+        public static GeneratedToken GenerateToken(string name, ISecurityProfile user)
+        {
+            var key = GetKeyIssuer(name);
+            var generated = key.GenerateKey(user);
+            var result = new GeneratedToken()
+            {
+                Expires = generated.Expires,
+            };
+            if (String.IsNullOrEmpty(generated.AccessToken) == false)
+            {
+                result.AccessToken = new AuthenticationToken(name, generated.AccessToken).ToString();
+            }
+            if (String.IsNullOrEmpty(generated.RefreshToken) == false)
+            {
+                result.RefreshToken = new AuthenticationToken(name, generated.RefreshToken).ToString();
+            }
+
+            return result;
+        }
+    }
+}

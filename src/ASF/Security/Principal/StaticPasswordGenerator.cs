@@ -1,0 +1,10 @@
+namespace CALRIBEX.ASF.Security.Principal
+{
+    public class StaticPasswordGenerator : IPasswordGenerator
+    {
+        public string GenerateNewPassword()
+        {
+            return "Welkom!@#";
+        }
+    }
+}

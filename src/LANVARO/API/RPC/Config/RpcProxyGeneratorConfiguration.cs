@@ -1,0 +1,3 @@
+namespace CALRIBEX.LANVARO.API.RPC.Config
+{
+}

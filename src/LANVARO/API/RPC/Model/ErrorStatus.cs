@@ -1,0 +1,11 @@
+namespace CALRIBEX.LANVARO.API.Rpc.Model
+{
+    public enum ErrorStatus
+    {
+        ParserError = -32700,
+        InvalidRequest = -32600,
+        MethodNotFound = -32601,
+        InvalidParameters = -32602,
+        InternalError = -32603
+    }
+}

@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+
+namespace CALRIBEX.LANVARO.Config
+{
+    public class MappingStoreConfiguration
+    {
+        [XmlAttribute(AttributeName="modelValidationEnabled")]
+        public bool ModelValidationEnabled { get; set; }
+    }
+}

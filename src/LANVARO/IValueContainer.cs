@@ -1,0 +1,8 @@
+namespace CALRIBEX.LANVARO
+{
+    public interface IValueContainer
+    {
+        string GetValue(string name);
+        T GetValue<T>(string name);
+    }
+}

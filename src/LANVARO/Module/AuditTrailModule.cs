@@ -1,0 +1,36 @@
+namespace CALRIBEX.LANVARO.Module{using System;
+using CALRIBEX.LANVARO.Security.AuditLog;
+using CALRIBEX.LANVARO.Workflow.Builtin;
+using CALRIBEX.LANVARO.Sorter.Builtin;
+
+/// <summary>
+/// Enables the audit trail and registers its cleanup job, sorter, entry types and listener.
+/// </summary>
+public class AuditTrailModule: Module {
+ public int AutoDeleteAfterDays {
+  get; private set;
+ }
+ public bool LogRemoteAddress {
+  get; private set;
+ }
+ public override void Configure () {
+  // Runs the retention cleanup once a day.
+  Mapping.Application.RegisterDailyProcess<AuditTrailCleanup> (1, 0);
+  Mapping.Model.RegisterSorter<AuditingSorter> ();
+  Mapping.Model.RegisterType<GeneralAuditLogEntry> ();
+  Mapping.Model.RegisterType<MutationAuditLogEntry> ();
+  Mapping.Model.RegisterEventListener<AuditLogEventListener> ();
+ }
+ /// <summary>
+ /// Zero or a negative count disables automatic deletion.
+ /// </summary>
+ public AuditTrailModule SetAutoDelete (int autoDeleteAfterDays) {
+  AutoDeleteAfterDays = autoDeleteAfterDays;
+  return this;
+ }
+ public AuditTrailModule SetLogRemoteAddress (bool logRemoteAddress) {
+  LogRemoteAddress = logRemoteAddress;
+  return this;
+ }
+}
+}

@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CALRIBEX.LANVARO.API;
+using CALRIBEX.LANVARO.Mapping;
+using CALRIBEX.LANVARO.Model;
+using CALRIBEX.LANVARO.Model.DataFilter;
+using CALRIBEX.LANVARO.Security.Claim;
+
+namespace CALRIBEX.LANVARO.Security.AccessPolicy
+{
+    public class AccessProfile
+    {
+        private IEnumerable<IUserPolicy> _profiles;
+        private object _profileLock = new object();
+        private Dictionary<string, Dictionary<ApplicationAction, bool>> _actionCache =
+            new Dictionary<string, Dictionary<ApplicationAction, bool>>();
+
+        private Dictionary<string, Dictionary<string, bool>> _nameCache =
+            new Dictionary<string, Dictionary<string, bool>>();
+
+        private Dictionary<string, IEnumerable<IAccessPolicy>> _policyCache =
+            new Dictionary<string, IEnumerable<IAccessPolicy>>();
+
+        public AccessProfile()
+        {
+            _profiles = new List<IUserPolicy>();
+        }
+
+        public AccessProfile(IEnumerable<IUserPolicy> policies)
+        {
+            _profiles = policies;
+        }
+
+        private IEnumerable<IAccessPolicy> GetPolicies(ContentPointer pointer)
+        {
+            if (!Application.Current.Configuration.Security.EnableProfileCache)
+            {
+                return CalculatePolicies(pointer);
+            }
+
+            var path = pointer.ToString().ToLower();
+            if (_policyCache.ContainsKey(path)) return _policyCache[path];
+            lock (_profileLock)
+            {
+                if (_policyCache.ContainsKey(path)) return _policyCache[path];
+
+                var policies = CalculatePolicies(pointer);
+                _policyCache.Add(path, policies);
+                return policies;
+            }
+        }
+
+        private IEnumerable<IAccessPolicy> CalculatePolicies(ContentPointer pointer)
+        {
+            var policies = new List<IAccessPolicy>();
+            var ups = (from i in _profiles
+                select i.GetPolicy(pointer.Mapping))
+                .Where(i => i != null);
+            policies.AddRange(ups);
+
+            if (pointer.HasIdentifier && pointer.IsStored && pointer.Mapping.IsEntityType)
+            {
+                try
+                {
+                    var entity = EntityStore.Load(pointer.Identifier);
+                    var p = from i in Application.Current.Mapping.Security.GetClaims(pointer.Mapping.ContentType)
+                        where i.CanApply(entity)
+                        select i.GetPolicy();
+
+                    policies.AddRange(p);
+                }
+                catch (ObjectNotFoundException)
+                {
+                }
+            }
+
+            return policies;
+        }
+
+        public IEnumerable<SubSelection> GetSubSelections(ContentPointer pointer)
+        {
+            var p = pointer.NavigationClass.GetPointer();
+            var policies = GetPolicies(p);
+            if (!pointer.HasNavigationPath)
+            {
+                var list = _profiles
+                    .Select(i => i.GetSubSelections(pointer.NavigationClass))
+                    .Where(i => i != null)
+                    .Select(i => i).SelectMany(i => i);
+                return list;
+            }
+
+            return null;
+        }
+
+        public IEnumerable<IDataFilter> GetFilters(ContentPointer pointer)
+        {
+            var p = pointer.NavigationClass.GetPointer();
+            return GetPolicies(p)
+                .Select(i => i.GetFilters())
+                .Where(i => i != null)
+                .Select(i => i).SelectMany(i => i);
+        }
+        
+        private Dictionary<ApplicationAction, bool> GetActionCache(ContentPointer pointer)
+        {
+            if (!Application.Current.Configuration.Security.EnableProfileCache)
+            {
+                return null;
+            }
+            var path = pointer.ToString().ToLower();
+            if (_actionCache.ContainsKey(path)) return _actionCache[path];
+            var cache=new Dictionary<ApplicationAction, bool>();
+            _actionCache.Add(path, cache);
+            return cache;
+        }
+
+        private Dictionary<string, bool> GetNameCache(ContentPointer pointer)
+        {
+            if (!Application.Current.Configuration.Security.EnableProfileCache)
+            {
+                return null;
+            }
+
+            var path = pointer.ToString().ToLower();
+            if (_nameCache.ContainsKey(path)) return _nameCache[path];
+            var cache=new Dictionary<string, bool>();
+            _nameCache.Add(path, cache);
+            return cache;
+        }
+
+        public bool IsAllowedFeature(string name)
+        {
+            if (_profiles.Any(i => i.IsDeniedFeature(name)))
+            {
+                return false;
+            }
+            return _profiles.Any(i => i.IsAllowedFeature(name));
+        }
+
+        public bool IsAllowedAPI(Type t)
+        {
+            if (_profiles.Any(i => i.IsDeniedAPI(t)))
+            {
+                return false;
+            }
+            return _profiles.Any(i => i.IsAllowedAPI(t));
+        }
+
+        public bool IsAllowed(ContentPointer pointer, string name)
+        {
+            var cache = GetNameCache(pointer);
+            if (cache != null && cache.ContainsKey(name))
+            {
+                return cache[name];
+            }
+
+            var allowed = CalculateIsAllowed(pointer, name);
+            if (cache != null)
+            {
+                cache.Add(name, allowed);
+            }
+            return allowed;
+        }
+
+        public bool IsAllowed(ContentPointer pointer, ApplicationAction action)
+        {
+            var cache=GetActionCache(pointer);
+            if (cache != null && cache.ContainsKey(action))
+            {
+                return cache[action];
+            }
+            var allowed = CalculateIsAllowed(pointer, action);
+            if (cache != null)
+            {
+                cache.Add(action, allowed);
+            }
+            return allowed;
+        }
+
+        private bool CalculateIsAllowed(ContentPointer pointer, string name)
+        {
+            var policies = GetPolicies(pointer);
+            if (policies.Any(i => i.IsDeniedFeature(name)))
+            {
+                return false;
+            }
+            return policies.Any(i => i.IsAllowedFeature(name));
+        }
+
+        private bool CalculateIsAllowed(ContentPointer pointer, ApplicationAction action)
+        {
+            var policies = GetPolicies(pointer);
+            if (pointer.HasNavigationPath)
+            {
+                var path = pointer.NavigationPath.ToString();
+                if (policies.Any(i => i.IsDenied(action, path)))
+                {
+                    return false;
+                }
+                return policies.Any(i => i.IsAllowed(action, path));
+            }
+
+            if (policies.Any(i => i.IsDenied(action)))
+            {
+                return false;
+            }
+            return policies.Any(i => i.IsAllowed(action));
+        }
+    }
+}

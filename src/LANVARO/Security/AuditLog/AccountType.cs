@@ -1,0 +1,11 @@
+namespace CALRIBEX.LANVARO.Security.AuditLog
+{
+    /// <summary>
+    /// Tells whether an audited action came from a user or from the system.
+    /// </summary>
+    public enum AccountType
+    {
+        User,
+        System
+    }
+}

@@ -1,0 +1,9 @@
+namespace CALRIBEX.LANVARO.Security.KeyIssuer
+{
+    public class GeneratedToken
+    {
+        public string AccessToken { get; set; }
+        public string RefreshToken { get; set; }
+        public int Expires { get; set; }
+    }
+}

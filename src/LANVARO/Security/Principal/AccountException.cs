@@ -1,0 +1,21 @@
+using System;
+
+namespace CALRIBEX.LANVARO.Security.Principal {
+
+	public class AccountException : SecurityException {
+
+		public AccountException() {
+
+		}
+
+		public AccountException(string message) : base(message) {
+
+		}
+
+		public AccountException(string message, Exception innerException) : base(message, innerException) {
+
+		}
+
+	}
+
+}
