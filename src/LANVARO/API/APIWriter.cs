@@ -10,6 +10,7 @@ using CALRIBEX.LANVARO.Model;
 
 
 using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using CALRIBEX.LANVARO.API.Serializer;
 #endregion
 
@@ -86,7 +87,7 @@ namespace CALRIBEX.LANVARO.API
                         {
                             instance = queryable.Select(query.Select);                            
                         }
-                        catch(System.Linq.Dynamic.ParseException ex)
+                        catch(System.Linq.Dynamic.Core.Exceptions.ParseException ex)
                         {
                             throw new APIException(StatusCode.INVALID_REQUEST, "Invalid select clause", ex);
                         }

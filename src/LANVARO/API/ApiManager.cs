@@ -1,6 +1,7 @@
 #region Using
 using System;
 using System.Collections.Concurrent;
+using System.Runtime.Serialization;
 
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using CALRIBEX.LANVARO.API.Rpc.Model;
+using CALRIBEX.LANVARO.API.RPC.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
@@ -20,6 +20,21 @@ namespace CALRIBEX.LANVARO.API
             return declaringType != null
                 && declaringType != typeof(RpcApi)
                 && typeof(RpcApi).IsAssignableFrom(declaringType);
+        }
+
+        public override void Execute(IAPIContext context)
+        {
+            switch (context.Request.Method)
+            {
+                case Request.APIMethod.Post:
+                    this.Post(context);
+                    break;
+                case Request.APIMethod.Get:
+                    this.Get(context);
+                    break;
+                default:
+                    throw new APIMethodNotAllowedException(context);
+            }
         }
 
         private void Get(IAPIContext context)
@@ -88,7 +103,7 @@ namespace CALRIBEX.LANVARO.API
 
 
 
-                var serializer = new JsonSerializer();
+                var serializer = new Newtonsoft.Json.JsonSerializer();
                 serializer.ContractResolver = new DefaultJsonContractResolver();
                 serializer.Converters.Add(new JsonTypeConverter());
                 serializer.Converters.Add(new IsoDateTimeConverter());

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using CALRIBEX.LANVARO.Config.Attribute;
 using CALRIBEX.LANVARO.Resources;
 using System.Reflection;
-using CALRIBEX.LANVARO.TypeSystem;
 
 namespace CALRIBEX.LANVARO.Config
 {
@@ -16,7 +15,7 @@ namespace CALRIBEX.LANVARO.Config
         {
             var attribute = typeof(T).GetCustomAttribute<ConfigurationRootAttribute>(false);
             var baseDirectory = Application.Current.ApplicationRootDirectory;
-            var filePath = new FileInfo(string.Format("{0}\\Config\\{1}.config", baseDirectory, attribute.Name));
+            var filePath = new FileInfo(System.IO.Path.Combine(baseDirectory, "Config", attribute.Name + ".config"));
 
             return filePath;
         }

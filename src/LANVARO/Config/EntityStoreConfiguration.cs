@@ -2,6 +2,9 @@
 
 using System;
 using System.Net.Mail;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
 
 #endregion Using Directives
 
@@ -10,7 +13,7 @@ namespace CALRIBEX.LANVARO.Config
     /// <summary>
     /// Settings for the entity store type, caching and debugging.
     /// </summary>
-    public class EntityStoreConfiguration
+    public class EntityStoreConfiguration : IXmlSerializable
     {
         public EntityStoreConfiguration()
         {
@@ -22,5 +25,54 @@ namespace CALRIBEX.LANVARO.Config
         public bool Cache { get; set; }
         public int CacheTimeout { get; set; }
         public bool Debug { get; set; }
+
+        public XmlSchema GetSchema()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Missing attributes keep their current values; a malformed boolean or int throws.
+        /// </summary>
+        public void ReadXml(XmlReader reader)
+        {
+            if (reader.MoveToAttribute("auto-update"))
+            {
+                AutoUpdateDatastore = reader.ReadContentAsBoolean();
+            }
+            if (reader.MoveToAttribute("debug"))
+            {
+                Debug = reader.ReadContentAsBoolean();
+            }
+            if (reader.MoveToAttribute("cache"))
+            {
+                Cache = reader.ReadContentAsBoolean();
+            }
+            if (reader.MoveToAttribute("cacheTimeout"))
+            {
+                CacheTimeout = reader.ReadContentAsInt();
+            }
+            if (reader.MoveToAttribute("type"))
+            {
+                String str = reader.ReadContentAsString();
+                if (!String.IsNullOrEmpty(str))
+                {
+                    // A type name that cannot be resolved throws rather than leaving Type null.
+                    Type = Type.GetType(str, true);
+                }
+            }
+            reader.MoveToElement();
+            reader.Skip();
+        }
+
+        public void WriteXml(XmlWriter writer)
+        {
+            writer.WriteAttributeString("auto-update", XmlConvert.ToString(AutoUpdateDatastore));
+            writer.WriteAttributeString("debug", XmlConvert.ToString(Debug));
+            writer.WriteAttributeString("cache", XmlConvert.ToString(Cache));
+            writer.WriteAttributeString("cacheTimeout", XmlConvert.ToString(CacheTimeout));
+            // The type is written as its full name, to be read back through Type.GetType.
+            writer.WriteAttributeString("type", Type == null ? string.Empty : System.Reflection.ReflectionHelper.GetFullName(Type));
+        }
     }
 }

@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
+using CALRIBEX.LANVARO.Config.Attribute;
 
 #endregion Using Directives
 
@@ -11,6 +13,7 @@ namespace CALRIBEX.LANVARO.Config
     /// <summary>
     /// Settings that change at run time, including the last run of each package.
     /// </summary>
+    [XmlRoot("variables"), ConfigurationRoot("variables")]
     public class LANVAROVariableConfiguration
     {
         public LANVAROVariableConfiguration()

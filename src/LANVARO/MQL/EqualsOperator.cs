@@ -1,5 +1,6 @@
 using System;
 using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Linq;
 
 namespace CALRIBEX.LANVARO.MQL

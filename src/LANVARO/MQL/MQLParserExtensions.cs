@@ -1,6 +1,7 @@
 using CALRIBEX.LANVARO.Model;
 using System.Linq;
 using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 
 namespace CALRIBEX.LANVARO.MQL
 {

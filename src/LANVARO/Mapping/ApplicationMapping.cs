@@ -19,9 +19,11 @@ namespace CALRIBEX.LANVARO.Mapping
         private List<Process> _processes = new List<Process>();
         private List<Type> _implementScripts = new List<Type>();
         private List<Type> _initializers = new List<Type>();
+        private List<Type> _bootScripts = new List<Type>();
 
         public IEnumerable<Type> ImplementScripts => _implementScripts.AsReadOnly();
         public IEnumerable<Type> Initializers => _initializers.AsReadOnly();
+        public IEnumerable<Type> BootScripts => _bootScripts.AsReadOnly();
         public IEnumerable<PackageInfo> Packages => _packages.AsReadOnly();
         public IEnumerable<Process> Processes => _processes.AsReadOnly();
 
@@ -45,6 +47,14 @@ namespace CALRIBEX.LANVARO.Mapping
             if (!this._implementScripts.Contains(type))
             {
                 this._implementScripts.Add(type);
+            }
+        }
+
+        public void RegisterBootScript(Type type)
+        {
+            if (!this._bootScripts.Contains(type))
+            {
+                this._bootScripts.Add(type);
             }
         }
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using CALRIBEX.LANVARO;
 using CALRIBEX.LANVARO.Resources;
-using CALRIBEX.Extensions;
 
 namespace CALRIBEX.LANVARO.Mapping
 {
@@ -36,14 +35,14 @@ namespace CALRIBEX.LANVARO.Mapping
         /// </param>
         public string GetLabel(int value)
         {
-            if (CALRIBEX.Data.Application.Current == null) {
+            if (Application.Current == null) {
                 // Without a current application the untranslated key is returned, and a value
                 // missing from Values throws KeyNotFoundException.
                 return this.Values[value];
             }
             // Values already translates each entry, so the title translation runs here a second
             // time on a translated text.
-            return CALRIBEX.Data.Application.Current.Mapping.Model.GetTitleTranslation(this.Values[value]);
+            return Application.Current.Mapping.Model.GetTitleTranslation(this.Values[value]);
         }
 
         /// <summary>
@@ -140,10 +139,10 @@ namespace CALRIBEX.LANVARO.Mapping
                 Dictionary<int, string> result = new Dictionary<int ,string>();
                 foreach(KeyValuePair<int, string> kvp in _values){
                     string translated;
-                    if(Data.Application.Current == null) {
+                    if(Application.Current == null) {
                         translated = kvp.Value;
                     } else {
-                        translated = Data.Application.Current.Mapping.Model.GetTitleTranslation(kvp.Value);
+                        translated = Application.Current.Mapping.Model.GetTitleTranslation(kvp.Value);
                     }
                     result.Add(kvp.Key, translated);
                 }

@@ -1,7 +1,6 @@
 using System.Reflection;
 using CALRIBEX.LANVARO;
 using CALRIBEX.LANVARO.Mapping;
-using CALRIBEX.Extensions;
 using CALRIBEX.LANVARO.Resources;
 
 namespace CALRIBEX.LANVARO.Mapping

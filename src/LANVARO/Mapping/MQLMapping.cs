@@ -5,6 +5,7 @@ namespace CALRIBEX.LANVARO.Mapping
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Reflection;
 
     public class MQLOperatorConfiguration
     {

@@ -18,6 +18,13 @@ namespace CALRIBEX.LANVARO.Mapping {
 		}
 
 		/// <summary>
+		/// Gets the mapping of the entity's type.
+		/// </summary>
+		public static Class GetMapping(this IEntity sender) {
+			return sender.GetType().GetMapping();
+		}
+
+		/// <summary>
 		/// Gets a pointer for the entity.
 		/// </summary>
 		public static ContentPointer GetPointer(this IEntity sender) {

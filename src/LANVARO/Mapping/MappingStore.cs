@@ -4,11 +4,9 @@ using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Model.Attribute;
 using System.Reflection;
-using CALRIBEX.LANVARO.Services;
 using System.Linq;
 using CALRIBEX.LANVARO.Diagnostics;
-using Module = CALRIBEX.LANVARO.Modules.Module;
-using CALRIBEX.LANVARO.Model.UI;
+using Module = CALRIBEX.LANVARO.Module.Module;
 using CALRIBEX.LANVARO.API;
 
 namespace CALRIBEX.LANVARO.Mapping {

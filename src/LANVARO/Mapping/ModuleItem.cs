@@ -11,6 +11,7 @@ namespace CALRIBEX.LANVARO.Mapping
         /// An entry with no module key is not a module.
         /// </summary>
         public bool IsModule { get { return !string.IsNullOrEmpty(ModuleNameResourceKey); } }
+        public bool IsSettings { get; set; }
 
         public string ModuleName
         {

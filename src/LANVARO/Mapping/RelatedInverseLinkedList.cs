@@ -1,4 +1,3 @@
-using CALRIBEX.LANVARO.Model.Query;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;

@@ -3,7 +3,6 @@ using System.Reflection;
 using CALRIBEX.LANVARO.Diagnostics;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Model.Attribute;
-using CALRIBEX.LANVARO.Model.Attribute.Relation;
 using CALRIBEX.LANVARO.Resources;
 
 namespace CALRIBEX.LANVARO.Mapping

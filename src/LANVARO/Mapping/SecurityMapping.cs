@@ -5,6 +5,7 @@ using CALRIBEX.LANVARO.Security.Principal;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace CALRIBEX.LANVARO.Mapping
 {

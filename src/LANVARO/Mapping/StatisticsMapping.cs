@@ -1,10 +1,8 @@
 using CALRIBEX.LANVARO.Model;
-using CALRIBEX.LANVARO.Reflection;
 using CALRIBEX.LANVARO.Statistics;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CALRIBEX.LANVARO.Json;
 using System.Dynamic;
 using Newtonsoft.Json.Linq;
 
@@ -244,7 +242,7 @@ namespace CALRIBEX.LANVARO.Mapping
         {
             // A provider registered for a base type also applies to every derived content type;
             // Distinct drops a provider reached through several base types.
-            return list.Where(i => Reflection.ReflectionHelper.Inherits(pointer.NavigationMapping.ContentType, i.Key))
+            return list.Where(i => System.Reflection.ReflectionHelper.Inherits(pointer.NavigationMapping.ContentType, i.Key))
                 .SelectMany(i => i.Value)
                 .Where(i => i.HasAccess(Application.Current.User.Account))
             .Select(i => i.Provider)

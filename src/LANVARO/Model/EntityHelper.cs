@@ -1,5 +1,4 @@
-using CALRIBEX.LANVARO.Linq.Entity;
-using CALRIBEX.LANVARO.Linq.Expressions.Entity;
+using System;
 using CALRIBEX.LANVARO.Mapping;
 using System.Linq.Expressions;
 

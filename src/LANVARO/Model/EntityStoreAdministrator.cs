@@ -1,7 +1,6 @@
 using CALRIBEX.LANVARO.Adapter;
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model.Attribute;
-using CALRIBEX.LANVARO.Security.Attribute;
 using CALRIBEX.LANVARO.Security.Principal;
 using CALRIBEX.LANVARO.Workflow;
 using System;

@@ -3,7 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
+using System.Reflection;
 using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 
 namespace CALRIBEX.LANVARO.Model
 {
@@ -347,7 +349,7 @@ namespace CALRIBEX.LANVARO.Model
                 {
                     query = query.OrderBy(querySettings.OrderBy);
                 }
-                catch (System.Linq.Dynamic.ParseException exception)
+                catch (System.Linq.Dynamic.Core.Exceptions.ParseException exception)
                 {
 
                     throw new QueryException("Invalid order by clause", exception);

@@ -96,11 +96,11 @@ namespace CALRIBEX.LANVARO.Model
         }
         public static DateTime GoodFriday(int year)
         {
-            return AscensionDay(year).AddDays(1);
+            return EasterSunday(year).AddDays(-2);
         }
         public static DateTime GoodFridayEnd(int year)
         {
-            return AscensionDay(year).AddDays(2);
+            return EasterSunday(year).AddDays(-1);
         }
         public static DateTime LastDayOfYear(int year)
         {

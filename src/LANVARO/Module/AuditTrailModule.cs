@@ -13,7 +13,7 @@ public class AuditTrailModule: Module {
  public bool LogRemoteAddress {
   get; private set;
  }
- public override void Configure () {
+ public override void Apply (CALRIBEX.LANVARO.Mapping.ApplicationMappingConfiguration Mapping) {
   // Runs the retention cleanup once a day.
   Mapping.Application.RegisterDailyProcess<AuditTrailCleanup> (1, 0);
   Mapping.Model.RegisterSorter<AuditingSorter> ();

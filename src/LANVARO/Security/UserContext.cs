@@ -4,6 +4,7 @@ using System.Threading;
 using System.Security.Principal;
 using System.Linq;
 using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 
 using CALRIBEX.LANVARO.Security.AccessPolicy;
 using CALRIBEX.LANVARO.Security.Principal;
@@ -62,6 +63,8 @@ namespace CALRIBEX.LANVARO.Security {
 
 				var profile = KeyIssuerStore.GetSigninInformation(token);
 
+				Issuer = token.Type;
+
 				Account = profile;
 
 				_accessProfile = Application.Current.Mapping.Security.GetAccessProfile(Account);
@@ -75,6 +78,11 @@ namespace CALRIBEX.LANVARO.Security {
 
 		}
 
+
+		public string Issuer {
+			get;
+			private set;
+		}
 
 		public ISecurityProfile Account {
 			get;

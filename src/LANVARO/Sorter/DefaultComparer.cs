@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Mapping;
 

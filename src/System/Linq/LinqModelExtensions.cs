@@ -2,7 +2,9 @@ using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Model.Attribute;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Reflection;
 
@@ -287,6 +289,21 @@ namespace System.Linq
         public static Guid NewID(object pointer)
         {
             return Guid.NewGuid();
+        }
+
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, System.Random> _randoms = new System.Runtime.CompilerServices.ConditionalWeakTable<object, System.Random>();
+
+        /// <summary>
+        /// The next number of a generator made with the seed for the pointer (the query), so one
+        /// query is ordered the same way for the same seed.
+        /// </summary>
+        public static int Random(object pointer, int seed)
+        {
+            var random = _randoms.GetValue(pointer, i => new System.Random(seed));
+            lock (random)
+            {
+                return random.Next();
+            }
         }
         /// <summary>
         /// Converts a sequence of arbitrary objects into an ArrayList.

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using CALRIBEX.LANVARO.API.Request;
 using CALRIBEX.LANVARO.Model;
-using CALRIBEX.LANVARO.Model.Modeling;
 
 namespace CALRIBEX.LANVARO.API.Rest
 {

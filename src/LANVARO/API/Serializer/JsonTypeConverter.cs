@@ -13,7 +13,7 @@ namespace CALRIBEX.LANVARO.API.Serializer
             return objectType == typeof(Type);
         }
 
-        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, Newtonsoft.Json.JsonSerializer serializer)
         {
             if (reader.TokenType == JsonToken.Null)
             {
@@ -43,7 +43,7 @@ namespace CALRIBEX.LANVARO.API.Serializer
             throw new JsonSerializationException(String.Empty);
         }
 
-        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        public override void WriteJson(JsonWriter writer, object value, Newtonsoft.Json.JsonSerializer serializer)
         {
             Type type = (Type)value;
             // Only FullName is written, with no assembly, so a type from another assembly may not

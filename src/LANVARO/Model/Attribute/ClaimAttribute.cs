@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Security;
-using CALRIBEX.LANVARO.Model.Module;
 
 namespace CALRIBEX.LANVARO.Model.Attribute {
 

@@ -1,5 +1,4 @@
 using System;
-using CALRIBEX.LANVARO.Model.Module;
 
 namespace CALRIBEX.LANVARO.Model.Attribute {
 

@@ -1,6 +1,5 @@
 using System;
 using CALRIBEX.LANVARO.Mapping;
-using CALRIBEX.LANVARO.Model.Module;
 
 namespace CALRIBEX.LANVARO.Model.Attribute
 {

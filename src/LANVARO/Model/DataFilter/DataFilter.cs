@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 
 namespace CALRIBEX.LANVARO.Model.DataFilter
 {

@@ -3,17 +3,6 @@ using CALRIBEX.LANVARO.Mapping;
 
 namespace CALRIBEX.LANVARO.Model.Event
 {
-    /// <summary>
-    /// Non-generic form so that processors can be stored and called without knowing the entity
-    /// type.
-    /// </summary>
-    public interface IEventProcessor {
-
-		void Apply(object instance);
-
-	}
-
-
 	public abstract class EventProcessor<T> : IEventProcessor where T : IEntity {
 
 		protected abstract void Apply(T instance);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
+using System.Reflection;
 using CALRIBEX.LANVARO.Mapping;
 
 namespace CALRIBEX.LANVARO.Model.Summary {

@@ -1,5 +1,6 @@
 using CALRIBEX.LANVARO.Mapping;
 using System.Collections;
+using System.Linq;
 
 namespace CALRIBEX.LANVARO.Model.Validator
 {
@@ -20,13 +21,13 @@ namespace CALRIBEX.LANVARO.Model.Validator
         {
             foreach (var p in mapping.Properties)
             {
-                if (!p.Validate(value))
+                if (p.Validate(value).Any())
                     return false;
             }
 
             foreach (var r in mapping.Relations)
             {
-                if (!r.Validate(value))
+                if (r.Validate(value).Any())
                     return false;
 
                 // The relation is first validated as a whole, then each element against the

@@ -1,6 +1,5 @@
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;
-using CALRIBEX.LANVARO.Model.Constants;
 using CALRIBEX.LANVARO.Model.DataFilter;
 using System;
 using System.Collections.Generic;

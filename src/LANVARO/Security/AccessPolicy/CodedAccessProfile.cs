@@ -4,6 +4,7 @@ using CALRIBEX.LANVARO.Model.DataFilter;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace CALRIBEX.LANVARO.Security.AccessPolicy
 {

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Linq.Expressions;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Security.AccessPolicy;

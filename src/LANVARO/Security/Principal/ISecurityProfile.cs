@@ -13,6 +13,8 @@ namespace CALRIBEX.LANVARO.Security.Principal
         /// </summary>
         Guid ID { get; }
 
+        string Name { get; }
+
         /// <summary>
         /// Translate profile claim to lists of strings (Password, Role assignment...)
         /// </summary>

@@ -32,6 +32,14 @@ namespace CALRIBEX.LANVARO.Security.Principal
             }
         }
 
+        public string Name
+        {
+            get
+            {
+                return _username;
+            }
+        }
+
         public DateTime GetIssuedDate()
         {
             return _issuedDate;

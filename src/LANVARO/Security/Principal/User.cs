@@ -10,7 +10,6 @@ using CALRIBEX.LANVARO.Config;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Model.Attribute;
 using CALRIBEX.LANVARO.Resources;
-using CALRIBEX.LANVARO.Data;
 
 namespace CALRIBEX.LANVARO.Security.Principal
 {

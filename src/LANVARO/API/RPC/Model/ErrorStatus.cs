@@ -1,4 +1,4 @@
-namespace CALRIBEX.LANVARO.API.Rpc.Model
+namespace CALRIBEX.LANVARO.API.RPC.Model
 {
     public enum ErrorStatus
     {

@@ -3,22 +3,22 @@ using CALRIBEX.LANVARO.Diagnostics;
 
 namespace CALRIBEX.LANVARO
 {
-    public class ASFException : ApplicationException
+    public class LANVAROException : ApplicationException
     {
         public LogType ExceptionLevel { get; set; }
 
-        public ASFException()
+        public LANVAROException()
         {
             ExceptionLevel = LogType.Critical;
         }
 
-        public ASFException(string message)
+        public LANVAROException(string message)
             : base(message)
         {
             ExceptionLevel = LogType.Critical;
         }
 
-        public ASFException(string message, Exception innerException)
+        public LANVAROException(string message, Exception innerException)
             : base(message, innerException)
         {
             ExceptionLevel = LogType.Critical;

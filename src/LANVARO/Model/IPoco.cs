@@ -1,7 +1,7 @@
-using CALRIBEX.ASF.Model.Attribute;
+using CALRIBEX.LANVARO.Model.Attribute;
 using System;
 
-namespace CALRIBEX.ASF.Model
+namespace CALRIBEX.LANVARO.Model
 {
     public interface IPoco
     {

@@ -1,0 +1,11 @@
+namespace CALRIBEX.LANVARO.API.Attribute
+{
+    /// <summary>
+    /// Where an API parameter is read from.
+    /// </summary>
+    public enum ParameterType
+    {
+        Header,
+        QueryString
+    }
+}

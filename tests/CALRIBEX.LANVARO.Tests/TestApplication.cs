@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using CALRIBEX.LANVARO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CALRIBEX.LANVARO.Tests
+{
+    /// <summary>
+    /// Starts an application from a new root folder whose Config/asf.config the test writes.
+    /// </summary>
+    public static class TestApplication
+    {
+        public const string Security =
+            "<security passwordGenerator=\"CALRIBEX.LANVARO.Security.Principal.StaticPasswordGenerator, CALRIBEX.LANVARO\" " +
+            "passwordValidator=\"CALRIBEX.LANVARO.Security.Principal.SHA1PasswordValidator, CALRIBEX.LANVARO\" " +
+            "tokenExpirationDuration=\"60\" otpExpiryInMinutes=\"5\">" +
+            "<passwordRequirements><requirement name=\"Length\" regex=\".{8,}\" description=\"At least 8 characters\" errorDescription=\"Too short\" />" +
+            "<requirement name=\"Digit\" regex=\"[0-9]\" description=\"A digit\" errorDescription=\"No digit\" /></passwordRequirements></security>";
+
+        public const string EntityStore = "<entitystore type=\"InMemoryStorage.InMemoryAdapter, InMemoryStorage\" />";
+
+        public static string CreateRoot(string configuration)
+        {
+            var root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "lanvaro-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(System.IO.Path.Combine(root, "Config"));
+            if (configuration != null)
+            {
+                File.WriteAllText(System.IO.Path.Combine(root, "Config", "asf.config"), configuration);
+            }
+            return root;
+        }
+
+        public static string Configuration(params string[] sections)
+        {
+            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration>" + string.Join("", sections) + "</configuration>";
+        }
+
+        public static Application Start(params string[] sections)
+        {
+            return Application.Start(CreateRoot(Configuration(sections)));
+        }
+    }
+}
