@@ -129,6 +129,7 @@ namespace CALRIBEX.LANVARO
 
             var mapping = new ApplicationMappingConfiguration();
             application.Mapping = mapping;
+            Resources.ResourceManager.Reload();
             mapping.Application.RegisterInitializer<ConfigurationChecker>();
             mapping.Application.RegisterInitializer<MappingStoreInitializer>();
             mapping.Application.RegisterInitializer<BootScriptInitializer>();

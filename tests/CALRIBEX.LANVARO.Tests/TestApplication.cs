@@ -37,6 +37,41 @@ namespace CALRIBEX.LANVARO.Tests
             return "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration>" + string.Join("", sections) + "</configuration>";
         }
 
+        /// <summary>
+        /// A copy of the example's folder (its configuration and templates) to start from.
+        /// </summary>
+        public static string CreateExampleRoot()
+        {
+            var example = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!Directory.Exists(System.IO.Path.Combine(example.FullName, "example", "Config")))
+            {
+                example = example.Parent;
+            }
+            var root = CreateRoot(null);
+            foreach (var file in Directory.GetFiles(System.IO.Path.Combine(example.FullName, "example"), "*", SearchOption.AllDirectories))
+            {
+                var relative = System.IO.Path.GetRelativePath(System.IO.Path.Combine(example.FullName, "example"), file);
+                if (relative.StartsWith("Config") || relative.StartsWith("Templates"))
+                {
+                    var target = System.IO.Path.Combine(root, relative);
+                    Directory.CreateDirectory(System.IO.Path.GetDirectoryName(target));
+                    File.Copy(file, target, true);
+                }
+            }
+            return root;
+        }
+
+        /// <summary>
+        /// Starts the example with its store set up under a connection string of its own.
+        /// </summary>
+        public static Application StartExample()
+        {
+            var application = Application.Start(CreateExampleRoot());
+            application.Variables.ConnectionString = Guid.NewGuid().ToString();
+            Adapter.AdapterFactory.Implement(application.Variables.ConnectionString);
+            return application;
+        }
+
         public static Application Start(params string[] sections)
         {
             return Application.Start(CreateRoot(Configuration(sections)));

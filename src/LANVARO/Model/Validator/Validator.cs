@@ -24,7 +24,12 @@ namespace CALRIBEX.LANVARO.Model.Validator
             {
                 foreach (var item in mapping.AllItems())
                 {
-                    if (item.IsEntityType && !item.ContentType.IsInterface && !model.IsTypeLoaded(EntityStore.GetStoreType(item.ContentType)))
+                    var type = item.ContentType;
+                    while (type != null && !model.IsTypeLoaded(type))
+                    {
+                        type = type.BaseType;
+                    }
+                    if (item.IsEntityType && !item.ContentType.IsInterface && type == null)
                     {
                         result.Add(ModelValidationType.Error, mapping.ContentType, item.Name, string.Format("the type {0} is not in the model", item.ContentType.FullName));
                     }

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using CALRIBEX.LANVARO.Model;
+using CALRIBEX.LANVARO.Model.Attribute;
+using CALRIBEX.LANVARO.Resources;
+using CALRIBEX.LANVARO.Security.Principal;
+
+[assembly: ModelAssembly]
+[assembly: CALRIBEX.LANVARO.Config.Attribute.TitleResourceType(typeof(ModelTranslation))]
+
+namespace Example
+{
+    /// <summary>
+    /// A project with an owner, a parent project and its sub projects.
+    /// </summary>
+    [PersistedEntity]
+    public class Project : Entity
+    {
+        [PersistedProperty(Length = 100), Required, Searchable, DefaultOutput, DefaultSortValue]
+        public virtual string Name { get; set; }
+
+        [PersistedState, Searchable]
+        public virtual string Description { get; set; }
+
+        [PersistedState]
+        public virtual User Owner { get; set; }
+
+        [PersistedState]
+        public virtual Project Parent { get; set; }
+
+        [PersistedCollection, InverseRelatedProperty("Parent")]
+        public virtual IList<Project> SubProjects { get; set; }
+
+        [PersistedState]
+        public virtual IList<string> Tags { get; set; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+}
