@@ -1,7 +1,8 @@
 // Stand-in for the product's storage adapter, a separate assembly that is not here. It keeps the
 // entities and pocos in memory, in one store per connection string shared by the whole process.
-// A unit of work writes its saves and deletes on Flush and drops them on Rollback, which also
-// puts the stored values back into the objects it handed out; an eager adapter writes at once.
+// A unit of work writes its saves and deletes on Flush and drops them on Rollback; either way, the
+// objects it handed out get their stored values back unless it saved them. An eager adapter writes
+// at once.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -101,11 +102,7 @@ namespace InMemoryStorage
             lock (Stores)
             {
                 var result = GetObjects().FirstOrDefault(i => type.IsInstanceOfType(i) && (Guid)GetIdProperty(i).GetValue(i) == id);
-                if (result != null)
-                {
-                    _handedOut.Add(result);
-                }
-                return result;
+                return result == null ? null : HandOut(result);
             }
         }
 
@@ -116,11 +113,16 @@ namespace InMemoryStorage
             {
                 foreach (var item in GetObjects().Where(type.IsInstanceOfType))
                 {
-                    list.Add(item);
-                    _handedOut.Add(item);
+                    list.Add(HandOut(item));
                 }
             }
-            return list.AsQueryable();
+            return (IQueryable)typeof(NullSafeQuery<>).MakeGenericType(type).GetMethod("Create").Invoke(null, new object[] { list });
+        }
+
+        private object HandOut(object instance)
+        {
+            _handedOut.Add(instance);
+            return instance;
         }
 
         /// <summary>
@@ -165,6 +167,8 @@ namespace InMemoryStorage
                         store.Values.Remove(instance);
                     }
                 }
+                // Changes to objects this unit of work did not save are not stored.
+                Restore(_handedOut.Where(i => !_saved.ContainsValue(i)));
                 Clear();
             }
         }
@@ -173,16 +177,24 @@ namespace InMemoryStorage
         {
             lock (Stores)
             {
-                var store = GetStore();
-                foreach (var instance in _handedOut.Concat(_saved.Values))
-                {
-                    IDictionary<string, object> values;
-                    if (store.Values.TryGetValue(instance, out values))
-                    {
-                        SetValues(instance, values);
-                    }
-                }
+                Restore(_handedOut.Concat(_saved.Values));
                 Clear();
+            }
+        }
+
+        /// <summary>
+        /// Puts the stored values back into the objects that are stored.
+        /// </summary>
+        private static void Restore(IEnumerable<object> instances)
+        {
+            var store = GetStore();
+            foreach (var instance in instances.ToList())
+            {
+                IDictionary<string, object> values;
+                if (store.Values.TryGetValue(instance, out values))
+                {
+                    SetValues(instance, values);
+                }
             }
         }
 

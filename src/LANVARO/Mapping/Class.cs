@@ -196,7 +196,8 @@ namespace CALRIBEX.LANVARO.Mapping
             {
                 return string.Empty;
             }
-            return item is Relation ? item.GetLabel(item.GetValue(owner)) : item.GetLabel(owner);
+            // Relations and related items label their value; plain properties read it from the owner.
+            return item is Relation || item is IRelatedMapping ? item.GetLabel(item.GetValue(owner)) : item.GetLabel(owner);
         }
 
         private object GetOwner(object instance, Path path, out ValueItem item)

@@ -282,7 +282,7 @@ namespace CALRIBEX.LANVARO.Model
             }
             if (querySettings.SubSelection != null)
             {
-                query = query.Where("@0.Contains(outerIt.ID)", querySettings.SubSelection);
+                query = query.Where("@0.Contains(ID)", querySettings.SubSelection);
             }
             if (!string.IsNullOrEmpty(querySettings.Where))
             {

@@ -349,8 +349,7 @@ namespace CALRIBEX.LANVARO.Model
 
             if (type == typeof(Type))
             {
-                Application.Current.Mapping.Model.GetMapping(new Path(value));
-                return type.GetCorrectType();
+                return Application.Current.Mapping.Model.GetType(new Path(value));
             }
 
             if (type == typeof(System.Drawing.Color))

@@ -34,6 +34,8 @@ namespace CALRIBEX.LANVARO.Module
             
             // Sorter namespace classes
             mapping.Model.RegisterSorter<ASFModelSorter>();
+
+            mapping.MQL.RegisterOperator<MQL.EqualsOperator>("equals", "Equals");
         }
     }
 }
