@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Model.Attribute;
 using CALRIBEX.LANVARO.Resources;
+using CALRIBEX.LANVARO.Security.AuditLog;
 using CALRIBEX.LANVARO.Security.Principal;
 
 [assembly: ModelAssembly]
@@ -10,10 +11,11 @@ using CALRIBEX.LANVARO.Security.Principal;
 namespace Example
 {
     /// <summary>
-    /// A project with an owner, a parent project and its sub projects.
+    /// A project with an owner, a parent project and its sub projects; the audit trail records
+    /// its changes.
     /// </summary>
-    [PersistedEntity]
-    public class Project : Entity
+    [PersistedEntity, Auditable]
+    public class Project : Entity, IAuditable
     {
         [PersistedProperty(Length = 100), Required, Searchable, DefaultOutput, DefaultSortValue]
         public virtual string Name { get; set; }

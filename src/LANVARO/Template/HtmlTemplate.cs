@@ -43,9 +43,8 @@ namespace CALRIBEX.LANVARO.Template
 
 		private static string GetTemplateLocation(string templatePath)
 		{
-			// Joins with a backslash, so the path only resolves as expected where that is a
-			// directory separator.
-			return String.Format("{0}\\{1}", TemplateRootDirectory.FullName, templatePath);
+			// Template paths are written with backslashes; they become this system's separators.
+			return System.IO.Path.Combine(TemplateRootDirectory.FullName, templatePath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
 		}
 
 		public static bool Exists(string templatePath)
