@@ -24,6 +24,7 @@ namespace CALRIBEX.LANVARO.API
             {
                 this.ProcessRequest(context, api, authenticationToken);
                 EntityStore.Flush();
+                context.Response.Status = context.Response.Status ?? GetDefaultStatus(context);
                 this.ProcessRequestCompleted(context);
             }
             catch (APIMethodNotAllowedException methodNotAllowedEx)
@@ -164,6 +165,11 @@ namespace CALRIBEX.LANVARO.API
             if (ex is NotAuthorizedException)
             {
                 statusCode = StatusCode.NOT_AUTHORIZED;
+                message = ex.Message;
+            }
+            if (ex is QueryException)
+            {
+                statusCode = StatusCode.INVALID_REQUEST;
                 message = ex.Message;
             }
             if (ex is PathNotFoundException)

@@ -122,7 +122,7 @@ namespace CALRIBEX.LANVARO.API
                 var result = new SuccessResponse();
                 result.Jsonrpc = "2.0";
                 result.ID = requestId;
-                result.Result = callMethod.Invoke(this, callParameters.ToArray());
+                result.Result = callMethod.Invoke(this, BindingFlags.DoNotWrapExceptions, null, callParameters.ToArray(), null);
 
 
                 APIWriter.WriteObject(context.Response, result);

@@ -12,8 +12,9 @@ using Newtonsoft.Json.Converters;
 namespace CALRIBEX.LANVARO.API.Serializer
 {
     /// <summary>
-    /// Reads and writes the JSON of the APIs: camel-cased names, ISO dates, enums by name, types
-    /// by full name and colors as "#RRGGBB"; reference loops between entities are cut.
+    /// Reads and writes the JSON of the APIs: the members the model lets clients read, ISO dates,
+    /// enums by name, types by full name and colors as "#RRGGBB"; reference loops between entities
+    /// are cut.
     /// </summary>
     public class JsonSerializer
     {
