@@ -11,8 +11,8 @@ using CALRIBEX.LANVARO.Security.Principal;
 namespace Example
 {
     /// <summary>
-    /// A project with an owner, a parent project and its sub projects; the audit trail records
-    /// its changes.
+    /// A project with an owner, a parent project, its sub projects, tags and a logo; the audit
+    /// trail records its changes.
     /// </summary>
     [PersistedEntity, Auditable]
     public class Project : Entity, IAuditable
@@ -34,6 +34,9 @@ namespace Example
 
         [PersistedState]
         public virtual IList<string> Tags { get; set; }
+
+        [PersistedState]
+        public virtual EntityImage Logo { get; set; }
 
         public override string ToString()
         {

@@ -11,6 +11,7 @@ using CALRIBEX.LANVARO.Config;
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model.Attribute;
 using CALRIBEX.LANVARO.Module;
+using CALRIBEX.LANVARO.ProcessManagement;
 using CALRIBEX.LANVARO.Security;
 
 #endregion Using Directives
@@ -52,6 +53,11 @@ namespace CALRIBEX.LANVARO
         public LANVAROVariableConfiguration Variables { get; private set; }
 
         public ApplicationMappingConfiguration Mapping { get; private set; }
+
+        /// <summary>
+        /// Runs the scheduled processes that the mapping holds.
+        /// </summary>
+        public ProcessManager ProcessManager { get; private set; }
 
         /// <summary>
         /// The signed-in user of the current request or process run.
@@ -118,7 +124,8 @@ namespace CALRIBEX.LANVARO
         /// <summary>
         /// Creates the application for the root folder and makes it current: loads the
         /// configuration and variables, applies the core module, the configured modules and the
-        /// model assemblies, builds and validates the model, and runs the initializers.
+        /// model assemblies, builds and validates the model, runs the initializers and starts the
+        /// scheduled processes.
         /// </summary>
         public static Application Start(string applicationRootDirectory)
         {
@@ -167,6 +174,9 @@ namespace CALRIBEX.LANVARO
             {
                 ((IApplicationInitializer)Activator.CreateInstance(type)).Initialize();
             }
+
+            application.ProcessManager = new ProcessManager(application, mapping.Application.Processes);
+            application.ProcessManager.Start(TimeSpan.FromMinutes(1));
             return application;
         }
 

@@ -1,8 +1,7 @@
 // Stand-in for the product's storage adapter, a separate assembly that is not here. It keeps the
 // entities and pocos in memory, in one store per connection string shared by the whole process.
-// A unit of work writes its saves and deletes on Flush and drops them on Rollback; either way, the
-// objects it handed out get their stored values back unless it saved them. An eager adapter writes
-// at once.
+// A unit of work writes its saves and deletes on Flush and drops them on Rollback, which also puts
+// the stored values back into the objects it handed out or saved. An eager adapter writes at once.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -167,8 +166,6 @@ namespace InMemoryStorage
                         store.Values.Remove(instance);
                     }
                 }
-                // Changes to objects this unit of work did not save are not stored.
-                Restore(_handedOut.Where(i => !_saved.ContainsValue(i)));
                 Clear();
             }
         }

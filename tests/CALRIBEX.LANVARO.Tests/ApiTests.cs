@@ -24,9 +24,9 @@ namespace CALRIBEX.LANVARO.Tests
     {
         private readonly WebApplication _web;
 
-        public ApiServer()
+        public ApiServer(params string[] modules)
         {
-            var application = TestApplication.StartExample();
+            var application = TestApplication.StartExample(modules);
             using (var smtp = new SmtpServer())
             {
                 smtp.Use(application);

@@ -53,11 +53,10 @@ namespace CALRIBEX.LANVARO.Tests
 
     public class ModelTests
     {
-        private static Application StartExampleWith(string moduleType)
+        private static Application StartExampleWith(string module)
         {
             var root = TestApplication.CreateExampleRoot();
-            var file = System.IO.Path.Combine(root, "Config", "asf.config");
-            File.WriteAllText(file, File.ReadAllText(file).Replace("</modules>", "  <item name=\"test\" type=\"" + moduleType + ", CALRIBEX.LANVARO.Tests\" />\n    </modules>"));
+            TestApplication.AddModules(root, module);
             return Application.Start(root);
         }
 
@@ -146,7 +145,7 @@ namespace CALRIBEX.LANVARO.Tests
             Application.Start(TestApplication.CreateExampleRoot());
             MappingStore.Validate();
 
-            var exception = Assert.Throws<ModelValidationException>(() => StartExampleWith("CALRIBEX.LANVARO.Tests.FailingModule"));
+            var exception = Assert.Throws<ModelValidationException>(() => StartExampleWith("FailingModule"));
             Assert.Contains("always fails", exception.Message);
             Assert.Single(exception.Issues);
         }
@@ -164,7 +163,7 @@ namespace CALRIBEX.LANVARO.Tests
         [Fact]
         public void SortersOrderTheModel()
         {
-            StartExampleWith("CALRIBEX.LANVARO.Tests.SortingModule");
+            StartExampleWith("SortingModule");
             var model = Application.Current.Mapping.Model.GetModel(false).ToList();
             Assert.Equal(typeof(Project), model[0].ContentType);
             Assert.Equal(typeof(ApiKey), model[1].ContentType);

@@ -62,14 +62,26 @@ namespace CALRIBEX.LANVARO.Tests
         }
 
         /// <summary>
-        /// Starts the example with its store set up under a connection string of its own.
+        /// Starts the example, with the modules of the tests' given, and its store set up under a
+        /// connection string of its own.
         /// </summary>
-        public static Application StartExample()
+        public static Application StartExample(params string[] modules)
         {
-            var application = Application.Start(CreateExampleRoot());
+            var root = CreateExampleRoot();
+            AddModules(root, modules);
+            var application = Application.Start(root);
             application.Variables.ConnectionString = Guid.NewGuid().ToString();
             Adapter.AdapterFactory.Implement(application.Variables.ConnectionString);
             return application;
+        }
+
+        public static void AddModules(string root, params string[] modules)
+        {
+            var file = System.IO.Path.Combine(root, "Config", "asf.config");
+            foreach (var module in modules)
+            {
+                File.WriteAllText(file, File.ReadAllText(file).Replace("</modules>", "  <item name=\"" + module + "\" type=\"CALRIBEX.LANVARO.Tests." + module + ", CALRIBEX.LANVARO.Tests\" />\n    </modules>"));
+            }
         }
 
         public static Application Start(params string[] sections)

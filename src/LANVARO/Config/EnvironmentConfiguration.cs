@@ -8,7 +8,8 @@ using System.Xml.Serialization;
 namespace CALRIBEX.LANVARO.Config
 {
     /// <summary>
-    /// The application's local time zone, as an offset in hours from UTC, and its culture.
+    /// The application's local time zone, as an offset in hours from UTC, its culture and the
+    /// outside services it uses.
     /// </summary>
     public class EnvironmentConfiguration
     {
@@ -20,6 +21,12 @@ namespace CALRIBEX.LANVARO.Config
         /// </summary>
         [XmlAttribute("culture")]
         public string Culture { get; set; }
+
+        /// <summary>
+        /// The address of the IP geolocation service; the IP address is appended to it.
+        /// </summary>
+        [XmlAttribute("ipDataUrl")]
+        public string IPDataUrl { get; set; } = "https://api.ipdata.co/";
 
         public DateTime GetLocalDateTime()
         {

@@ -19,7 +19,7 @@ namespace CALRIBEX.LANVARO.Net
     {
         public static IPDataResponse GetIPInfo(string ipAddress)
         {
-            string url = $"https://api.ipdata.co/{ipAddress}";
+            string url = $"{Application.Current.Configuration.Environment.IPDataUrl}{ipAddress}";
             var client = new System.Net.WebClient();
             var result = client.DownloadString(url);
             var coordinates = JsonConvert.DeserializeObject<IPDataResponse>(result);
