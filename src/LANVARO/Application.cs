@@ -131,6 +131,9 @@ namespace CALRIBEX.LANVARO
         {
             var application = new Application(applicationRootDirectory);
             Current = application;
+            // Dynamic LINQ reads "parent" and "root" as keywords in any case; matching case keeps
+            // a model property named Parent readable, and "it" a keyword.
+            System.Linq.Dynamic.Core.ParsingConfig.Default.IsCaseSensitive = true;
             application.Configuration = Config.Configuration.Load<ApplicationConfiguration>();
             application.Variables = Config.Configuration.Load<LANVAROVariableConfiguration>();
 

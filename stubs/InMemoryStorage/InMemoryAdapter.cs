@@ -2,6 +2,8 @@
 // entities and pocos in memory, in one store per connection string shared by the whole process.
 // A unit of work writes its saves and deletes on Flush and drops them on Rollback, which also puts
 // the stored values back into the objects it handed out or saved. An eager adapter writes at once.
+// An inverse collection is no stored value: each object handed out gets in it the stored objects
+// whose related property points at it, as a database's foreign key gives them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +11,7 @@ using System.Linq;
 using System.Reflection;
 using CALRIBEX.LANVARO;
 using CALRIBEX.LANVARO.Adapter;
+using CALRIBEX.LANVARO.Mapping;
 
 namespace InMemoryStorage
 {
@@ -121,7 +124,26 @@ namespace InMemoryStorage
         private object HandOut(object instance)
         {
             _handedOut.Add(instance);
+            foreach (var collection in GetInverseCollections(instance.GetType()))
+            {
+                collection.ClearValues(instance);
+                var list = (IList)collection.GetValue(instance, true);
+                foreach (var item in GetObjects().Where(i => collection.ContentType.IsInstanceOfType(i) && PointsAt(collection.RelatedProperty.GetValue(i), instance)))
+                {
+                    list.Add(item);
+                }
+            }
             return instance;
+        }
+
+        private static IEnumerable<RelatedInverseLinkedList> GetInverseCollections(Type type)
+        {
+            return type.GetMapping().Relations.OfType<RelatedInverseLinkedList>();
+        }
+
+        private static bool PointsAt(object value, object instance)
+        {
+            return ReferenceEquals(value, instance) || (value is IEnumerable && ((IEnumerable)value).Cast<object>().Contains(instance));
         }
 
         /// <summary>
@@ -244,7 +266,8 @@ namespace InMemoryStorage
         private static IDictionary<string, object> GetValues(object instance)
         {
             var values = new Dictionary<string, object>();
-            foreach (var property in GetStateProperties(instance.GetType()))
+            var inverse = GetInverseCollections(instance.GetType()).Select(i => i.Name).ToList();
+            foreach (var property in GetStateProperties(instance.GetType()).Where(i => !inverse.Contains(i.Name)))
             {
                 values[property.Name] = Copy(property.GetValue(instance));
             }

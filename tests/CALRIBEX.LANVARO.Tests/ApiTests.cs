@@ -172,6 +172,21 @@ namespace CALRIBEX.LANVARO.Tests
             }
         }
 
+        [Fact]
+        public void SubProjectsOverRest()
+        {
+            using (var server = new ApiServer())
+            {
+                var token = server.SignIn();
+                var ids = new[] { "Apollo", "Gemini", "Mercury" }.Select(name => (string)server.Json(server.Send(HttpMethod.Post, "/api/projects/Example.Project", token, "{\"Name\":\"" + name + "\"}"))["ID"]).ToArray();
+                server.Send(HttpMethod.Patch, "/api/projects/" + ids[1], token, "{\"Parent\":\"" + ids[0] + "\"}");
+
+                Assert.Equal(new[] { "Gemini" }, server.Json(server.Send(HttpMethod.Get, "/api/projects/" + ids[0] + "/SubProjects", token)).Select(i => (string)i["Name"]));
+                Assert.Equal(new[] { "Gemini" }, server.Json(server.Send(HttpMethod.Get, "/api/projects/Example.Project?where=Parent.Name%3D%3D%22Apollo%22", token)).Select(i => (string)i["Name"]));
+                Assert.Equal(new[] { ids[1] }, server.Json(server.Send(HttpMethod.Get, "/api/projects/" + ids[0], token))["SubProjects"].Select(i => (string)i["ID"]));
+            }
+        }
+
         private static string[] Values(HttpResponseMessage response, ApiServer server)
         {
             var project = server.Json(response);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Model.Validator;
@@ -63,8 +64,13 @@ namespace CALRIBEX.LANVARO.Tests
         [Fact]
         public void StartAppliesTheModulesAndAssemblies()
         {
-            var application = Application.Start(TestApplication.CreateExampleRoot());
+            var root = TestApplication.CreateExampleRoot();
+            var file = System.IO.Path.Combine(root, "Config", "asf.config");
+            File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), @">\s+<", "><"));
+            var application = Application.Start(root);
             Assert.True(application.Mapping.Modules.IsRegistered<ExampleModule>());
+            Assert.True(application.Mapping.Modules.IsRegistered<Module.AuditTrailModule>());
+            Assert.Equal("admin@example.com", application.Configuration.Administrator.Email);
             Assert.True(application.Mapping.Modules.IsRegistered<Module.CoreModule>());
             Assert.Contains(typeof(Project).Assembly, application.Mapping.Assembly.ModelAssemblies);
             Assert.True(MappingStore.IsTypeLoaded<Project>());

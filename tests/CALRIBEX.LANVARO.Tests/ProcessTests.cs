@@ -166,7 +166,6 @@ namespace CALRIBEX.LANVARO.Tests
         [Fact]
         public void ImagesFromAnAddressAndTheirCleanup()
         {
-            TestApplication.StartExample();
             byte[] png;
             using (var bitmap = new Bitmap(4, 4))
             using (var stream = new MemoryStream())
@@ -174,14 +173,14 @@ namespace CALRIBEX.LANVARO.Tests
                 bitmap.Save(stream, ImageFormat.Png);
                 png = stream.ToArray();
             }
+            using (var api = new ApiServer())
             using (var server = new LocalHttpServer(png, "image/png"))
             {
-                var logo = (EntityImage)ValueConverter.FromStringValue(typeof(EntityImage), server.Address + "logo.png");
-                var other = (EntityImage)ValueConverter.FromValue(typeof(EntityImage), server.Address + "other.png");
+                var created = api.Json(api.Send(HttpMethod.Post, "/api/projects/Example.Project", api.SignIn(), "{\"Name\":\"Mercury\",\"Logo\":\"" + server.Address + "logo.png\"}"));
+                var logo = EntityStore.Load<Project>((Guid)created["ID"]).Logo;
                 Assert.Equal("logo.png", logo.Filename);
                 Assert.Equal(png, File.ReadAllBytes(logo.GetFileLocation()));
-                new Project { Name = "Apollo", Logo = logo }.Save();
-                EntityStore.Flush();
+                var other = (EntityImage)ValueConverter.FromValue(typeof(EntityImage), server.Address + "other.png");
 
                 EntityImage.Cleanup();
                 Assert.True(logo.Exists());

@@ -203,9 +203,9 @@ namespace CALRIBEX.LANVARO.Tests
         public void QueriesWithDynamicLinqQuickSearchAndMql()
         {
             TestApplication.StartExample();
-            Store("Apollo", null, "moon");
+            var apollo = Store("Apollo", null, "moon");
             Store("Gemini").Description = "two seats";
-            Store("Mercury");
+            Store("Mercury", apollo);
             EntityStore.Flush();
 
             Assert.Equal(new[] { "Gemini" }, EntityStore.Query(typeof(Project)).Where("Name == @0", "Gemini").Cast<Project>().Select(i => i.Name));
@@ -215,6 +215,7 @@ namespace CALRIBEX.LANVARO.Tests
             var pointer = typeof(Project).GetMapping().GetPointer();
             Assert.Equal(new[] { "Mercury" }, EntityStore.Query(typeof(Project)).Where(pointer, "Name equals Mercury").Cast<Project>().Select(i => i.Name));
             Assert.Equal(new[] { "Apollo" }, EntityStore.Query(typeof(Project)).Where(pointer, "Tags equals moon").Cast<Project>().Select(i => i.Name));
+            Assert.Equal(new[] { "Mercury" }, EntityStore.Query(typeof(Project)).Where(pointer, "Parent equals " + apollo.ID).Cast<Project>().Select(i => i.Name));
             Assert.Throws<QueryException>(() => EntityStore.Query(typeof(Project)).Where(pointer, "Name like Mercury"));
         }
 

@@ -33,8 +33,8 @@ namespace CALRIBEX.LANVARO.Config
                     Type = Type.GetType(reader.Value, true);                    
                 }
             }
-            reader.Read();
-            reader.Read();
+            reader.MoveToElement();
+            reader.Skip();
         }
 
         public void WriteXml(XmlWriter writer)

@@ -571,7 +571,7 @@ namespace CALRIBEX.LANVARO.Model
 
                         if (receivedInstance != null && receivedInstance.ContainsKey(relation.Name))
                         {
-                            if (relation.IsEntityType)
+                            if (relation.IsEntityType || receivedInstance[relation.Name] is string)
                             {
                                 object propertyValue = receivedInstance[relation.Name];
                                 propertyValue = ValueConverter.FromValue(relation.Type, propertyValue);
