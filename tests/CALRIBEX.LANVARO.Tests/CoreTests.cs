@@ -144,13 +144,18 @@ namespace CALRIBEX.LANVARO.Tests
         [Fact]
         public void HolidaysOfAKnownYear()
         {
-            Assert.Equal(new DateTime(2024, 3, 31), SpecialDay.EasterSunday(2024));
-            Assert.Equal(new DateTime(2024, 3, 29), SpecialDay.GoodFriday(2024));
-            Assert.Equal(new DateTime(2024, 5, 9), SpecialDay.AscensionDay(2024));
-            Assert.Equal(new DateTime(2024, 5, 20), SpecialDay.WhitMonday(2024));
-            Assert.Equal(new DateTime(2024, 3, 29), SpecificDateTime.GoodFriday(2024));
-            Assert.Equal(new DateTime(2024, 3, 30), SpecificDateTime.GoodFridayEnd(2024));
-            Assert.Equal(new DateTime(2025, 4, 20), SpecificDateTime.EasterSunday(2025));
+            // Easter, Good Friday, Ascension and Whit Monday; in 1981 the epact is 24, which moves Easter a week earlier.
+            foreach (var days in new[]
+            {
+                new[] { new DateTime(1981, 4, 19), new DateTime(1981, 4, 17), new DateTime(1981, 5, 28), new DateTime(1981, 6, 8) },
+                new[] { new DateTime(2026, 4, 5), new DateTime(2026, 4, 3), new DateTime(2026, 5, 14), new DateTime(2026, 5, 25) },
+            })
+            {
+                int year = days[0].Year;
+                Assert.Equal(days, new[] { SpecialDay.EasterSunday(year), SpecialDay.GoodFriday(year), SpecialDay.AscensionDay(year), SpecialDay.WhitMonday(year) });
+                Assert.Equal(days, new[] { SpecificDateTime.EasterSunday(year), SpecificDateTime.GoodFriday(year), SpecificDateTime.AscensionDay(year), SpecificDateTime.WhitMonday(year) });
+            }
+            Assert.Equal(new DateTime(2026, 4, 4), SpecificDateTime.GoodFridayEnd(2026));
             Assert.Equal(DateTimeKind.Utc, SpecificDateTime.FirstChristmasDay(2025).Kind);
         }
 

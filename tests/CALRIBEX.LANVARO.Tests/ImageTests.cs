@@ -26,15 +26,7 @@ namespace CALRIBEX.LANVARO.Tests
                     }
                 }
                 bitmap.Save(stream, format);
-                var data = stream.ToArray();
-                if (format == ImageFormat.Jpeg)
-                {
-                    // The JFIF header gets a density of 96 dots per inch, as camera images have.
-                    data[13] = 1;
-                    data[15] = 96;
-                    data[17] = 96;
-                }
-                return data;
+                return stream.ToArray();
             }
         }
 
@@ -52,21 +44,20 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.True(ImageResizer.IsImage(jpeg));
             Assert.False(ImageResizer.IsImage(new byte[] { 1, 2, 3 }));
 
-            using (var image = Read(ImageResizer.Resize(jpeg, 50, 50, ScaleMode.Crop)))
+            // Each mode into 60x40, through both switches: MaxHeight keeps the 2:1 ratio at height 40.
+            foreach (var (data, format) in new[] { (png, ImageFormat.Png), (jpeg, ImageFormat.Jpeg) })
             {
-                Assert.Equal(new Size(50, 50), image.Size);
-                Assert.Equal(ImageFormat.Jpeg, image.RawFormat);
+                foreach (var (mode, size) in new[] { (ScaleMode.Crop, new Size(60, 40)), (ScaleMode.MaxSize, new Size(60, 30)), (ScaleMode.FixedSize, new Size(60, 40)), (ScaleMode.MaxHeight, new Size(80, 40)) })
+                {
+                    using (var image = Read(ImageResizer.Resize(data, 60, 40, mode)))
+                    using (var framed = Read(ImageResizer.Resize(data, 60, 40, 0, 0, 200, 100, mode, Color.Black)))
+                    {
+                        Assert.Equal(size, image.Size);
+                        Assert.Equal(size, framed.Size);
+                        Assert.Equal(format, image.RawFormat);
+                    }
+                }
             }
-            using (var image = Read(ImageResizer.Resize(jpeg, 50, 50, ScaleMode.MaxSize)))
-            {
-                Assert.Equal(new Size(50, 25), image.Size);
-            }
-            using (var image = Read(ImageResizer.Resize(png, 50, 50, ScaleMode.FixedSize)))
-            {
-                Assert.Equal(new Size(50, 50), image.Size);
-                Assert.Equal(ImageFormat.Png, image.RawFormat);
-            }
-            Assert.Throws<Exception>(() => ImageResizer.Resize(jpeg, 50, 50, ScaleMode.MaxHeight));
 
             using (var image = Read(ImageResizer.Resize(png, 40, 40, 10, 10, 80, 80, ScaleMode.Crop)))
             {

@@ -63,6 +63,8 @@ namespace CALRIBEX.LANVARO.Model
                     return ScaleByMaxSize(data, width, height, fillColor);
                 case ScaleMode.FixedSize:
                     return ScaleByFixedSize(data, width, height, fillColor);
+                case ScaleMode.MaxHeight:
+                    return ScaleByFixedHeight(data, height, fillColor);
                 default:
                     throw new Exception("Unsupported scalemode.");
             }
@@ -125,6 +127,8 @@ namespace CALRIBEX.LANVARO.Model
                     return ScaleByMaxSize(data, width, height, fillColor);
                 case ScaleMode.FixedSize:
                     return ScaleByFixedSize(data, width, height, fillColor);
+                case ScaleMode.MaxHeight:
+                    return ScaleByFixedHeight(data, height, fillColor);
                 default:
                     throw new Exception("Unsupported scalemode.");
             }
@@ -803,7 +807,7 @@ namespace CALRIBEX.LANVARO.Model
         private static Image Scale(Image image, int width, int height, Color fillColor)
         {
             Bitmap retVal = new Bitmap(width, height, PixelFormat.Format32bppArgb);
-            retVal.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+            retVal.SetResolution(image.HorizontalResolution > 0 ? image.HorizontalResolution : 96, image.VerticalResolution > 0 ? image.VerticalResolution : 96);
 
             Graphics gfx = Graphics.FromImage(retVal);
 
@@ -866,7 +870,7 @@ namespace CALRIBEX.LANVARO.Model
             int imageHeight = (int)(originalHeight * scaleRatio);
 
             Bitmap retVal = new Bitmap(width, height, PixelFormat.Format32bppArgb);
-            retVal.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+            retVal.SetResolution(image.HorizontalResolution > 0 ? image.HorizontalResolution : 96, image.VerticalResolution > 0 ? image.VerticalResolution : 96);
 
             Graphics gfx = Graphics.FromImage(retVal);
             gfx.CompositingMode = CompositingMode.SourceCopy;

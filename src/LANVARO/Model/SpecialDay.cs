@@ -36,7 +36,7 @@ namespace CALRIBEX.LANVARO.Model
             // num6 is the epact-like moon age; the 24/25 adjustment handles the exceptions that
             // would otherwise give a date one week too late.
             int num6 = (num * 11 + 20 + num4 - num3) % 30;
-            if ((num6 == 24 || num6 == 25) && num > 11)
+            if (num6 == 24 || (num6 == 25 && num > 11))
             {
                 num6++;
             }

@@ -51,11 +51,11 @@ namespace CALRIBEX.LANVARO.Model
             int I = (C * 8 + 5) / 25 - 5;
             int J = year * 5 / 4 - H - 10;
             int Epakt = (G * 11 + 20 + I - H) % 30;
-            // Epacts 24 and 25 are shifted by one in later Golden Numbers, per the Gregorian epact
-            // rule.
+            // Epact 24 is always shifted by one and epact 25 in later Golden Numbers, per the
+            // Gregorian epact rule.
             if ((Epakt == 24) || (Epakt == 25))
             {
-                if (G > 11)
+                if (Epakt == 24 || G > 11)
                 {
                     Epakt++;
                 }
