@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Model.Attribute;
-using CALRIBEX.LANVARO.Resources;
 using CALRIBEX.LANVARO.Security.AuditLog;
 using CALRIBEX.LANVARO.Security.Principal;
 
 [assembly: ModelAssembly]
-[assembly: CALRIBEX.LANVARO.Config.Attribute.TitleResourceType(typeof(ModelTranslation))]
 
 namespace Example
 {

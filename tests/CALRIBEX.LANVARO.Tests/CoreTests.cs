@@ -108,10 +108,12 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.True(PasswordValidator.Current.CheckPassword("Welkom123", password.PasswordHash, password.Salt));
             Assert.False(PasswordValidator.Current.CheckPassword("welkom123", password.PasswordHash, password.Salt));
 
+            // The simple hash is the same in every process, so one stored before a restart checks.
             var simple = new SimplePasswordValidator();
-            var simpleHash = simple.HashPassword("Welkom123");
-            Assert.True(simple.CheckPassword("Welkom123", simpleHash.PasswordHash, simpleHash.Salt));
-            Assert.False(simple.CheckPassword("Other", simpleHash.PasswordHash, simpleHash.Salt));
+            const string storedBeforeARestart = "568719801EFC2CFD162F157C5EFB3829";
+            Assert.Equal(storedBeforeARestart, simple.HashPassword("Welkom123").PasswordHash);
+            Assert.True(simple.CheckPassword("Welkom123", storedBeforeARestart, null));
+            Assert.False(simple.CheckPassword("Other", storedBeforeARestart, null));
 
             var generator = (IPasswordGenerator)Activator.CreateInstance(application.Configuration.Security.PasswordGeneratorType);
             Assert.Equal("Welkom!@#", generator.GenerateNewPassword());
@@ -136,8 +138,6 @@ namespace CALRIBEX.LANVARO.Tests
             TestApplication.Start(TestApplication.Security.Replace("otpExpiryInMinutes=\"5\"", "otpExpiryInMinutes=\"0\""));
             var expired = OTPStore.Generate("phone", user);
             System.Threading.Thread.Sleep(20);
-            Assert.False(OTPStore.IsValid("phone", user, expired));
-            OTPStore.Clean();
             Assert.False(OTPStore.IsValid("phone", user, expired));
         }
 

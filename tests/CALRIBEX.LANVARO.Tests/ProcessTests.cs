@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using CALRIBEX.LANVARO.API;
@@ -12,6 +13,7 @@ using CALRIBEX.LANVARO.API.Rest;
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Net;
+using CALRIBEX.LANVARO.Security;
 using CALRIBEX.LANVARO.Security.AuditLog;
 using CALRIBEX.LANVARO.Statistics;
 using CALRIBEX.LANVARO.Workflow;
@@ -155,12 +157,17 @@ namespace CALRIBEX.LANVARO.Tests
             old.SaveEager();
             old.Details.LogDate = DateTime.UtcNow.AddDays(-40);
             old.SaveEager();
+            application.Configuration.Security.OTPExpiryInMinutes = 0;
+            OTPStore.Generate("phone", apollo.ID);
+            var codes = (List<OTPCode>)typeof(OTPStore).GetField("_otpCodes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.Contains(codes, i => i.UserID == apollo.ID);
 
             await application.ProcessManager.RunDueProcesses();
             Assert.Equal("Apollo (reviewed)", EntityStore.Load<Project>(apollo.ID).Name);
             Assert.Empty(EntityStore.Query<EntityEvent>());
             Assert.Empty(PocoStore.Query<EntityImage>());
             Assert.Empty(EntityStore.Query<GeneralAuditLogEntry>());
+            Assert.DoesNotContain(codes, i => i.UserID == apollo.ID);
         }
 
         [Fact]

@@ -2,13 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using CALRIBEX.LANVARO.API;
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;
+using CALRIBEX.LANVARO.Net.Mail;
 using CALRIBEX.LANVARO.Security;
+using CALRIBEX.LANVARO.Security.AccessPolicy;
 using CALRIBEX.LANVARO.Security.AuditLog;
 using CALRIBEX.LANVARO.Security.Claim.Builtin;
 using CALRIBEX.LANVARO.Security.KeyIssuer;
 using CALRIBEX.LANVARO.Security.Principal;
+using CALRIBEX.LANVARO.Template;
 using CALRIBEX.LANVARO.Workflow.Builtin;
 using Example;
 using Xunit;
@@ -121,45 +127,155 @@ namespace CALRIBEX.LANVARO.Tests
         }
 
         [Fact]
-        public void ApiKeysSignInWithTheirProfilesUntilRegenerated()
+        public void ApiKeysReadWhileEnabledFromTheirAddressesUntilRegenerated()
         {
-            TestApplication.StartExample();
-            var key = new ApiKey { Name = "robot", Profiles = new List<string> { "robots" }, Settings = new ApiKeySettings { Enabled = true } };
-            key.Save();
-            EntityStore.Flush();
-            Assert.False(string.IsNullOrEmpty(key.Key));
-            var profile = KeyIssuerStore.GetSigninInformation(new AuthenticationToken("apikey " + key.Key));
-            Assert.Equal(new[] { "robots" }, profile.GetProfiles());
+            using (var server = new ApiServer())
+            {
+                var key = new ApiKey { Name = "robot", Profiles = new List<string> { "fullaccess" }, Settings = new ApiKeySettings { Enabled = true } };
+                key.Save();
+                EntityStore.Flush();
+                Assert.Equal(new[] { "fullaccess" }, KeyIssuerStore.GetSigninInformation(new AuthenticationToken("apikey " + key.Key)).GetProfiles());
+                Assert.Equal(HttpStatusCode.OK, server.Send(HttpMethod.Get, "/api/projects/Example.Project", "apikey " + key.Key).StatusCode);
 
-            var old = key.Key;
-            key.Regenerate();
-            key.Save();
-            EntityStore.Flush();
-            Assert.NotEqual(old, key.Key);
-            Assert.Equal(key.ID, KeyIssuerStore.GetSigninInformation(new AuthenticationToken("apikey", key.Key)).ID);
-            Assert.Throws<InvalidTokenException>(() => KeyIssuerStore.GetSigninInformation(new AuthenticationToken("apikey", old)));
+                var old = key.Key;
+                key.Regenerate();
+                key.Settings.Enabled = false;
+                key.Save();
+                EntityStore.Flush();
+                Assert.NotEqual(old, key.Key);
+                Assert.Equal(HttpStatusCode.Unauthorized, server.Send(HttpMethod.Get, "/api/projects/Example.Project", "apikey " + old).StatusCode);
+                Assert.Equal(HttpStatusCode.Unauthorized, server.Send(HttpMethod.Get, "/api/projects/Example.Project", "apikey " + key.Key).StatusCode);
+
+                key.Settings.Enabled = true;
+                key.AllowedAddresses = new List<string> { "10.1.2.3" };
+                key.Save();
+                EntityStore.Flush();
+                Assert.Equal(HttpStatusCode.Unauthorized, server.Send(HttpMethod.Get, "/api/projects/Example.Project", "apikey " + key.Key).StatusCode);
+                key.AllowedAddresses.Add("127.0.0.1");
+                key.Save();
+                EntityStore.Flush();
+                Assert.Equal(HttpStatusCode.OK, server.Send(HttpMethod.Get, "/api/projects/Example.Project", "apikey " + key.Key).StatusCode);
+            }
         }
 
         [Fact]
-        public void TheAuditTrailRecordsChanges()
+        public void CodedProfilesAllowTheirApisAndFilterTheirEntities()
         {
-            TestApplication.StartExample();
-            var project = new Project { Name = "Apollo" };
-            project.Save();
-            EntityStore.Flush();
-            project.Name = "Artemis";
-            project.Save();
-            EntityStore.Flush();
+            using (var server = new ApiServer("ReadersModule"))
+            {
+                new Project { Name = "Apollo", Tags = new List<string> { "moon" } }.Save();
+                new Project { Name = "Artemis" }.Save();
+                new Project { Name = "Gemini" }.Save();
+                User.Create("reader", "Secret123", "reader@example.com", "readers");
+                EntityStore.Flush();
+                var token = (string)server.Call("SignIn", "reader", "Secret123")["Result"]["AccessToken"];
 
-            var entry = (MutationAuditLogEntry)AuditLogEntry.Get(project).Single();
-            Assert.Equal("UPDATE", entry.Details.Type.Name);
-            Assert.Equal(AccountType.System, entry.Account.AccountType);
-            var mutation = entry.Mutations.Single();
-            Assert.Equal(new[] { "Name", "Apollo", "Artemis" }, new[] { mutation.Path, mutation.OldValue, mutation.NewValue });
-            Assert.Equal(Model.EntityStatus.StatusSeverity.Low, entry.GetStatus().Severity);
-            project.Delete();
-            EntityStore.Flush();
-            Assert.Empty(EntityStore.Query<AuditLogEntry>());
+                Assert.Equal(new[] { "Apollo", "Artemis" }, server.Json(server.Send(HttpMethod.Get, "/api/projects/Example.Project?orderby=Name", token)).Select(i => (string)i["Name"]));
+                Assert.Equal(new[] { "Apollo" }, server.Json(server.Send(HttpMethod.Get, "/api/projects/Example.Project?filter=moon", token)).Select(i => (string)i["Name"]));
+                Assert.Equal(HttpStatusCode.Forbidden, server.Send(HttpMethod.Get, "/api/tags", token).StatusCode);
+            }
+        }
+
+        [Fact]
+        public void TheAuditTrailRecordsOneEntryAPatch()
+        {
+            using (var server = new ApiServer())
+            {
+                var project = new Project { Name = "Apollo" };
+                project.Save();
+                EntityStore.Flush();
+                server.Send(HttpMethod.Patch, "/api/projects/" + project.ID, server.SignIn(), "{\"Name\":\"Artemis\"}");
+
+                var entry = (MutationAuditLogEntry)AuditLogEntry.Get(project).Single();
+                Assert.Equal("UPDATE", entry.Details.Type.Name);
+                var mutation = entry.Mutations.Single();
+                Assert.Equal(new[] { "Name", "Apollo", "Artemis" }, new[] { mutation.Path, mutation.OldValue, mutation.NewValue });
+                Assert.Equal(Model.EntityStatus.StatusSeverity.Low, entry.GetStatus().Severity);
+                EntityStore.Load<Project>(project.ID).Delete();
+                EntityStore.Flush();
+                Assert.Empty(EntityStore.Query<AuditLogEntry>());
+            }
+        }
+
+        [Fact]
+        public void TimelineEntriesWithTheirAuthor()
+        {
+            using (var server = new ApiServer("TimelineModule"))
+            {
+                var project = new TimelineProject { Name = "Apollo" };
+                project.Save();
+                project.AddToTimeline("Launched");
+                EntityStore.Flush();
+                server.Send(HttpMethod.Post, "/api/timeline", server.SignIn(), "{\"jsonrpc\":\"2.0\",\"id\":\"1\",\"method\":\"Comment\",\"params\":[\"" + project.ID + "\",\"Well done\"]}");
+
+                Assert.True(MappingStore.IsTypeLoaded<TimelineEntry>());
+                var entries = PocoStore.Query<TimelineEntry>().Where(i => i.EntityID == project.ID).OrderBy(i => i.IsUserGeneratedContent).ToList();
+                Assert.Equal(new[] { "Launched", null }, entries.Select(i => i.Title));
+                Assert.Equal(new[] { null, "Well done" }, entries.Select(i => i.Comment));
+                Assert.Equal(new[] { null, "admin" }, entries.Select(i => i.User == null ? null : i.User.UserName));
+            }
+        }
+
+        [Fact]
+        public void TemplatesFillInTheInstanceAndReachTheMailServer()
+        {
+            var application = TestApplication.StartExample();
+            var folder = System.IO.Path.Combine(application.ApplicationRootDirectory, "Templates", "Mail", "Project");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(System.IO.Path.Combine(folder, "Launch.html"), "<html><head><title>{{Name}} launches {{When}}</title><from>mission@example.com</from></head><body><p>Part of {{Parent.Name}}{{Unknown}}.</p></body></html>");
+            var project = new Project { Name = "Apollo", Parent = new Project { Name = "Saturn" } };
+            using (var smtp = new SmtpServer())
+            {
+                smtp.Use(application);
+                MailService.SendTemplate(@"Mail\Project\Launch.html", "crew@example.com", project, new TemplateTag("When", "tomorrow"));
+                var mail = smtp.Messages.Single();
+                Assert.Contains("To: crew@example.com", mail);
+                Assert.Contains("From: mission@example.com", mail);
+                Assert.Contains("Subject: Apollo launches tomorrow", mail);
+                Assert.Contains("<p>Part of Saturn.</p>", mail);
+            }
+        }
+    }
+
+    public class TimelineProject : Project, ITimelineContainer
+    {
+    }
+
+    public class TimelineApi : RpcApi
+    {
+        public void Comment(Guid project, string text)
+        {
+            EntityStore.Load<TimelineProject>(project).AddCommentToTimeline(text);
+        }
+    }
+
+    public class TimelineModule : Module.Module
+    {
+        public override void Apply(ApplicationMappingConfiguration mapping)
+        {
+            mapping.API.RegisterApiByPath<TimelineApi>("api/timeline", false);
+        }
+    }
+
+    /// <summary>
+    /// A profile of the tests' written in code: it reads the projects whose name starts with A,
+    /// with the moon projects as a sub selection, through the projects API alone.
+    /// </summary>
+    public class ReadersProfile : CodedAccessProfile
+    {
+        protected override void Configure()
+        {
+            AllowApi<ProjectApi>();
+            Set<Project>().AllowAllRead().RegisterFilter(i => i.Name.StartsWith("A"));
+            RegisterSubSelection<Project>("moon", i => i.Tags.Contains("moon"));
+        }
+    }
+
+    public class ReadersModule : Module.Module
+    {
+        public override void Apply(ApplicationMappingConfiguration mapping)
+        {
+            mapping.Security.RegisterAccessPolicy<ReadersProfile>("readers", "Readers");
         }
     }
 }

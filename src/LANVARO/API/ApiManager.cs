@@ -98,6 +98,10 @@ namespace CALRIBEX.LANVARO.API
 
         private void ProcessRequest(IAPIContext context, IApi api, AuthenticationToken authenticationToken)
         {
+            if (authenticationToken != null && !Security.KeyIssuer.KeyIssuerStore.HasAccess(context, authenticationToken))
+            {
+                throw new NotAuthenticatedException();
+            }
             UserContext.SetContext(authenticationToken);
             this.Validate(context, api);
             api.Execute(context);

@@ -28,6 +28,11 @@ namespace CALRIBEX.LANVARO.Model
         private class Session
         {
             public List<IEntity> Saved = new List<IEntity>();
+
+            /// <summary>
+            /// The persistent values of the entities as this unit of work last saved them.
+            /// </summary>
+            public Dictionary<IEntity, IDictionary<string, object>> Values = new Dictionary<IEntity, IDictionary<string, object>>(ReferenceEqualityComparer.Instance);
         }
 
         private static Session Current
@@ -268,16 +273,22 @@ namespace CALRIBEX.LANVARO.Model
         private static UpdateChangeContext GetChanges(IEntity entity, IAdapter adapter)
         {
             var context = new UpdateChangeContext { Changes = new List<UpdateChangeContext.Operation>() };
-            var stored = adapter.GetStoredValues(entity);
+            IDictionary<string, object> stored;
+            if (!Current.Values.TryGetValue(entity, out stored))
+            {
+                stored = adapter.GetStoredValues(entity);
+            }
             if (stored == null)
             {
                 return context;
             }
             var mapping = entity.GetType().GetMapping();
+            var saved = new Dictionary<string, object>();
             foreach (var item in mapping.AllItems().Where(i => i.IsPersistent && stored.ContainsKey(i.Name)))
             {
                 var oldValue = stored[item.Name];
                 var newValue = item.GetValue(entity);
+                saved[item.Name] = Copy(newValue);
                 if (!AreEqual(oldValue, newValue))
                 {
                     context.Changes.Add(new UpdateChangeContext.Operation
@@ -290,7 +301,13 @@ namespace CALRIBEX.LANVARO.Model
                     });
                 }
             }
+            Current.Values[entity] = saved;
             return context;
+        }
+
+        private static object Copy(object value)
+        {
+            return value is IEnumerable && !(value is string) ? ((IEnumerable)value).Cast<object>().ToList() : value;
         }
 
         private static bool AreEqual(object x, object y)

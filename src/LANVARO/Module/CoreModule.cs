@@ -9,8 +9,8 @@ using CALRIBEX.LANVARO.Workflow.Builtin;
 namespace CALRIBEX.LANVARO.Module
 {
     /// <summary>
-    /// Registers the built-in jobs, key issuers, claims, access policy, entity types and sorter
-    /// every application gets.
+    /// Registers the built-in jobs, key issuers, claims, access policy, entity types, title
+    /// translation and sorter every application gets.
     /// </summary>
     public class CoreModule : Module
     {
@@ -20,6 +20,8 @@ namespace CALRIBEX.LANVARO.Module
             mapping.Application.RegisterIntervalProcess<EventSignaller>(60);
             // MediaStoreCleanup runs daily at 03:00 in the configured local time zone.
             mapping.Application.RegisterDailyProcess<MediaStoreCleanup>(3, 0);
+            // OTPCleaner removes the expired one-time passwords once a day, at the same time.
+            mapping.Application.RegisterDailyProcess<OTPCleaner>(3, 0);
             mapping.Security.RegisterKeyIssuer<UserKeyIssuer>("user");
             mapping.Security.RegisterKeyIssuer<ApiKeyIssuer>("apikey");
             mapping.Security.RegisterClaim<FullAccessUser>();
@@ -29,8 +31,11 @@ namespace CALRIBEX.LANVARO.Module
                 "Volledige toegang");
 
             mapping.Model.RegisterType<EntityEvent>();
+            mapping.Model.RegisterPoco<TimelineEntry>();
             mapping.Model.RegisterType<User>();
             mapping.Model.RegisterType<ApiKey>();
+
+            mapping.Model.RegisterTitleTranslation<Resources.ModelTranslation>();
             
             // Sorter namespace classes
             mapping.Model.RegisterSorter<ASFModelSorter>();

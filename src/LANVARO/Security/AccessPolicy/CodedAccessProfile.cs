@@ -10,8 +10,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
 {
     /// <summary>
     /// Base for access profiles written in code: subclasses register rules in Configure, which runs
-    /// once, lazily, on the first GetPolicy call; the other lookups read the collections as they
-    /// stand.
+    /// once, lazily, on the first lookup of any kind.
     /// </summary>
     public abstract class CodedAccessProfile : IUserPolicy
     {
@@ -212,6 +211,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
         #region Output API
         IEnumerable<SubSelection> IUserPolicy.GetSubSelections(Class pointer)
         {
+           EnsureConfigured();
            // Returns subsets registered on the type and on every base type it inherits from, all
            // together and unordered; empty when none match.
            return _subSelections.Where(i => pointer.ContentType.Inherits(i.Key)).Select(i => i.Value).SelectMany(i => i);
@@ -222,6 +222,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
         /// </summary>
         bool IUserPolicy.IsDeniedFeature(string name) 
         {
+            EnsureConfigured();
             if (!string.IsNullOrEmpty(name))
             {
                 name = name.ToLower();
@@ -232,6 +233,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
 
         bool IUserPolicy.IsAllowedFeature(string name) 
         {
+            EnsureConfigured();
             if (!string.IsNullOrEmpty(name))
             {
                 name = name.ToLower();
@@ -242,11 +244,13 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
 
         bool IUserPolicy.IsDeniedAPI(Type type) 
         {
+            EnsureConfigured();
             return type != null && _deniedApis.Contains(type);
         }
         
         bool IUserPolicy.IsAllowedAPI(Type type) 
         {
+            EnsureConfigured();
             return type != null && _allowedApis.Contains(type);
         }
 
