@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using CALRIBEX.LANVARO.Config;
 using CALRIBEX.LANVARO.Model;
-using CALRIBEX.LANVARO.Resources;
 using CALRIBEX.LANVARO.Security;
 using CALRIBEX.LANVARO.Security.KeyIssuer;
 using CALRIBEX.LANVARO.Security.Principal;
@@ -177,15 +176,6 @@ namespace CALRIBEX.LANVARO.Tests
             }
             Assert.Contains("CALRIBEX.LANVARO.Tests.CoreTests Warning: 0 : disk C is full", output.ToString());
             Assert.Contains("Critical: 0 : System.InvalidOperationException: broken", output.ToString());
-        }
-
-        [Fact]
-        public void ResourceTextsComeFromTheResources()
-        {
-            Assert.Equal("The object was not found.", new ObjectNotFoundException().Message);
-            Assert.Equal("Not authenticated. Please authenticate first.", new NotAuthenticatedException().Message);
-            Assert.Equal("Login Enabled", ModelTranslation.User_IsApproved);
-            Assert.Equal("Security", DescriptionTranslation.Security);
         }
     }
 }

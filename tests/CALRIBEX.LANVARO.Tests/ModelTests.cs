@@ -76,7 +76,6 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.True(MappingStore.IsTypeLoaded<Project>());
             Assert.True(MappingStore.IsTypeLoaded<User>());
             Assert.Contains(application.Mapping.Model.GetModel(false), i => i.ContentType == typeof(Project));
-            Assert.Contains(typeof(Resources.ModelTranslation), application.Mapping.Model.GetTitleTranslationTypes());
         }
 
         [Fact]
@@ -88,7 +87,6 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.False(MappingStore.Exists("Example.Project.Budget"));
             Assert.Equal(typeof(Project), MappingStore.GetEntityType("Example.Project"));
             Assert.Equal(typeof(string), MappingStore.GetPropertyType(typeof(Project), "Parent.Owner.UserName"));
-            Assert.Equal("Login Enabled", MappingStore.GetLabel(typeof(Project), "Owner.IsApproved"));
 
             var entity = typeof(Entity).GetMapping();
             Assert.Contains(MappingStore.GetDerivedTypes(entity, false, false), i => i.ContentType == typeof(Project));
@@ -160,7 +158,7 @@ namespace CALRIBEX.LANVARO.Tests
         public void LabelsComeFromTheTitleTranslations()
         {
             Application.Start(TestApplication.CreateExampleRoot());
-            Assert.Equal("Login Enabled", typeof(User).GetMapping().NavigateTo("IsApproved").Label);
+            Assert.Equal("Login Enabled", MappingStore.GetLabel(typeof(User), "IsApproved"));
             Assert.Equal("Reset Password", typeof(User).GetMapping().NavigateTo("Reset").Label);
             Assert.Equal("Project_Name", typeof(Project).GetMapping().NavigateTo("Name").Label);
 

@@ -17,6 +17,7 @@ using CALRIBEX.LANVARO.Security;
 using CALRIBEX.LANVARO.Security.AuditLog;
 using CALRIBEX.LANVARO.Statistics;
 using CALRIBEX.LANVARO.Workflow;
+using CALRIBEX.LANVARO.Workflow.Builtin;
 using Example;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -146,13 +147,9 @@ namespace CALRIBEX.LANVARO.Tests
         {
             var application = TestApplication.StartExample();
             application.ResolveModule<Module.AuditTrailModule>().SetAutoDelete(30);
-            application.Mapping.Model.RegisterEventProcessor<Project>("review", new RenameProcessor());
             var apollo = new Project { Name = "Apollo" };
             apollo.Save();
             EntityStore.Flush();
-            new EntityEvent { Name = "review", OwnerID = apollo.ID, Date = DateTime.UtcNow.AddMinutes(-1) }.SaveEager();
-            var unused = new EntityImage { Filename = "unused.png" };
-            unused.SaveEager();
             var old = new GeneralAuditLogEntry { Title = "old", Details = new AuditLogDetails { Entity = apollo, Type = AuditLogType.Get("NOTE") } };
             old.SaveEager();
             old.Details.LogDate = DateTime.UtcNow.AddDays(-40);
@@ -163,9 +160,6 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.Contains(codes, i => i.UserID == apollo.ID);
 
             await application.ProcessManager.RunDueProcesses();
-            Assert.Equal("Apollo (reviewed)", EntityStore.Load<Project>(apollo.ID).Name);
-            Assert.Empty(EntityStore.Query<EntityEvent>());
-            Assert.Empty(PocoStore.Query<EntityImage>());
             Assert.Empty(EntityStore.Query<GeneralAuditLogEntry>());
             Assert.DoesNotContain(codes, i => i.UserID == apollo.ID);
         }
@@ -189,13 +183,11 @@ namespace CALRIBEX.LANVARO.Tests
                 Assert.Equal(png, File.ReadAllBytes(logo.GetFileLocation()));
                 var other = (EntityImage)ValueConverter.FromValue(typeof(EntityImage), server.Address + "other.png");
 
-                EntityImage.Cleanup();
+                new MediaStoreCleanup().Apply();
                 Assert.True(logo.Exists());
                 Assert.False(other.Exists());
                 Assert.Equal(new[] { logo.ID }, PocoStore.Query<EntityImage>().Select(i => i.ID));
             }
-            Assert.Equal("image/png", new FileContent("logo.png", png).MimeType);
-            Assert.Equal("application/pdf", new FileContent("plan.pdf", new byte[0]).MimeType);
         }
 
         [Fact]

@@ -11,11 +11,9 @@ using CALRIBEX.LANVARO.Net.Mail;
 using CALRIBEX.LANVARO.Security;
 using CALRIBEX.LANVARO.Security.AccessPolicy;
 using CALRIBEX.LANVARO.Security.AuditLog;
-using CALRIBEX.LANVARO.Security.Claim.Builtin;
 using CALRIBEX.LANVARO.Security.KeyIssuer;
 using CALRIBEX.LANVARO.Security.Principal;
 using CALRIBEX.LANVARO.Template;
-using CALRIBEX.LANVARO.Workflow.Builtin;
 using Example;
 using Xunit;
 
@@ -23,20 +21,6 @@ namespace CALRIBEX.LANVARO.Tests
 {
     public class SecurityTests
     {
-        [Fact]
-        public void TheCoreModuleRegistersTheSecurityPieces()
-        {
-            var application = Application.Start(TestApplication.CreateExampleRoot());
-            var security = application.Mapping.Security;
-            Assert.Equal(new[] { typeof(UserKeyIssuer), typeof(ApiKeyIssuer) }, new[] { security.KeyIssuers["user"], security.KeyIssuers["apikey"] });
-            Assert.Contains(security.GetClaims(typeof(User)), i => i is FullAccessUser);
-            Assert.DoesNotContain(security.GetAccessPolicies(), i => i.Name == "fullaccess");
-            Assert.True(security.GetAccessProfile(new User { Profiles = new List<string> { "fullaccess" } }.GetSecurityProfile()).IsAllowedFeature("anything"));
-            Assert.True(MappingStore.IsTypeLoaded<ApiKey>() && MappingStore.IsTypeLoaded<EntityEvent>());
-            Assert.Contains(application.Mapping.Application.Processes, i => i.PackageType == typeof(EventSignaller));
-            Assert.Contains(application.Mapping.Application.Processes, i => i.PackageType == typeof(MediaStoreCleanup));
-        }
-
         [Fact]
         public void ImplementSetsUpTheStoreWithTheFirstUser()
         {

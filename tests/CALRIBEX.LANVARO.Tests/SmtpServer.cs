@@ -24,7 +24,7 @@ namespace CALRIBEX.LANVARO.Tests
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            _process = Process.Start(new ProcessStartInfo("/usr/bin/aiosmtpd", $"-n -l 127.0.0.1:{Port} -c aiosmtpd.handlers.Mailbox {_folder}") { UseShellExecute = false });
+            _process = Process.Start(new ProcessStartInfo("aiosmtpd", $"-n -l 127.0.0.1:{Port} -c aiosmtpd.handlers.Mailbox {_folder}") { UseShellExecute = false });
             for (int i = 0; i < 100; i++)
             {
                 try

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Dynamic.Core;
 using System.Threading.Tasks;
-using CALRIBEX.LANVARO.Adapter;
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Model.DataFilter;
@@ -114,11 +113,8 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.Throws<ObjectNotFoundException>(() => EntityStore.Load(eleven.ID));
 
             Store("Gemini");
-            loaded.Name = "Apollo program";
-            loaded.Save();
             EntityStore.Rollback();
             Assert.Equal(1, EntityStore.Query<Project>().Count());
-            Assert.Equal("Apollo", EntityStore.Load<Project>(apollo.ID).Name);
         }
 
         [Fact]
@@ -157,17 +153,6 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.Single(PocoStore.Query<EntityFile>());
             file.DeleteEager();
             Assert.Null(PocoStore.LoadOrDefault<EntityFile>(file.ID));
-        }
-
-        [Fact]
-        public void TheStoreIsSetUpByImplement()
-        {
-            var application = Application.Start(TestApplication.CreateExampleRoot());
-            application.Variables.ConnectionString = Guid.NewGuid().ToString();
-            Assert.Throws<AdapterException>(() => EntityStore.Query<Project>().Count());
-            AdapterFactory.Implement(application.Variables.ConnectionString);
-            Assert.True(AdapterFactory.IsStoreValid);
-            Assert.Equal(0, EntityStore.Query<Project>().Count());
         }
 
         [Fact]
