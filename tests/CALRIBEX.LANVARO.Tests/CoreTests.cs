@@ -106,11 +106,15 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.NotEqual("Welkom123", password.PasswordHash);
             Assert.True(PasswordValidator.Current.CheckPassword("Welkom123", password.PasswordHash, password.Salt));
             Assert.False(PasswordValidator.Current.CheckPassword("welkom123", password.PasswordHash, password.Salt));
+            // A hash of one SHA1 round, stored with a salt of 8 bytes, still checks.
+            Assert.True(PasswordValidator.Current.CheckPassword("Welkom123", "VlX4N/cxaWESDaPgZaYEHd/Y/0c=", "AQIDBAUGBwg="));
 
-            // The simple hash is the same in every process, so one stored before a restart checks.
+            // The simple hash is salted now; one stored unsalted before a restart still checks.
             var simple = new SimplePasswordValidator();
             const string storedBeforeARestart = "568719801EFC2CFD162F157C5EFB3829";
-            Assert.Equal(storedBeforeARestart, simple.HashPassword("Welkom123").PasswordHash);
+            var salted = simple.HashPassword("Welkom123");
+            Assert.NotEqual(salted.PasswordHash, simple.HashPassword("Welkom123").PasswordHash);
+            Assert.True(simple.CheckPassword("Welkom123", salted.PasswordHash, salted.Salt));
             Assert.True(simple.CheckPassword("Welkom123", storedBeforeARestart, null));
             Assert.False(simple.CheckPassword("Other", storedBeforeARestart, null));
 

@@ -44,6 +44,12 @@ namespace CALRIBEX.LANVARO.Tests
                 Assert.Contains("To: editor@example.com", mail);
                 Assert.Contains("Your account for the example, editor", mail);
                 Assert.Contains("Password: Welkom!@#", mail);
+
+                // A chosen password is kept and mailed, not replaced by a generated one.
+                var chosen = User.Create("writer", "Chosen123", "writer@example.com", "editors", true);
+                Assert.Same(chosen, User.GetByUsernameAndPassword("writer", "Chosen123"));
+                Assert.False(chosen.IsExpired());
+                Assert.Contains("Password: Chosen123", smtp.Messages.Last());
             }
 
             foreach (var name in new[] { "", "editor", "Default" })
@@ -82,7 +88,7 @@ namespace CALRIBEX.LANVARO.Tests
             var profile = KeyIssuerStore.GetSigninInformation(new AuthenticationToken(token.AccessToken));
             Assert.Equal(user.ID, profile.ID);
             Assert.Equal("pilot", profile.Name);
-            Assert.Equal(user.ID, KeyIssuerStore.GetSigninInformation(new AuthenticationToken(token.RefreshToken)).ID);
+            Assert.Throws<InvalidTokenException>(() => KeyIssuerStore.GetSigninInformation(new AuthenticationToken(token.RefreshToken)));
 
             System.Threading.Thread.Sleep(1100);
             user.ChangePassword("Other1234");

@@ -15,16 +15,20 @@ namespace CALRIBEX.ASF.Config
         /// </summary>
         private static Byte[] GenerateEncryptionKey()
         {
-            RijndaelManaged rdel = new RijndaelManaged();
-            rdel.GenerateKey();
-            return rdel.Key;
+            using (RijndaelManaged rdel = new RijndaelManaged())
+            {
+                rdel.GenerateKey();
+                return rdel.Key;
+            }
         }
 
         private static Byte[] GenerateEncryptionVector()
         {
-            RijndaelManaged rdel = new RijndaelManaged();
-            rdel.GenerateIV();
-            return rdel.IV;
+            using (RijndaelManaged rdel = new RijndaelManaged())
+            {
+                rdel.GenerateIV();
+                return rdel.IV;
+            }
         }
 
         public void Initialize()

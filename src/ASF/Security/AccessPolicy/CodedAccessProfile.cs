@@ -131,6 +131,7 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
         /// </summary>
         IEnumerable<SubSelection> IUserPolicy.GetSubSelections(Class pointer)
         {
+            EnsureConfigured();
             return _subSelections.Where(i => pointer.ContentType.Inherits(i.Key)).Select(i => i.Value).SelectMany(i => i);
         }
     }

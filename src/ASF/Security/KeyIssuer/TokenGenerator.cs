@@ -100,8 +100,16 @@ namespace CALRIBEX.ASF.Security.KeyIssuer
 
 
 
-            var headerJson = DecryptString(headerHash);
-            var dataJson = DecryptString(contentHash);
+            string headerJson, dataJson;
+            try
+            {
+                headerJson = DecryptString(headerHash);
+                dataJson = DecryptString(contentHash);
+            }
+            catch (Exception)
+            {
+                throw new InvalidTokenException();
+            }
 
             TokenHeaderData header;
             try
@@ -170,7 +178,7 @@ namespace CALRIBEX.ASF.Security.KeyIssuer
                     using (CryptoStream csDecrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Read))
                     {
                         byte[] data = new byte[msEncrypt.Length];
-                        csDecrypt.Read(data, 0, data.Length);
+                        csDecrypt.ReadAtLeast(data, data.Length, false);
 
                         return data;
                     }

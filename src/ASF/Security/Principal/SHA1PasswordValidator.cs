@@ -8,17 +8,24 @@ namespace CALRIBEX.ASF.Security.Principal
     {
         #region Methods
 
+        /// <summary>
+        /// A salt of 8 bytes marks a hash of one SHA1 round, stored before the hashes were derived
+        /// with PBKDF2 over SHA1; longer salts take the derivation.
+        /// </summary>
         private string EncodePassword(string pass, string salt)
         {
             byte[] bytesToEncode = Encoding.Unicode.GetBytes(pass);
             byte[] saltValueBytes = Convert.FromBase64String(salt);
+            if (saltValueBytes.Length > 8)
+                return Convert.ToBase64String(Rfc2898DeriveBytes.Pbkdf2(bytesToEncode, saltValueBytes, 100000, HashAlgorithmName.SHA1, 20));
 
             byte[] dst = new byte[saltValueBytes.Length + bytesToEncode.Length];
             System.Buffer.BlockCopy(saltValueBytes, 0, dst, 0, saltValueBytes.Length);
             System.Buffer.BlockCopy(bytesToEncode, 0, dst, saltValueBytes.Length, bytesToEncode.Length);
-            HashAlgorithm sha = HashAlgorithm.Create("SHA1");
-
-            return Convert.ToBase64String(sha.ComputeHash(dst));
+            using (HashAlgorithm sha = HashAlgorithm.Create("SHA1"))
+            {
+                return Convert.ToBase64String(sha.ComputeHash(dst));
+            }
         }
 
         public override bool CheckPassword(string plaintext, string hashed, string salt)
@@ -37,7 +44,7 @@ namespace CALRIBEX.ASF.Security.Principal
 
         public override Password HashPassword(string plainText)
         {
-            var salt = GenerateSalt(8);
+            var salt = GenerateSalt(16);
 
             var hashed = EncodePassword(plainText, salt);
 

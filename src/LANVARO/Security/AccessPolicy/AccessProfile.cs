@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using CALRIBEX.LANVARO.API;
@@ -13,14 +14,14 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
     {
         private IEnumerable<IUserPolicy> _profiles;
         private object _profileLock = new object();
-        private Dictionary<string, Dictionary<ApplicationAction, bool>> _actionCache =
-            new Dictionary<string, Dictionary<ApplicationAction, bool>>();
+        private ConcurrentDictionary<string, ConcurrentDictionary<ApplicationAction, bool>> _actionCache =
+            new ConcurrentDictionary<string, ConcurrentDictionary<ApplicationAction, bool>>();
 
-        private Dictionary<string, Dictionary<string, bool>> _nameCache =
-            new Dictionary<string, Dictionary<string, bool>>();
+        private ConcurrentDictionary<string, ConcurrentDictionary<string, bool>> _nameCache =
+            new ConcurrentDictionary<string, ConcurrentDictionary<string, bool>>();
 
-        private Dictionary<string, IEnumerable<IAccessPolicy>> _policyCache =
-            new Dictionary<string, IEnumerable<IAccessPolicy>>();
+        private ConcurrentDictionary<string, IEnumerable<IAccessPolicy>> _policyCache =
+            new ConcurrentDictionary<string, IEnumerable<IAccessPolicy>>();
 
         public AccessProfile()
         {
@@ -46,7 +47,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
                 if (_policyCache.ContainsKey(path)) return _policyCache[path];
 
                 var policies = CalculatePolicies(pointer);
-                _policyCache.Add(path, policies);
+                _policyCache[path] = policies;
                 return policies;
             }
         }
@@ -103,20 +104,17 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
                 .Select(i => i).SelectMany(i => i);
         }
         
-        private Dictionary<ApplicationAction, bool> GetActionCache(ContentPointer pointer)
+        private ConcurrentDictionary<ApplicationAction, bool> GetActionCache(ContentPointer pointer)
         {
             if (!Application.Current.Configuration.Security.EnableProfileCache)
             {
                 return null;
             }
             var path = pointer.ToString().ToLower();
-            if (_actionCache.ContainsKey(path)) return _actionCache[path];
-            var cache=new Dictionary<ApplicationAction, bool>();
-            _actionCache.Add(path, cache);
-            return cache;
+            return _actionCache.GetOrAdd(path, i => new ConcurrentDictionary<ApplicationAction, bool>());
         }
 
-        private Dictionary<string, bool> GetNameCache(ContentPointer pointer)
+        private ConcurrentDictionary<string, bool> GetNameCache(ContentPointer pointer)
         {
             if (!Application.Current.Configuration.Security.EnableProfileCache)
             {
@@ -124,10 +122,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
             }
 
             var path = pointer.ToString().ToLower();
-            if (_nameCache.ContainsKey(path)) return _nameCache[path];
-            var cache=new Dictionary<string, bool>();
-            _nameCache.Add(path, cache);
-            return cache;
+            return _nameCache.GetOrAdd(path, i => new ConcurrentDictionary<string, bool>());
         }
 
         public bool IsAllowedFeature(string name)
@@ -159,7 +154,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
             var allowed = CalculateIsAllowed(pointer, name);
             if (cache != null)
             {
-                cache.Add(name, allowed);
+                cache[name] = allowed;
             }
             return allowed;
         }
@@ -174,7 +169,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
             var allowed = CalculateIsAllowed(pointer, action);
             if (cache != null)
             {
-                cache.Add(action, allowed);
+                cache[action] = allowed;
             }
             return allowed;
         }

@@ -2,6 +2,7 @@ using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Model.DataFilter;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -23,7 +24,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
         private List<Type> _deniedApis = new List<Type>();
         private List<Type> _allowedApis = new List<Type>();
         private object _configureLock = new object();
-        private Dictionary<Type, IAccessPolicy> _policies = new Dictionary<Type, IAccessPolicy>();
+        private IDictionary<Type, IAccessPolicy> _policies = new ConcurrentDictionary<Type, IAccessPolicy>();
         private Dictionary<Type, List<SubSelection>> _subSelections = new Dictionary<Type, List<SubSelection>>();
 
         protected abstract void Configure();
@@ -49,8 +50,8 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
             {
                 var derivedResult = _policies[derivedTarget];
                 // Caches the inherited policy under the target type so the next call hits the
-                // exact match; this writes to the dictionary outside the configure lock.
-                _policies.Add(targetType, derivedResult);
+                // exact match; the dictionary is concurrent, as this writes outside the configure lock.
+                _policies[targetType] = derivedResult;
                 return derivedResult;
             }
             return _defaultPolicy;

@@ -14,11 +14,15 @@ public class AuditLogType: Entity {
   var entity = EntityStore.Query<AuditLogType> ().Where (i => i.Name == name).SingleOrDefault ();
   if (entity == null) {
    lock (CREATION_LOCK) {
-    entity = new AuditLogType ();
-    entity.Name = name;
-    EntityStore.SaveEager (entity);
-    // Reloads so the caller gets the stored instance.
-    entity = EntityStore.Load<AuditLogType> (entity.ID);
+    // Another caller may have created it while this one waited.
+    entity = EntityStore.Query<AuditLogType> ().Where (i => i.Name == name).SingleOrDefault ();
+    if (entity == null) {
+     entity = new AuditLogType ();
+     entity.Name = name;
+     EntityStore.SaveEager (entity);
+     // Reloads so the caller gets the stored instance.
+     entity = EntityStore.Load<AuditLogType> (entity.ID);
+    }
    }
   }
   return entity;

@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -13,7 +14,7 @@ namespace CALRIBEX.LANVARO.Security.Claim
     {
         #region IClaim
 
-        public sealed override bool CanApply(ContentPointer pointer)
+        public bool CanApply(ContentPointer pointer)
         {
             // Matches on the navigation class rather than the pointer's mapping, unlike the
             // instance rule.

@@ -1,3 +1,5 @@
+using System.Reflection;
+
 namespace CALRIBEX.LANVARO.Security.Claim
 {
     /// <summary>
@@ -10,7 +12,7 @@ namespace CALRIBEX.LANVARO.Security.Claim
     {
         #region IClaim
 
-        public sealed override bool CanApply(ContentPointer pointer)
+        public bool CanApply(ContentPointer pointer)
         {
             if (!ReflectionHelper.Inherits(pointer.Mapping.ContentType, typeof(T)))
                 return false;
@@ -31,7 +33,7 @@ namespace CALRIBEX.LANVARO.Security.Claim
 
         #region Protected Methods
 
-        protected abstract bool CanApply(T entity);
+        protected abstract override bool CanApply(T entity);
 
         #endregion Protected Methods
     }

@@ -22,7 +22,7 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
             {
                 Expires = expirationLimit,
                 AccessToken = TokenGenerator.Encrypt(data, expirationLimit),
-                RefreshToken = TokenGenerator.Encrypt(data, TokenGenerator.DAY*60)
+                RefreshToken = TokenGenerator.Encrypt(new TokenData { ID = data.ID, ValidityTimeStamp = data.ValidityTimeStamp, Refresh = true }, TokenGenerator.DAY*60)
             };
 
             return token;

@@ -8,5 +8,7 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
         public Guid ID { get; set; }
 
         public string ValidityTimeStamp { get; set; }
+
+        public bool Refresh { get; set; }
     }
 }

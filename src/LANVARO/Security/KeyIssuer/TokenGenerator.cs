@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Security.KeyIssuer;
 using CALRIBEX.LANVARO.Security.Principal;
@@ -19,10 +21,11 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
             header.TimeStamp = DateTime.UtcNow.Ticks;
             header.Issuer = "LANVARO";
 
-            var rawToken1 = JsonConvert.SerializeObject(header);
             var rawToken2 = JsonConvert.SerializeObject(data);
-            var securedToken1 = Application.Current.Encryptor.EncryptString(rawToken1);
             var securedToken2 = Application.Current.Encryptor.EncryptString(rawToken2);
+            header.Payload = Hash(securedToken2);
+            var rawToken1 = JsonConvert.SerializeObject(header);
+            var securedToken1 = Application.Current.Encryptor.EncryptString(rawToken1);
             return string.Format("{0}:{1}", securedToken1, securedToken2);
         }
 
@@ -36,8 +39,16 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
 
             var securedToken1=parts[0];
             var securedToken2=parts[1];
-            var rawToken1 = Application.Current.Encryptor.DecryptString(securedToken1);
-            var rawToken2 = Application.Current.Encryptor.DecryptString(securedToken2);
+            string rawToken1, rawToken2;
+            try
+            {
+                rawToken1 = Application.Current.Encryptor.DecryptString(securedToken1);
+                rawToken2 = Application.Current.Encryptor.DecryptString(securedToken2);
+            }
+            catch (Exception)
+            {
+                throw new InvalidTokenException();
+            }
 
             TokenHeaderData header;
             try
@@ -48,7 +59,8 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
             {
                 throw new InvalidTokenException();
             }
-            if (header == null)
+            // A header from before the payload hash binds no payload.
+            if (header == null || (header.Payload != null && header.Payload != Hash(securedToken2)))
             {
                 throw new InvalidTokenException();
             }
@@ -70,6 +82,11 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
             {
                 throw new InvalidTokenException();
             }
+        }
+
+        private static string Hash(string securedToken)
+        {
+            return Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(securedToken)));
         }
     }
 }

@@ -7,5 +7,7 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
         public long TimeStamp { get; set; }
 
         public long Expires { get; set; }
+
+        public string Payload { get; set; }
     }
 }

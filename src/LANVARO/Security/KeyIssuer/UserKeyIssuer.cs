@@ -13,7 +13,7 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
             var data = TokenGenerator.Decrypt<TokenData>(token);
             EntityStore.BeginTransaction();
             var user = EntityStore.Load<User>(data.ID);
-            if (user != null)
+            if (user != null && !data.Refresh)
             {
                 if (!string.Equals(user.GetIssuedDate().ToString("yyyy-M-d h:m:s"), data.ValidityTimeStamp))
                 {

@@ -18,6 +18,7 @@ namespace CALRIBEX.LANVARO.Security.Principal
     {
         private string _username;
         private bool _isLockedOut;
+        private string _password;
 
         public const string DEFAULT_USERNAME = "default";
 
@@ -94,6 +95,7 @@ namespace CALRIBEX.LANVARO.Security.Principal
             Password data = PasswordValidator.Current.HashPassword(password);
             user.PasswordHash = data.PasswordHash;
             user.Salt = data.Salt;
+            user._password = sendAccountInformation ? password : null;
             user.IsNotified = !sendAccountInformation;
             user.PasswordExpired = false;
             user.IsApproved = true;
@@ -178,13 +180,14 @@ namespace CALRIBEX.LANVARO.Security.Principal
                 if (String.IsNullOrEmpty(this.EmailAddress))
                     throw new ValidationErrorsException(ApplicationTranslation.EmailAddressNotSet);
 
-                string password = GeneratePassword();
+                string password = _password ?? GeneratePassword();
                 Password pdata = PasswordValidator.Current.HashPassword(password);
                 this.PasswordHash = pdata.PasswordHash;
                 this.Salt = pdata.Salt;
-                this.PasswordExpired = true;
+                this.PasswordExpired = _password == null;
                 SendAccountInformation(password);
                 this.IsNotified = true;
+                _password = null;
             }
         }
 
