@@ -1,8 +1,10 @@
 using System;
 using System.Linq;
+using System.Linq.Dynamic.Core;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using CALRIBEX.LANVARO.API;
 using CALRIBEX.LANVARO.API.Http;
 using CALRIBEX.LANVARO.Model;
 using CALRIBEX.LANVARO.Security.Principal;
@@ -83,6 +85,25 @@ namespace CALRIBEX.LANVARO.Tests
         }
     }
 
+    /// <summary>
+    /// A module of the tests': the crewed projects over REST.
+    /// </summary>
+    public class CrewedModule : Module.Module
+    {
+        public class CrewedApi : Example.ProjectApi
+        {
+            protected override IQueryable ApplyAdditionalFilters(IAPIContext context, ContentPointer pointer, IQueryable baseQuery)
+            {
+                return baseQuery.Where("Description == \"Crewed\"");
+            }
+        }
+
+        public override void Apply(Mapping.ApplicationMappingConfiguration mapping)
+        {
+            mapping.API.RegisterApiByPath<CrewedApi>("api/crewed", true);
+        }
+    }
+
     public class ApiTests
     {
         [Fact]
@@ -128,6 +149,7 @@ namespace CALRIBEX.LANVARO.Tests
                 Assert.Equal(-32900, (int)server.Call("SignIn", "admin", "wrong")["Error"]["Code"]);
                 Assert.Equal(-32601, (int)server.Call("Launch")["Error"]["Code"]);
                 Assert.Equal(-32602, (int)server.Call("SignIn", "admin")["Error"]["Code"]);
+                Assert.Equal(-32602, (int)server.Json(server.Send(HttpMethod.Post, "/api/account", null, "{\"jsonrpc\":\"2.0\",\"id\":\"8\",\"method\":\"SignIn\"}"))["Error"]["Code"]);
                 Assert.Equal(HttpStatusCode.MethodNotAllowed, server.Send(HttpMethod.Put, "/api/account").StatusCode);
             }
         }
@@ -135,7 +157,7 @@ namespace CALRIBEX.LANVARO.Tests
         [Fact]
         public void EntitiesOverRest()
         {
-            using (var server = new ApiServer())
+            using (var server = new ApiServer("CrewedModule"))
             {
                 var token = server.SignIn();
                 var created = server.Send(HttpMethod.Post, "/api/projects/Example.Project", token, "{\"Name\":\"Apollo\",\"Description\":\"Moon\",\"Tags\":[\"moon\"]}");
@@ -154,8 +176,9 @@ namespace CALRIBEX.LANVARO.Tests
 
                 var page = server.Send(HttpMethod.Get, "/api/projects/Example.Project?where=Description%20%3D%3D%20%22Crewed%22&orderby=Name&skip=1&take=1", token);
                 Assert.Equal(HttpStatusCode.PartialContent, page.StatusCode);
-                Assert.Equal("entitites 1-1/3", page.Content.Headers.GetValues("Content-Range").Single());
+                Assert.Equal("entities 1-1/3", page.Content.Headers.GetValues("Content-Range").Single());
                 Assert.Equal("Gemini", (string)server.Json(page).Single()["Name"]);
+                Assert.Equal(HttpStatusCode.OK, server.Send(HttpMethod.Get, "/api/crewed/Example.Project?take=3", token).StatusCode);
 
                 var shaped = server.Json(server.Send(HttpMethod.Get, "/api/projects/Example.Project?select=new(Name)&orderby=Name%20descending", token));
                 Assert.Equal(new[] { "Name" }, ((JObject)shaped.First()).Properties().Select(i => i.Name));

@@ -171,6 +171,7 @@ namespace CALRIBEX.LANVARO.Tests
             var model = Application.Current.Mapping.Model.GetModel(false).ToList();
             Assert.Equal(typeof(Project), model[0].ContentType);
             Assert.Equal(typeof(ApiKey), model[1].ContentType);
+            Assert.Equal(-1, AssemblySorter.Default.Compare(typeof(Project).Assembly, typeof(ModelTests).Assembly));
             Assert.Equal("Name", typeof(Project).GetMapping().Properties.First().Name);
             Assert.Equal(new[] { "UserName", "EmailAddress" }, typeof(User).GetMapping().Properties.Select(i => i.Name).Where(i => i == "UserName" || i == "EmailAddress"));
         }

@@ -21,11 +21,15 @@ namespace CALRIBEX.ASF.Sorter
         /// <param name="y">The second assembly.</param>
         public int Compare(Assembly x, Assembly y)
         {
-            // If x references y, x sorts after y so that referenced assemblies come first;
-            // otherwise full names decide.
+            // If x references y, x sorts after y so that referenced assemblies come first, and
+            // before y if y references x; otherwise full names decide.
             if (x.GetReferencedAssemblies().Where(i=>i.FullName == y.FullName).Count() > 0)
             {
                 return 1;
+            }
+            if (y.GetReferencedAssemblies().Where(i=>i.FullName == x.FullName).Count() > 0)
+            {
+                return -1;
             }
             // Ordinal of culture-sensitive comparison of full names; two unrelated assemblies with
             // equal names compare as 0.

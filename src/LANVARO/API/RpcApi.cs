@@ -80,7 +80,7 @@ namespace CALRIBEX.LANVARO.API
                 }
 
                 var methodname = (string)method;
-                var parameters = (JArray)request["params"];
+                var parameters = (JArray)request["params"] ?? new JArray();
 
                 if (string.IsNullOrEmpty(methodname))
                 {

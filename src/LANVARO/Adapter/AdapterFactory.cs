@@ -34,7 +34,7 @@ namespace CALRIBEX.LANVARO.Adapter
                 // each time on a new eager adapter.
                 if (_isStoreValid.HasValue == false || _isStoreValid.Value == false)
                 {
-                    var adapter = AdapterFactory.GetAdapter(true);
+                    using var adapter = AdapterFactory.GetAdapter(true);
                     if (adapter is IImplementableAdapter)
                     {
                         var implementable = adapter as IImplementableAdapter;
@@ -78,6 +78,10 @@ namespace CALRIBEX.LANVARO.Adapter
                             result = CreateAdapter(eager);
                             Adapter = result;
                         }
+                        else
+                        {
+                            result = Adapter;
+                        }
                     }
                 }
                 else
@@ -92,7 +96,7 @@ namespace CALRIBEX.LANVARO.Adapter
 
         public static void Implement(string connectionString)
         {
-            var adapter = AdapterFactory.GetAdapter(true);
+            using var adapter = AdapterFactory.GetAdapter(true);
             if (adapter is IImplementableAdapter)
             {
                 var implementable = adapter as IImplementableAdapter;
@@ -118,7 +122,7 @@ namespace CALRIBEX.LANVARO.Adapter
 
         public static void Update()
         {
-            var adapter = AdapterFactory.GetAdapter(true);
+            using var adapter = AdapterFactory.GetAdapter(true);
             if(adapter is IImplementableAdapter)
             {
                 var implementable = adapter as IImplementableAdapter;

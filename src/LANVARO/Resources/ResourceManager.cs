@@ -127,8 +127,11 @@ namespace CALRIBEX.LANVARO.Resources
         {
             get
             {
-                if (this.managers == null)
-                    this.LoadResourceManagers();
+                lock (_resourceManagerLock)
+                {
+                    if (this.managers == null)
+                        this.LoadResourceManagers();
+                }
 
                 return this.managers;
             }

@@ -13,6 +13,9 @@ namespace CALRIBEX.LANVARO.Sorter {
 			if (x.GetReferencedAssemblies().Where(i => i.FullName == y.FullName).Count() > 0)
 				return 1;
 
+			if (y.GetReferencedAssemblies().Where(i => i.FullName == x.FullName).Count() > 0)
+				return -1;
+
 			return string.Compare(x.FullName, y.FullName);
 
 		}

@@ -149,18 +149,18 @@ namespace CALRIBEX.LANVARO.Template
 		}
 		public static bool ValidateTemplateText(string text, object instance, string openingPattern, string closingPattern, params TemplateTag[] extraTags)
 		{
-			// Extra tags are not passed here, so validation only checks tags found in the text.
+			// Only tags found in the text are checked; those that an extra tag supplies need no field.
 			var tags = GetTemplateTags(text, openingPattern, closingPattern);
 
 			if (tags != null)
 			{
 				foreach (var tag in tags)
 				{
-					// An empty tag such as "{{}}" fails validation, and with an instance every tag
-					// must be a mapped field, including any ":format" suffix.
+					// An empty tag such as "{{}}" fails validation, and with an instance every other
+					// tag must be a mapped field of the store type, without its ":format" suffix.
 					if (String.IsNullOrEmpty(tag))
 						return false;
-					else if (instance != null && !MappingStore.Exists(instance.GetType(), tag))
+					else if (instance != null && !Array.Exists(extraTags ?? new TemplateTag[0], i => i != null && i.Tag == tag) && !MappingStore.Exists(EntityStore.GetStoreType(instance.GetType()), tag.Split(':')[0].Trim()))
 						return false;
 				}
 			}
@@ -206,7 +206,7 @@ namespace CALRIBEX.LANVARO.Template
 					string format = null;
 
 					// check to see if we have an applied format string (i.e. <var>Total:c2</var>)
-					parts = tag.Tag.Split(':');
+					parts = tag.Tag.Split(':', 2);
 					string applyTag = parts[0].Trim();
 
 					if (parts.Length > 1)

@@ -32,6 +32,7 @@ namespace CALRIBEX.LANVARO.API.Rest
                 IEntity root = EntityApiHelper.GetRootEntity(pointer);
 
                 object instance = null;
+                int contentSize = -1;
 
                 // Only a GET on a collection becomes a query. Other verbs on a collection fall
                 // through to the root or store lookup below.
@@ -44,14 +45,14 @@ namespace CALRIBEX.LANVARO.API.Rest
 
                     // Counts before ApplyPostQuery so the total is the whole filtered set, not
                     // just the requested page.
-                    int contentSize = queryable.Count();
+                    contentSize = queryable.Count();
 
                     queryable = SecuredEntityStore.ApplyPostQuery(pointer, queryable, query);
                     instance = queryable;
 
                     // Range end is Skip + Take - 1, e.g. Skip 20, Take 10, total 57 gives
-                    // "entitites 20-29/57".
-                    context.Response.Headers.Add("content-range", string.Format("entitites {0}-{1}/{2}", query.Skip, query.Take + query.Skip - 1, contentSize));
+                    // "entities 20-29/57".
+                    context.Response.Headers.Add("content-range", string.Format("entities {0}-{1}/{2}", query.Skip, query.Take + query.Skip - 1, contentSize));
                 }
                 else if (root != null)
                 {
@@ -97,10 +98,8 @@ namespace CALRIBEX.LANVARO.API.Rest
                     var query = context.Request.GetQuery();
                     if (query.Take > 0)
                     {
-                        // A count of -1 or less is treated as unknown, and no paging information
-                        // is sent.
-                        int contentSize = SecuredEntityStore.Count(pointer, query);
-
+                        // The total counted with the query above; a count of -1 or less is treated
+                        // as unknown, and no paging information is sent.
                         if (contentSize > -1)
                         {
                             context.Response.SetPagingInformation(query, contentSize);
