@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;
+using CALRIBEX.LANVARO.Model.Attribute;
 using CALRIBEX.LANVARO.Model.Validator;
 using CALRIBEX.LANVARO.Security.Principal;
 using CALRIBEX.LANVARO.Sorter;
@@ -52,6 +53,24 @@ namespace CALRIBEX.LANVARO.Tests
     {
     }
 
+    /// <summary>
+    /// Crews and astronauts of the tests': each side lists the other, and a crew has a code that
+    /// can only be set.
+    /// </summary>
+    public class Crew : Entity
+    {
+        [PersistedCollection, InverseRelatedProperty("Crews")]
+        public virtual ICollection<Astronaut> Members { get; set; }
+
+        public virtual string Code { set { } }
+    }
+
+    public class Astronaut : Entity
+    {
+        [PersistedCollection, InverseRelatedProperty("Members")]
+        public virtual IList<Crew> Crews { get; set; }
+    }
+
     public class ModelTests
     {
         private static Application StartExampleWith(string module)
@@ -91,6 +110,7 @@ namespace CALRIBEX.LANVARO.Tests
             var entity = typeof(Entity).GetMapping();
             Assert.Contains(MappingStore.GetDerivedTypes(entity, false, false), i => i.ContentType == typeof(Project));
             Assert.Contains(MappingStore.GetBaseTypes(typeof(SpecialProject).GetMapping(), true, false), i => i.ContentType == typeof(Project));
+            Assert.Equal(1, System.Reflection.ReflectionHelper.AmountOfBaseClasses(typeof(SpecialProject), typeof(Security.AuditLog.IAuditable)));
             Assert.False(MappingStore.IsImplemented<Project>());
 
             var project = typeof(Project).GetMapping();
@@ -141,6 +161,15 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.Null(mapping.GetValue(project, "Tags", true));
             Assert.NotNull(mapping.GetValue(project, "Tags"));
             Assert.Equal("Gemini", mapping.GetStringValue(project, "Name"));
+
+            var crew = new Crew();
+            var astronaut = new Astronaut();
+            var members = typeof(Crew).GetMapping().NavigateTo("Members") as RelatedCollectionBase;
+            members.AddValue(crew, astronaut);
+            Assert.Equal(new[] { crew }, astronaut.Crews);
+            members.RemoveValue(crew, astronaut);
+            Assert.Empty(crew.Members);
+            Assert.Empty(astronaut.Crews);
         }
 
         [Fact]
@@ -173,6 +202,13 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.Equal(typeof(ApiKey), model[1].ContentType);
             Assert.Equal("Name", typeof(Project).GetMapping().Properties.First().Name);
             Assert.Equal(new[] { "UserName", "EmailAddress" }, typeof(User).GetMapping().Properties.Select(i => i.Name).Where(i => i == "UserName" || i == "EmailAddress"));
+
+            var names = new IndexedDictionary<int, string>();
+            names.Add(1, "b");
+            names.Add(2, "a");
+            names.Add(3, "a");
+            names.Sort(Comparer<string>.Default);
+            Assert.Equal(new[] { 2, 3, 1 }, names.Keys);
         }
     }
 }

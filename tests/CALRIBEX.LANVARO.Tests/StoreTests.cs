@@ -5,6 +5,7 @@ using System.Linq.Dynamic.Core;
 using System.Threading.Tasks;
 using CALRIBEX.LANVARO.Mapping;
 using CALRIBEX.LANVARO.Model;
+using CALRIBEX.LANVARO.Model.Attribute;
 using CALRIBEX.LANVARO.Model.DataFilter;
 using CALRIBEX.LANVARO.Model.Event;
 using CALRIBEX.LANVARO.MQL;
@@ -22,6 +23,12 @@ namespace CALRIBEX.LANVARO.Tests
     {
         public List<string> Calls = new List<string>();
 
+        [PersistedState]
+        public virtual bool Landed { get; set; }
+
+        [PersistedState, Required, ConditionalAvailability("Landed", true)]
+        public virtual string Site { get; set; }
+
         protected override void OnBeforeCreate() { Calls.Add("before create"); }
         public override void OnCreating() { Calls.Add("create"); }
         protected override void OnBeforeUpdate() { Calls.Add("before update"); }
@@ -29,6 +36,12 @@ namespace CALRIBEX.LANVARO.Tests
         protected override void OnBeforeDelete() { Calls.Add("before delete"); }
         protected override void OnDeleting() { Calls.Add("delete"); }
         protected override bool OnCommitted() { Calls.Add("committed"); return true; }
+    }
+
+    public class BudgetedProject : Project
+    {
+        [PersistedState, Searchable]
+        public virtual decimal Budget { get; set; }
     }
 
     public class ProjectListener : EntityEventListener<Project>
@@ -139,6 +152,8 @@ namespace CALRIBEX.LANVARO.Tests
 
             var invalid = Assert.Throws<ValidationErrorsException>(() => new Project().Save());
             Assert.Equal("Name", invalid.Result.Issues.Single().Path);
+            invalid = Assert.Throws<ValidationErrorsException>(() => new HookedProject { Name = "Apollo 11", Landed = true }.Save());
+            Assert.Equal("Site", invalid.Result.Issues.Single().Path);
             Assert.Equal(0, EntityStore.Query<Project>().Count());
         }
 
@@ -197,11 +212,16 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.Equal(new[] { "Mercury", "Gemini", "Apollo" }, EntityStore.Query(typeof(Project)).OrderBy("Name descending").Cast<Project>().Select(i => i.Name));
             Assert.Equal(new[] { "Gemini" }, EntityStore.Query<Project>().QuickSearch("seats").Select(i => i.Name));
             Assert.Equal(new[] { "Apollo" }, EntityStore.Query<Project>().QuickSearch("pol").Select(i => i.Name));
+            Assert.Equal(new[] { "Apollo" }, EntityStore.Query(typeof(Project)).QuickSearch("SubProjects", "Merc", QuickSearchMode.Contains).Cast<Project>().Select(i => i.Name));
             var pointer = typeof(Project).GetMapping().GetPointer();
             Assert.Equal(new[] { "Mercury" }, EntityStore.Query(typeof(Project)).Where(pointer, "Name equals Mercury").Cast<Project>().Select(i => i.Name));
             Assert.Equal(new[] { "Apollo" }, EntityStore.Query(typeof(Project)).Where(pointer, "Tags equals moon").Cast<Project>().Select(i => i.Name));
             Assert.Equal(new[] { "Mercury" }, EntityStore.Query(typeof(Project)).Where(pointer, "Parent equals " + apollo.ID).Cast<Project>().Select(i => i.Name));
             Assert.Throws<QueryException>(() => EntityStore.Query(typeof(Project)).Where(pointer, "Name like Mercury"));
+
+            Application.Current.Mapping.Model.RegisterType<BudgetedProject>();
+            new BudgetedProject { Name = "Artemis", Budget = 93.5m }.Save();
+            Assert.Equal(new[] { "Artemis" }, EntityStore.Query<BudgetedProject>().QuickSearch("93.5").Select(i => i.Name));
         }
 
         [Fact]

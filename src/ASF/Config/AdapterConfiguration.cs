@@ -48,6 +48,8 @@ namespace CALRIBEX.ASF.Config
 					Type = Type.GetType(str, true);
 				}
 			}
+			reader.MoveToElement();
+			reader.Skip();
 		}
 		public void WriteXml(XmlWriter writer)
 		{

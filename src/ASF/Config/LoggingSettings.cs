@@ -22,6 +22,8 @@ namespace CALRIBEX.ASF.Config
             {
                 this.LoggerType = Type.GetType(reader.Value, true);
             }
+            reader.MoveToElement();
+            reader.Skip();
         }
 
         /// <summary>

@@ -24,6 +24,8 @@ namespace CALRIBEX.ASF.Config
                 // Throws on a value that is not an integer.
                 this.DefaultQuality = Int32.Parse(reader.Value);
             }
+            reader.MoveToElement();
+            reader.Skip();
         }
 
         public void WriteXml(XmlWriter writer)

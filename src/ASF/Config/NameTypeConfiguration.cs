@@ -39,10 +39,9 @@ namespace CALRIBEX.ASF.Config
                 // is true.
                 this.Type = Type.GetType(reader.Value, true);
             }
-            // Two Reads move past the element, which is assumed to be empty or to hold only
-            // whitespace; any child content would be left unconsumed.
-            reader.Read();
-            reader.Read();
+            // Skip moves past the whole element, whether it is empty or not.
+            reader.MoveToElement();
+            reader.Skip();
         }
 
         public void WriteXml(XmlWriter writer)

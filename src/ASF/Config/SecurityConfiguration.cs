@@ -57,9 +57,11 @@ namespace CALRIBEX.ASF.Config
             // Returns from the attribute cursor to the element so that descendants can be
             // searched.
             reader.MoveToElement();
+            int depth = reader.Depth;
             // When there is no passwordRequirements element, ReadToDescendant leaves the reader at
-            // the end of the security element, so the list stays empty.
-            if(reader.ReadToDescendant("passwordRequirements"))
+            // the end of the security element, so the list stays empty; so does an empty
+            // passwordRequirements element, which has no end tag to read up to.
+            if(reader.ReadToDescendant("passwordRequirements") && !reader.IsEmptyElement)
             {
                 // Reads until the closing passwordRequirements tag; each requirement's attributes
                 // are optional and default to null.
@@ -94,6 +96,13 @@ namespace CALRIBEX.ASF.Config
                     }
                 }
             }
+            // Reads up to the security element's end and past it, so the next element is read
+            // from the right place.
+            while(reader.Depth > depth)
+            {
+                reader.Read();
+            }
+            reader.Read();
         }
 
         public void WriteXml(XmlWriter writer)

@@ -119,9 +119,10 @@ namespace CALRIBEX.ASF.Mapping
                     // sibling property holds the configured value.
                     ValueItem container = this.Parent.NavigateTo(this.ConditionalAvailability.PropertyName) as ValueItem; // Pull the container for the conditional info.
 
-                    // == compares object references here, so a boxed value only matches when it is
-                    // the same object as ConditionalAvailability.Value.
-                    if (container.GetValue(instance) == this.ConditionalAvailability.Value && val == null)
+                    // The values are compared with Equals, so equal value types boxed separately
+                    // match; an enum counts as its int, the form in which the settings keep it.
+                    object conditionValue = container.GetValue(instance);
+                    if (Object.Equals(conditionValue is Enum ? (int)conditionValue : conditionValue, this.ConditionalAvailability.Value) && val == null)
                         issues.Add(new ValidationIssue(this.Name, ApplicationTranslation.ValueIsRequired));
                 }
                 else

@@ -44,11 +44,11 @@ namespace CALRIBEX.ASF.Mapping
                 // Skips names that contain a dot, such as explicit interface implementations.
                 if (!info.Name.Contains("."))
                 {
-                    // GetGetMethod(true) returns null for a property with no getter, and the
-                    // IsStatic check below then throws for it.
+                    // GetGetMethod(true) returns null for a property with no getter, which an
+                    // instance owner leaves out like a static one.
                     System.Reflection.MethodInfo getter = info.GetGetMethod(true);
                     Mapping.GetCorrectType(info.PropertyType);
-                    if(owner.IsStatic || !getter.IsStatic)
+                    if(owner.IsStatic || (getter != null && !getter.IsStatic))
                     {
                         // Types rejected by ValidateType are left to be mapped as relations.
                         if (Property.ValidateType(info))

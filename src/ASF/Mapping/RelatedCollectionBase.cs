@@ -144,13 +144,14 @@ namespace CALRIBEX.ASF.Mapping
             object val = propInfo.GetValue(o);
             if (val == null && createDefault)
             {
-                // For interface types, a List is created for IList and a HashSet for ISet.
-                if (ReflectionHelper.Inherits(type, typeof(System.Collections.Generic.IList<>).MakeGenericType(new System.Type[] { this.ContentType })))
+                // A List is created where the property type takes one, such as IList, else a
+                // HashSet where it takes one, such as ISet.
+                if (type.IsAssignableFrom(typeof(System.Collections.Generic.List<>).MakeGenericType(new System.Type[] { this.ContentType })))
                 {
                     val = System.Activator.CreateInstance(typeof(System.Collections.Generic.List<>).MakeGenericType(new System.Type[] { this.ContentType }));
                     propInfo.SetValue(o, val, null);
                 }
-                else if (ReflectionHelper.Inherits(type, typeof(System.Collections.Generic.ISet<>).MakeGenericType(new System.Type[] { this.ContentType })))
+                else if (type.IsAssignableFrom(typeof(System.Collections.Generic.HashSet<>).MakeGenericType(new System.Type[] { this.ContentType })))
                 {
                     val = System.Activator.CreateInstance(typeof(System.Collections.Generic.HashSet<>).MakeGenericType(new System.Type[] { this.ContentType }));
                     propInfo.SetValue(o, val, null);

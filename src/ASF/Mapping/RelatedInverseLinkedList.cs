@@ -73,7 +73,7 @@ namespace CALRIBEX.ASF.Mapping
             // The local side is removed first, then the inverse side, so both ends drop the link.
             this.DoRemoveValue(instance, value, true);
             if (this.RelatedProperty is RelatedCollection)
-                (this.RelatedProperty as RelatedCollection).RemoveValue(value, instance);
+                (this.RelatedProperty as RelatedCollection).DoRemoveValue(value, instance, true);
             else
                 this.RelatedProperty.SetValue(value, null);
         }

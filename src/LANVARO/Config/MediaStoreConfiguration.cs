@@ -22,6 +22,8 @@ namespace CALRIBEX.LANVARO.Config
             {
                 this.DefaultQuality = int.Parse(reader.Value);
             }
+            reader.MoveToElement();
+            reader.Skip();
         }
 
         public void WriteXml(XmlWriter writer)

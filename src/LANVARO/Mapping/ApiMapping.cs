@@ -82,9 +82,8 @@ namespace CALRIBEX.LANVARO.Mapping
 
         public void RegisterApiByExtension(Type type, string extension)
         {
-            // The leading '.' is a regex wildcard, so ".png" can match any character followed by
-            // "png" at the end of the path.
-            RegisterApiByRegex(type, string.Empty, @"." + extension + "$");
+            // The extension is matched after a literal dot at the end of the path.
+            RegisterApiByRegex(type, string.Empty, @"\." + extension + "$");
         }
 
         public void RegisterApiByExtension<T>(string extension) where T : IApi

@@ -219,9 +219,11 @@ namespace CALRIBEX.LANVARO.Mapping {
 		/// The value itself will not be removed.
 		/// </summary>
 		public void RemoveIndex(TKey key) {
-			// Only works when the index name equals key.ToString() in lowercase, since index names
-			// are stored lowercased; nothing is removed otherwise.
-			this.IndexData.Remove(key.ToString());
+			// Every index name pointing at the key is removed.
+			foreach (string index in new List<string>(this.IndexData.Keys)) {
+				if (this.IndexData[index].Equals(key))
+					this.IndexData.Remove(index);
+			}
 		}
 
 		/// <summary>
@@ -247,11 +249,13 @@ namespace CALRIBEX.LANVARO.Mapping {
 
 			if (values != null) {
 				foreach (TValue item in values) {
-					// Each value is matched back to its key by position in the old lists; equal
-					// values all resolve to the first matching key, so Add below throws on
-					// duplicates, and a value absent from the old data gives -1 and throws.
+					// Each value is matched back to its key by position in the old lists; a matched
+					// pair is taken out, so equal values take their keys in turn, and a value absent
+					// from the old data gives -1 and throws.
 					int oldItemIndex = oldValues.IndexOf(item);
 					TKey oldKey = oldKeys[oldItemIndex];
+					oldValues.RemoveAt(oldItemIndex);
+					oldKeys.RemoveAt(oldItemIndex);
 
 					newDictionary.Add(oldKey, item);
 				}

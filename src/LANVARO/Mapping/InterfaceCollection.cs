@@ -15,7 +15,7 @@ namespace CALRIBEX.LANVARO.Mapping
 
                 // Only the first interface with a given name gets a name index; later ones with
                 // the same name stay reachable by ID only.
-                if (!this.IndexData.ContainsKey(info.Name))
+                if (!this.ContainsIndex(info.Name))
                 {
                     this.AddIndex(info.ID, info.Name);
                 }

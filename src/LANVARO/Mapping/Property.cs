@@ -109,9 +109,10 @@ namespace CALRIBEX.LANVARO.Mapping
                 if (ConditionalAvailability != null)
                 {
                     var property = Parent.NavigateTo((Path)ConditionalAvailability.PropertyName) as ValueItem;
-                    // The == here compares references of boxed objects, so equal value types boxed
-                    // separately do not count as a match.
-                    if (property.GetValue(instance) == ConditionalAvailability.Value && value == null)
+                    // The values are compared with Equals, so equal value types boxed separately
+                    // match; an enum counts as its int, the form in which the settings keep it.
+                    var conditionValue = property.GetValue(instance);
+                    if (object.Equals(conditionValue is Enum ? (int)conditionValue : conditionValue, ConditionalAvailability.Value) && value == null)
                     {
                         result.Add(new ValidationIssue(Name, string.Format(ApplicationTranslation.ValueIsRequired, Name)));
                     }

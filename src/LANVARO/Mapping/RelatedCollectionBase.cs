@@ -147,14 +147,15 @@ namespace CALRIBEX.LANVARO.Mapping
 
             if ((result == null) && createDefault)
             {
-                // For an interface-typed property, the default is a List for IList types or a
-                // HashSet for ISet types. The new collection is stored back on the owner.
-                if (propertyInfo.PropertyType.Inherits(typeof (IList<>).MakeGenericType(ContentType)))
+                // The default is a List where the property type takes one, such as IList or
+                // ICollection, else a HashSet where it takes one, such as ISet. The new collection
+                // is stored back on the owner.
+                if (propertyInfo.PropertyType.IsAssignableFrom(typeof (List<>).MakeGenericType(ContentType)))
                 {
                     result = Activator.CreateInstance(typeof (List<>).MakeGenericType(ContentType));
                     propertyInfo.SetValue(o, result, null);
                 }
-                else if (propertyInfo.PropertyType.Inherits(typeof (ISet<>).MakeGenericType(ContentType)))
+                else if (propertyInfo.PropertyType.IsAssignableFrom(typeof (HashSet<>).MakeGenericType(ContentType)))
                 {
                     result = Activator.CreateInstance(typeof (HashSet<>).MakeGenericType(ContentType));
                     propertyInfo.SetValue(o, result, null);

@@ -63,7 +63,7 @@ namespace CALRIBEX.LANVARO.Mapping
             DoRemoveValue(instance, value, true);
             if (RelatedProperty is RelatedCollection)
             {
-                (RelatedProperty as RelatedCollection).RemoveValue(value, instance);
+                (RelatedProperty as RelatedCollection).DoRemoveValue(value, instance, true);
             }
             else
             {

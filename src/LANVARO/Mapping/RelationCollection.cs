@@ -48,8 +48,9 @@ namespace CALRIBEX.LANVARO.Mapping
                 }
 
                 MethodInfo getMethod = property.GetGetMethod(true);
-                // A property with a static getter is never mapped on an instance owner.
-                if (!owner.IsStatic && getMethod.IsStatic)
+                // A property with a static getter, or without a getter, is never mapped on an
+                // instance owner.
+                if (!owner.IsStatic && (getMethod == null || getMethod.IsStatic))
                 {
                     continue;
                 }

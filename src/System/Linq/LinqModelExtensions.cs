@@ -104,6 +104,14 @@ namespace System.Linq
         private static string GetDLinqString(Type t, string path, string searchString, QuickSearchMode mode)
         {
             var mapping = t.GetMapping();
+            if (!string.IsNullOrEmpty(path))
+            {
+                // The terms come from the mapping the path leads to. A collection's terms go
+                // inside its Any, so they name the item's own members, without the path.
+                var item = mapping.NavigateTo(path);
+                mapping = (item as IRelatedMapping).Mapping;
+                path = item is RelatedCollection ? null : path;
+            }
             return GetDLinqString(path, mapping, searchString, mode, 0);
         }
         /// <summary>
@@ -115,9 +123,9 @@ namespace System.Linq
         /// <returns>A dynamic linq string containing the search string</returns>
         private static string GetDLinqFormat(ValueItem item, string searchString, QuickSearchMode mode)
         {
-            // Only int properties get a numeric comparison; every other content type, other
-            // numerics included, is searched as a string.
-            if (item.ContentType == typeof(int))
+            // Numeric properties get a numeric comparison; every other content type is searched
+            // as a string.
+            if (item.ContentType == typeof(int) || item.ContentType == typeof(long) || item.ContentType == typeof(decimal) || item.ContentType == typeof(double) || item.ContentType == typeof(float))
             {
                 return GetDLinqFormatForNumeric(item, searchString);
             }
@@ -140,7 +148,7 @@ namespace System.Linq
                 // "{0} == 42". Text that is not a number gives null, which leaves the property out
                 // of the search.
                 var obj = Convert.ChangeType(searchString, item.ContentType);
-                return "{0} == " + obj.ToString();
+                return "{0} == " + Convert.ToString(obj, Globalization.CultureInfo.InvariantCulture);
             }
             catch
             {

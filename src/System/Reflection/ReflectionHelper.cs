@@ -51,15 +51,15 @@ namespace System.Reflection
                 throw new Exception(string.Format("Type '{0}' does not inherit base type '{1}'.", sender, baseType));
             }
 
-            // For an interface the count is the number of BaseType steps until a class no longer
-            // implements it. A class that implements the interface directly gives 0.
+            // For an interface the count is the number of BaseType steps while the base class
+            // still implements it. A class that implements the interface directly gives 0.
             if (baseType.IsInterface)
             {
                 int amount = 0;
                 var end = sender;
                 // The lookup is by FullName, so for a generic interface FullName carries its type
                 // arguments and has to match them exactly.
-                while (!(end == null) && end.GetInterface(baseType.FullName) == null)
+                while (!(end.BaseType == null) && end.BaseType.GetInterface(baseType.FullName) != null)
                 {
                     end = end.BaseType;
                     amount++;
@@ -148,7 +148,7 @@ namespace System.Reflection
         /// <summary>
         /// One cached build date per assembly, filled lazily by GetBuildDate.
         /// </summary>
-        private static Dictionary<Assembly, DateTime> _buildDateCache = new Dictionary<Assembly, DateTime>();
+        private static System.Collections.Concurrent.ConcurrentDictionary<Assembly, DateTime> _buildDateCache = new System.Collections.Concurrent.ConcurrentDictionary<Assembly, DateTime>();
         /// <summary>
         /// Resolves the possible nullable type of the requested type
         /// </summary>
@@ -504,15 +504,15 @@ namespace System.Reflection
         /// <returns>The build date</returns>
         public static DateTime GetBuildDate(this Assembly sender)
         {
-            // Double-checked locking, so the PE header is read once per assembly. Reads outside
-            // the lock use a plain Dictionary, which is not synchronised with concurrent Add.
+            // Double-checked locking, so the PE header is read once per assembly. The cache is a
+            // ConcurrentDictionary, so reads outside the lock are safe during an add.
             if (!_buildDateCache.ContainsKey(sender))
             {
                 lock (_buildDateCache)
                 {
                     if (!_buildDateCache.ContainsKey(sender))
                     {
-                        _buildDateCache.Add(sender, ReadBuildDate(sender));
+                        _buildDateCache.TryAdd(sender, ReadBuildDate(sender));
                     }
                 }
             }

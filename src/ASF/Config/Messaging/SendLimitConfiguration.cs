@@ -32,8 +32,7 @@ namespace CALRIBEX.ASF.Config.Messaging
         public List<DomainSendLimitConfiguration> Domains { get; set; }
 
         /// <summary>
-        /// Matching here ignores case, but the lookups below use an ordinal, case-sensitive
-        /// comparison, so "Example.com" is found here yet missed by GetSendLimit.
+        /// Matching here ignores case, as the lookups below do.
         /// </summary>
         public void SetSendLimit(String domain, int amount)
         {
@@ -53,7 +52,7 @@ namespace CALRIBEX.ASF.Config.Messaging
         public Int32 GetSendLimit(String emailAddress)
         {
             String domain = MailService.GetDomain(emailAddress);
-            DomainSendLimitConfiguration domainConfig = this.Domains.Where(i => String.Equals(i.Domain, domain)).FirstOrDefault();
+            DomainSendLimitConfiguration domainConfig = this.Domains.Where(i => String.Equals(i.Domain, domain, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
             if(domainConfig != null)
             {
                 return domainConfig.Limit;
@@ -71,7 +70,7 @@ namespace CALRIBEX.ASF.Config.Messaging
         public Boolean IsReadyForSend(String emailAddress)
         {
             String domain = MailService.GetDomain(emailAddress);
-            DomainSendLimitConfiguration domainConfig = this.Domains.Where(i => String.Equals(i.Domain, domain)).FirstOrDefault();
+            DomainSendLimitConfiguration domainConfig = this.Domains.Where(i => String.Equals(i.Domain, domain, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
             if(domainConfig != null)
             {
                 // DateTime.Now is local time, so the stored dates are compared as local time.
@@ -97,7 +96,7 @@ namespace CALRIBEX.ASF.Config.Messaging
             {
                 domain = MailService.GetDomain(domain);
             }
-            DomainSendLimitConfiguration domainConfig = this.Domains.Where(i => String.Equals(i.Domain, domain)).FirstOrDefault();
+            DomainSendLimitConfiguration domainConfig = this.Domains.Where(i => String.Equals(i.Domain, domain, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
             if (domainConfig != null)
             {
                 domainConfig.LastSendDate = date;
