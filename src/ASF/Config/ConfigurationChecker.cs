@@ -15,20 +15,16 @@ namespace CALRIBEX.ASF.Config
         /// </summary>
         private static Byte[] GenerateEncryptionKey()
         {
-            using (RijndaelManaged rdel = new RijndaelManaged())
-            {
-                rdel.GenerateKey();
-                return rdel.Key;
-            }
+            RijndaelManaged rdel = new RijndaelManaged();
+            rdel.GenerateKey();
+            return rdel.Key;
         }
 
         private static Byte[] GenerateEncryptionVector()
         {
-            using (RijndaelManaged rdel = new RijndaelManaged())
-            {
-                rdel.GenerateIV();
-                return rdel.IV;
-            }
+            RijndaelManaged rdel = new RijndaelManaged();
+            rdel.GenerateIV();
+            return rdel.IV;
         }
 
         public void Initialize()

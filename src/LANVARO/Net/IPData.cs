@@ -20,7 +20,7 @@ namespace CALRIBEX.LANVARO.Net
         public static IPDataResponse GetIPInfo(string ipAddress)
         {
             string url = $"{Application.Current.Configuration.Environment.IPDataUrl}{ipAddress}";
-            using var client = new System.Net.WebClient();
+            var client = new System.Net.WebClient();
             var result = client.DownloadString(url);
             var coordinates = JsonConvert.DeserializeObject<IPDataResponse>(result);
             // Coordinates come back in degrees and are returned in radians; 180 degrees becomes

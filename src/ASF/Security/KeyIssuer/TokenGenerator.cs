@@ -100,16 +100,8 @@ namespace CALRIBEX.ASF.Security.KeyIssuer
 
 
 
-            string headerJson, dataJson;
-            try
-            {
-                headerJson = DecryptString(headerHash);
-                dataJson = DecryptString(contentHash);
-            }
-            catch (Exception)
-            {
-                throw new InvalidTokenException();
-            }
+            var headerJson = DecryptString(headerHash);
+            var dataJson = DecryptString(contentHash);
 
             TokenHeaderData header;
             try
@@ -178,7 +170,7 @@ namespace CALRIBEX.ASF.Security.KeyIssuer
                     using (CryptoStream csDecrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Read))
                     {
                         byte[] data = new byte[msEncrypt.Length];
-                        csDecrypt.ReadAtLeast(data, data.Length, false);
+                        csDecrypt.Read(data, 0, data.Length);
 
                         return data;
                     }

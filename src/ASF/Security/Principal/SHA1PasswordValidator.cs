@@ -22,10 +22,9 @@ namespace CALRIBEX.ASF.Security.Principal
             byte[] dst = new byte[saltValueBytes.Length + bytesToEncode.Length];
             System.Buffer.BlockCopy(saltValueBytes, 0, dst, 0, saltValueBytes.Length);
             System.Buffer.BlockCopy(bytesToEncode, 0, dst, saltValueBytes.Length, bytesToEncode.Length);
-            using (HashAlgorithm sha = HashAlgorithm.Create("SHA1"))
-            {
-                return Convert.ToBase64String(sha.ComputeHash(dst));
-            }
+            HashAlgorithm sha = HashAlgorithm.Create("SHA1");
+
+            return Convert.ToBase64String(sha.ComputeHash(dst));
         }
 
         public override bool CheckPassword(string plaintext, string hashed, string salt)

@@ -39,16 +39,8 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
 
             var securedToken1=parts[0];
             var securedToken2=parts[1];
-            string rawToken1, rawToken2;
-            try
-            {
-                rawToken1 = Application.Current.Encryptor.DecryptString(securedToken1);
-                rawToken2 = Application.Current.Encryptor.DecryptString(securedToken2);
-            }
-            catch (Exception)
-            {
-                throw new InvalidTokenException();
-            }
+            var rawToken1 = Application.Current.Encryptor.DecryptString(securedToken1);
+            var rawToken2 = Application.Current.Encryptor.DecryptString(securedToken2);
 
             TokenHeaderData header;
             try

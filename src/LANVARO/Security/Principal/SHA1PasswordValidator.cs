@@ -19,8 +19,8 @@ namespace CALRIBEX.LANVARO.Security.Principal
             byte[] dst = new byte[(src.Length + bytes.Length)];
             Buffer.BlockCopy(src, 0, dst, 0, src.Length);
             Buffer.BlockCopy(bytes, 0, dst, src.Length, bytes.Length);
-            using (HashAlgorithm algorithm = HashAlgorithm.Create("SHA1"))
-                return Convert.ToBase64String(algorithm.ComputeHash(dst));
+            HashAlgorithm algorithm = HashAlgorithm.Create("SHA1");
+            return Convert.ToBase64String(algorithm.ComputeHash(dst));
         }
 
         #region PasswordValidator Members

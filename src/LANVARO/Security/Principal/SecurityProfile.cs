@@ -72,8 +72,8 @@ namespace CALRIBEX.LANVARO.Security.Principal
                 {
                     if (IsDueForAllowedLoginCheck())
                     {
-                        _isAllowedSignin = User.IsAllowedLogin(this.ID);
                         _lastAllowedCheck = DateTime.Now;
+                        _isAllowedSignin = User.IsAllowedLogin(this.ID);
                     }
                 }
             }

@@ -13,7 +13,7 @@ namespace CALRIBEX.ASF.Net.Mail.IMAP.Enums
         /// <summary>
         /// Default value when the body has not been specified yet.
         /// </summary>
-        None = 0,
+        None = 1,
 
         /// <summary>
         /// Retrieve little or no plain text.
