@@ -60,8 +60,10 @@ namespace CALRIBEX.LANVARO.Tests
             }
 
             using (var image = Read(ImageResizer.Resize(png, 40, 40, 10, 10, 80, 80, ScaleMode.Crop)))
+            using (var framed = Read(ImageResizer.Resize(png, 60, 40, 10, 10, 50, 50, ScaleMode.MaxSize, Color.Transparent)))
             {
                 Assert.Equal(new Size(40, 40), image.Size);
+                Assert.Equal(new Size(40, 40), framed.Size);
             }
 
             var compressed = ImageResizer.Compress(jpeg, 10);

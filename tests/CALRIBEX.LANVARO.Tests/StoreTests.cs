@@ -31,6 +31,12 @@ namespace CALRIBEX.LANVARO.Tests
         protected override bool OnCommitted() { Calls.Add("committed"); return true; }
     }
 
+    public class Portfolio : Entity
+    {
+        [Model.Attribute.PersistedCollection]
+        public virtual ICollection<Project> Projects { get; set; }
+    }
+
     public class ProjectListener : EntityEventListener<Project>
     {
         public static List<string> Calls = new List<string>();
@@ -96,6 +102,7 @@ namespace CALRIBEX.LANVARO.Tests
             apollo.Save();
             var eleven = Store("Apollo 11", apollo);
             EntityStore.Flush();
+            Assert.Equal(2, new HashSet<Project> { new Project { Name = "Gemini" }, new Project { Name = "Mercury" } }.Count);
 
             application.BeginScope(null);
             var loaded = EntityStore.Load<Project>(apollo.ID);
@@ -115,6 +122,9 @@ namespace CALRIBEX.LANVARO.Tests
             Store("Gemini");
             EntityStore.Rollback();
             Assert.Equal(1, EntityStore.Query<Project>().Count());
+
+            application.Mapping.Model.RegisterType<Portfolio>();
+            Assert.Null(EntityStore.CloneAs<Portfolio>(new Portfolio()).Projects);
         }
 
         [Fact]
@@ -139,6 +149,7 @@ namespace CALRIBEX.LANVARO.Tests
 
             var invalid = Assert.Throws<ValidationErrorsException>(() => new Project().Save());
             Assert.Equal("Name", invalid.Result.Issues.Single().Path);
+            Assert.False(new Model.Validator.EntityValidator().IsValid(new Project { Name = "Apollo", SubProjects = new List<Project> { new Project() } }));
             Assert.Equal(0, EntityStore.Query<Project>().Count());
         }
 
@@ -170,6 +181,12 @@ namespace CALRIBEX.LANVARO.Tests
             Assert.Same(apollo, ValueConverter.FromStringValue(typeof(Project), "Apol"));
             Assert.Null(ValueConverter.FromStringValue(typeof(Project), Guid.NewGuid().ToString()));
             Assert.Equal(date, ValueConverter.FromStringValue(typeof(DateTime), "2024-07-20 20:17:00"));
+            Assert.Equal(date, ((Project)ValueConverter.FromDictionary(typeof(Project), new Dictionary<string, object> { { "CreatedDate", date } })).CreatedDate);
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            var text = ValueConverter.ToSerializationValue(date);
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+            Assert.Equal(date, ValueConverter.FromStringValue(typeof(DateTime), text));
             Assert.Equal(42, ValueConverter.FromStringValue(typeof(int), "42"));
             Assert.Equal(DayOfWeek.Friday, ValueConverter.FromStringValue(typeof(DayOfWeek), "friday"));
             Assert.Equal(new byte[] { 1, 2 }, ValueConverter.FromStringValue(typeof(byte[]), "AQI="));
@@ -236,6 +253,11 @@ namespace CALRIBEX.LANVARO.Tests
             await new EventSignaller().Apply();
             Assert.Equal("Apollo (reviewed)", EntityStore.Load<Project>(apollo.ID).Name);
             Assert.Empty(EntityStore.Query<EntityEvent>());
+
+            // 1:00 local with an offset of 2 is 23:00 UTC the day before.
+            application.Configuration.Environment.TimezoneOffset = 2;
+            apollo.RaiseEvent("review", 2100, 1, 1, 1, 0);
+            Assert.Equal(new DateTime(2099, 12, 31, 23, 0, 0), EntityStore.Query<EntityEvent>().Single().Date);
         }
     }
 

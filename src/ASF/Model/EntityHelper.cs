@@ -49,9 +49,8 @@ namespace CALRIBEX.ASF.Model
 		public static void RaiseEvent(this IEntity sender, string name, int year, int month, int day, int hour, int minute)
 		{
             // Hours given in local configured time are shifted by TimezoneOffset to UTC; for
-            // example, 14:00 with offset 2 becomes 12:00 UTC. A result outside 0 to 23 makes the
-            // DateTime constructor throw.
-            var date = new DateTime(year, month, day, hour - Application.Current.Configuration.Environment.TimezoneOffset, minute, 0, DateTimeKind.Utc);
+            // example, 14:00 with offset 2 becomes 12:00 UTC, and 1:00 becomes 23:00 the day before.
+            var date = new DateTime(year, month, day, hour, minute, 0, DateTimeKind.Utc).AddHours(-Application.Current.Configuration.Environment.TimezoneOffset);
             sender.RaiseEvent(name, date);
 		}
 

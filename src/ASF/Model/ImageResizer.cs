@@ -62,15 +62,16 @@ namespace CALRIBEX.ASF.Model
         }
 
         /// <summary>
-        /// x and y only affect Crop mode; MaxSize and FixedSize ignore them.
+        /// Cuts the area at (x, y) first and then scales that area, as the overload without a
+        /// colour does.
         /// </summary>
         public static byte[] Resize(byte[] data, int width, int height, int x, int y, int areaWidth, int areaHeight, ScaleMode scaleMode, Color fillColor)
         {
-           
+            data = Crop(data, areaWidth, areaHeight, x, y, fillColor);
             switch (scaleMode)
             {
                 case ScaleMode.Crop:
-                    return ScaleByCrop(data, width, height, x, y, fillColor);
+                    return ScaleByCrop(data, width, height, fillColor);
                 case ScaleMode.MaxSize:
                     return ScaleByMaxSize(data, width, height, fillColor);
                 case ScaleMode.FixedSize:
@@ -112,20 +113,21 @@ namespace CALRIBEX.ASF.Model
                 {
                     throw;
                 }
+                finally
+                {
+                    image.Dispose();
+                }
             }
         }
 
         /// <summary>
-        /// The image is returned after its stream is disposed; GDI+ may need the stream for later
-        /// reads.
+        /// The stream is left open, since GDI+ may need it for later reads of the image.
         /// </summary>
         static Image ConvertByteArrayToImage(byte[] data)
         {
-            using (var stream = new MemoryStream(data, 0, data.Length))
-            {
-                stream.Write(data, 0, data.Length);
-                return Image.FromStream(stream, true);
-            }
+            var stream = new MemoryStream(data, 0, data.Length);
+            stream.Write(data, 0, data.Length);
+            return Image.FromStream(stream, true);
         }
 
         static byte[] ConvertImageToByteArray(Image imageToConvert, bool hasTransparancy)
@@ -161,9 +163,7 @@ namespace CALRIBEX.ASF.Model
         static Image Crop(Image image, int width, int height, int x, int y, Color fillColor)
         {
             var bmp = new Bitmap(width, height, PixelFormat.Format32bppArgb);
-            // The resolution is fixed here, unlike Scale and ScaleByFixedSize, which copy it from
-            // the source.
-            bmp.SetResolution(80, 60);
+            bmp.SetResolution(image.HorizontalResolution > 0 ? image.HorizontalResolution : 96, image.VerticalResolution > 0 ? image.VerticalResolution : 96);
 
             var gfx = Graphics.FromImage(bmp);
             // SourceCopy writes pixels as they are, so transparent source pixels stay transparent
@@ -197,7 +197,10 @@ namespace CALRIBEX.ASF.Model
 
         static bool IsTransparent(byte[] data)
         {
-            return IsTransparent(ConvertByteArrayToImage(data));
+            using (var image = ConvertByteArrayToImage(data))
+            {
+                return IsTransparent(image);
+            }
         }
 
         static bool IsTransparent(Image image)
@@ -508,8 +511,12 @@ namespace CALRIBEX.ASF.Model
             gfx.DrawImage(image, new Rectangle(0, 0, width, height), new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
             gfx.Dispose();
 
-            // Copies the bitmap so the returned image is independent of the drawing surface.
-            return new Bitmap(bmp);
+            // Copies the bitmap so the returned image is independent of the drawing surface, and
+            // releases the drawing surface.
+            using (bmp)
+            {
+                return new Bitmap(bmp);
+            }
         }
 
         /// <summary>

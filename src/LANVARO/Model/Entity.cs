@@ -106,6 +106,12 @@ namespace CALRIBEX.LANVARO.Model
                 return false;
             }
 
+            // An unsaved entity has no ID yet, so it equals only itself.
+            if (!IsSaved || !value.IsSaved)
+            {
+                return Object.ReferenceEquals(this, value);
+            }
+
             int hashCode = GetHashCode();
             int objHashCode = value.GetHashCode();
 

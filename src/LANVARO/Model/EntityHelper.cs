@@ -58,10 +58,9 @@ namespace CALRIBEX.LANVARO.Model
 
         public static void RaiseEvent(this IEntity sender, string name, int year, int month, int day, int hour, int minute)
         {
-            // The hour is given in local time and moved to UTC with the configured offset. An hour
-            // that falls outside 0 to 23 after the shift makes the DateTime constructor throw, for
-            // example 1 with an offset of 2.
-            var date = new System.DateTime(year, month, day, (hour - Application.Current.Configuration.Environment.TimezoneOffset), minute, 0, System.DateTimeKind.Utc);
+            // The hour is given in local time and moved to UTC with the configured offset; a shift
+            // past midnight moves the date, so 1:00 with an offset of 2 is 23:00 the day before.
+            var date = new System.DateTime(year, month, day, hour, minute, 0, System.DateTimeKind.Utc).AddHours(-Application.Current.Configuration.Environment.TimezoneOffset);
             sender.RaiseEvent(name, date);
         }
 

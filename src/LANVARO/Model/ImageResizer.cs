@@ -115,14 +115,13 @@ namespace CALRIBEX.LANVARO.Model
         /// <returns>Bild als ByteArray</returns>
         public static byte[] Resize(byte[] data, int width, int height, int x, int y, int areaWidth, int areaHeight, ScaleMode scaleMode, Color fillColor)
         {
-            // Only Crop uses x and y here; MaxSize and FixedSize work on the whole image and
-            // ignore the area arguments.
+            // As in the overload without a colour, the selected area is cut out before any
+            // scaling, so x, y, areaWidth and areaHeight are in pixels of the source image.
+            data = Crop(data, areaWidth, areaHeight, x, y, fillColor);
             switch (scaleMode)
             {
                 case ScaleMode.Crop:
-                    // This calls Crop with a fill colour but no area size, so the area is computed
-                    // again from the target ratio and starts at x/y.
-                    return ScaleByCrop(data, width, height, x, y, fillColor);
+                    return ScaleByCrop(data, width, height, fillColor);
                 case ScaleMode.MaxSize:
                     return ScaleByMaxSize(data, width, height, fillColor);
                 case ScaleMode.FixedSize:
@@ -180,6 +179,10 @@ namespace CALRIBEX.LANVARO.Model
                     // the encoder can raise exceptions here.
                     throw;
                 }
+                finally
+                {
+                    image.Dispose();
+                }
             }
         }
 
@@ -194,14 +197,11 @@ namespace CALRIBEX.LANVARO.Model
         /// <returns>Bild</returns>
         private static Image ConvertByteArrayToImage(byte[] data)
         {
-            using (MemoryStream ms = new MemoryStream(data, 0, data.Length))
-            {
-                ms.Write(data, 0, data.Length);
-                // GDI+ images decoded from a stream need that stream for their whole lifetime, but
-                // this one is disposed on return, so later pixel access can fail on some
-                // platforms.
-                return Image.FromStream(ms, true);
-            }
+            MemoryStream ms = new MemoryStream(data, 0, data.Length);
+            ms.Write(data, 0, data.Length);
+            // GDI+ images decoded from a stream need that stream for their whole lifetime, so it
+            // is left open here.
+            return Image.FromStream(ms, true);
         }
 
         /// <summary>
@@ -265,9 +265,7 @@ namespace CALRIBEX.LANVARO.Model
             int height, int x, int y, System.Drawing.Color fillColor)
         {
             Bitmap retVal = new Bitmap(width, height, PixelFormat.Format32bppArgb);
-            // The resolution is set to fixed values of 80 by 60 dpi instead of the source's, so
-            // the cropped image carries this metadata.
-            retVal.SetResolution(80f, 60f);
+            retVal.SetResolution(image.HorizontalResolution > 0 ? image.HorizontalResolution : 96, image.VerticalResolution > 0 ? image.VerticalResolution : 96);
 
             Graphics gfx = Graphics.FromImage(retVal);
 
@@ -329,7 +327,7 @@ namespace CALRIBEX.LANVARO.Model
                     // Only ArgumentException counts as "not an image"; a null array makes
                     // MemoryStream throw ArgumentNullException, which derives from it, so null
                     // also returns false.
-                    Image.FromStream(sr);
+                    Image.FromStream(sr).Dispose();
                 }
             }
             catch (ArgumentException)
@@ -347,7 +345,10 @@ namespace CALRIBEX.LANVARO.Model
         /// <returns>True - die Bild hat Transparenz</returns>
         private static bool IsTransparent(byte[] data)
         {
-            return IsTransparent(ConvertByteArrayToImage(data));
+            using (Image image = ConvertByteArrayToImage(data))
+            {
+                return IsTransparent(image);
+            }
         }
 
         /// <summary>
@@ -822,8 +823,11 @@ namespace CALRIBEX.LANVARO.Model
                height), new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
             gfx.Dispose();
 
-            // Copies the result into a new Bitmap; the intermediate retVal is not disposed.
-            return new Bitmap(retVal);
+            // Copies the result into a new Bitmap and releases the intermediate retVal.
+            using (retVal)
+            {
+                return new Bitmap(retVal);
+            }
         }
 
 

@@ -46,9 +46,8 @@ namespace CALRIBEX.LANVARO.Model
                 }
             }
 
-            // ToLower uses the current culture; after filtering only ASCII remains, but a Turkish
-            // culture still changes "I".
-            return sb.ToString().ToLower();
+            // After filtering only ASCII remains, and the invariant culture keeps it ASCII.
+            return sb.ToString().ToLowerInvariant();
         }
 
         /// <summary>

@@ -608,7 +608,7 @@ namespace CALRIBEX.LANVARO.Model
                             IEnumerable originalCollection = receivedInstance[relation.Name] as IEnumerable;
                             (relation as CALRIBEX.LANVARO.Mapping.PrimaryRelatedCollection).ClearValues(instance);
 
-                            foreach (var originalItem in originalCollection)
+                            foreach (var originalItem in originalCollection ?? new object[0])
                             {
                                 object item = ValueConverter.FromValue(relation.ContentType, originalItem);
                                 collection.AddValue(instance, item);
@@ -627,7 +627,7 @@ namespace CALRIBEX.LANVARO.Model
                                     IEnumerable items = receivedInstance[relation.Name] as IEnumerable;
                                     (relation as CALRIBEX.LANVARO.Mapping.RelatedCollection).ClearValues(instance);
 
-                                    foreach (var item in items)
+                                    foreach (var item in items ?? new object[0])
                                     {
                                         if (item != null)
                                         {
@@ -641,7 +641,7 @@ namespace CALRIBEX.LANVARO.Model
                                     IEnumerable items = receivedInstance[relation.Name] as IEnumerable;
                                     (relation as CALRIBEX.LANVARO.Mapping.RelatedCollection).ClearValues(instance);
 
-                                    foreach (var item in items)
+                                    foreach (var item in items ?? new object[0])
                                     {
                                         if (item != null)
                                         {
@@ -655,7 +655,7 @@ namespace CALRIBEX.LANVARO.Model
                                     IEnumerable items = receivedInstance[relation.Name] as IEnumerable;
                                     (relation as CALRIBEX.LANVARO.Mapping.RelatedCollection).ClearValues(instance);
 
-                                    foreach (IDictionary<string, object> item in items)
+                                    foreach (IDictionary<string, object> item in items ?? new object[0])
                                     {
                                         if (item != null)
                                         {

@@ -37,7 +37,7 @@ namespace CALRIBEX.LANVARO.Model
             var sb = new StringBuilder();
             foreach (var issue in Result.Issues)
             {
-                sb.AppendFormat("{0}", issue.Reason);
+                sb.AppendFormat(sb.Length > 0 ? "{0}{1}" : "{1}", Environment.NewLine, issue.Reason);
             }
 
             _message = sb.ToString();

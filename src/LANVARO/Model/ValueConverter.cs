@@ -88,7 +88,7 @@ namespace CALRIBEX.LANVARO.Model
 
                 }
 
-                return dateTime.ToString();
+                return dateTime.ToString(CultureInfo.InvariantCulture);
             }
 
             if (value is Type)
@@ -144,7 +144,7 @@ namespace CALRIBEX.LANVARO.Model
                 return value;
             }
 
-            if (type == typeof(DateTime))
+            if (type == typeof(DateTime) && value is DateTime)
             {
                 var date = (DateTime)value;
                 if (date.Kind != DateTimeKind.Utc)

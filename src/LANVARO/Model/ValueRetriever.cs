@@ -87,10 +87,10 @@ namespace CALRIBEX.LANVARO.Model
                         {
                             // Collection items are added by reference, not cloned. Nulls are
                             // dropped, as are items whose type the clone's content type does not
-                            // accept.
+                            // accept; a null collection adds nothing.
                             var itemList = item as RelatedCollection;
                             var sourceCollection = mapping_source.GetValue(instance, item.Name) as IEnumerable;
-                            foreach (var listItem in sourceCollection)
+                            foreach (var listItem in sourceCollection ?? new object[0])
                             {
                                 if (listItem != null && ReflectionHelper.Inherits(item.ContentType, listItem.GetType()))
                                 {

@@ -19,7 +19,8 @@ namespace CALRIBEX.ASF.Model.Attribute
 		}
 	}
 	/// <summary>
-	/// Name is accepted by the constructor but never stored, so the Name property is always null.
+	/// Shared base for view registrations; subclasses fix the ViewType and supply the served type,
+	/// name, url and icon.
 	/// </summary>
 	public abstract class ViewAttribute : ApplicationMappingAttribute {
 		public ViewType Type { get; private set; }
@@ -31,6 +32,7 @@ namespace CALRIBEX.ASF.Model.Attribute
 		public ViewAttribute(ViewType viewType, Type serveType, String name, String url, String icon) {
 			Type = viewType;
 			ServeType = serveType;
+			Name = name;
 			Url = url; Icon = icon;
 		}
 

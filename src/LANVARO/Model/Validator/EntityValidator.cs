@@ -30,11 +30,11 @@ namespace CALRIBEX.LANVARO.Model.Validator
                 if (r.Validate(value).Any())
                     return false;
 
-                // The relation is first validated as a whole, then each element against the
-                // related mapping.
-                if (r is RelatedCollectionBase)
+                // The relation is first validated as a whole, then each element of a collection
+                // of entities or components against the related mapping.
+                if (r is RelatedCollection)
                 {
-                    if (!IsValid(r as RelatedCollection, value as IEnumerable))
+                    if (!IsValid(r as RelatedCollection, (r as RelatedCollection).GetValues(value)))
                     {
                         return false;
                     }
