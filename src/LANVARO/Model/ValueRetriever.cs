@@ -231,19 +231,19 @@ namespace CALRIBEX.LANVARO.Model
 
                             var available = true;
                             // The relation is validated only when the controlling property equals
-                            // the configured value. The check looks one level further up the
-                            // condition chain, no deeper.
+                            // the configured value, an enum as its int, the form the settings keep.
+                            // The check looks one level further up the condition chain, no deeper.
                             if (item.ConditionalAvailability != null && !string.IsNullOrEmpty(item.ConditionalAvailability.PropertyName))
                             {
                                 var conditionalPropertyValue = ValueRetriever.GetValue(instance, item.ConditionalAvailability.PropertyName);
-                                available = item.ConditionalAvailability.Value.Equals(conditionalPropertyValue);
+                                available = item.ConditionalAvailability.Value.Equals(conditionalPropertyValue is Enum ? (int)conditionalPropertyValue : conditionalPropertyValue);
                                 if (available)
                                 {
                                     var conditionalProperty = item.Parent.NavigateTo<ValueItem>(item.ConditionalAvailability.PropertyName);
                                     if (conditionalProperty.ConditionalAvailability != null)
                                     {
                                         var parentConditionalPropertyValue = ValueRetriever.GetValue(instance, conditionalProperty.ConditionalAvailability.PropertyName);
-                                        available = conditionalProperty.ConditionalAvailability.Value.Equals(parentConditionalPropertyValue);
+                                        available = conditionalProperty.ConditionalAvailability.Value.Equals(parentConditionalPropertyValue is Enum ? (int)parentConditionalPropertyValue : parentConditionalPropertyValue);
                                     }
                                 }
                             }
