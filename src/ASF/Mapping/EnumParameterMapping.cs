@@ -21,19 +21,19 @@ namespace CALRIBEX.ASF.Mapping
         {
             base.Configure(parameter);
             this.IsEnum = true;
-            Array Aray = Enum.GetValues(parameter.ParameterType);
+            Array values = Enum.GetValues(parameter.ParameterType);
             string[] names = Enum.GetNames(parameter.ParameterType);
 
             int i = 0;
             // Casting each value to int assumes an int-compatible underlying type; other
             // underlying types throw InvalidCastException here.
-            foreach (int item in Aray)
+            foreach (int item in values)
             {
                 // Resource key is the enum type name and member name, for example Color_Red.
                 string key = string.Format("{0}_{1}", parameter.ParameterType.Name, names[i]);
-                string Title = global::CALRIBEX.ASF.Resources.ResourceManager.Title.GetResource(key);
+                string title = global::CALRIBEX.ASF.Resources.ResourceManager.Title.GetResource(key);
                 // Add throws ArgumentException if two members share a value, such as aliases.
-                this.Values.Add(item, Title);
+                this.Values.Add(item, title);
                 i++;
             }
         }

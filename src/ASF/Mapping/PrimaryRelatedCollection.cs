@@ -52,14 +52,14 @@ namespace CALRIBEX.ASF.Mapping
             {
                 mi.Invoke(o, new object[] { value });
             }
-            catch (System.Reflection.TargetInvocationException ty)
+            catch (System.Reflection.TargetInvocationException e)
             {
                 // Rethrows the exception raised inside Add rather than the reflection wrapper, so
                 // callers see the real error type.
-                if (ty.InnerException != null)
-                    throw ty.InnerException;
+                if (e.InnerException != null)
+                    throw e.InnerException;
 
-                throw ty;
+                throw e;
             }
             catch (Exception ex)
             {
@@ -83,12 +83,12 @@ namespace CALRIBEX.ASF.Mapping
             {
                 mi.Invoke(o, new object[] { value });
             }
-            catch (System.Reflection.TargetInvocationException ty)
+            catch (System.Reflection.TargetInvocationException e)
             {
-                if (ty.InnerException != null)
-                    throw ty.InnerException;
+                if (e.InnerException != null)
+                    throw e.InnerException;
 
-                throw ty;
+                throw e;
             }
             catch (Exception ex)
             {

@@ -186,12 +186,12 @@ namespace CALRIBEX.ASF.Mapping
                 {
                     mi.Invoke(o, new object[] { value });
                 }
-                catch (System.Reflection.TargetInvocationException ty)
+                catch (System.Reflection.TargetInvocationException e)
                 {
-                    if (ty.InnerException != null)
-                        throw ty.InnerException;
+                    if (e.InnerException != null)
+                        throw e.InnerException;
 
-                    throw ty;
+                    throw e;
                 }
                 catch (Exception ex)
                 {
@@ -215,12 +215,12 @@ namespace CALRIBEX.ASF.Mapping
                 {
                     mi.Invoke(o, new object[] { index, value });
                 }
-                catch (System.Reflection.TargetInvocationException ty)
+                catch (System.Reflection.TargetInvocationException e)
                 {
-                    if (ty.InnerException != null)
-                        throw ty.InnerException;
+                    if (e.InnerException != null)
+                        throw e.InnerException;
 
-                    throw ty;
+                    throw e;
                 }
                 catch (Exception ex)
                 {

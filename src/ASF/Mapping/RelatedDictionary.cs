@@ -54,12 +54,12 @@ namespace CALRIBEX.ASF.Mapping
         {
             // The dictionary must already exist; this reads the property and does not create a
             // default.
-            object oVal = this.PropertyInfo.GetValue(instance, null);
+            object dictionary = this.PropertyInfo.GetValue(instance, null);
 
             // Removing first makes adding an existing key overwrite its value instead of failing
             // with a duplicate-key error.
-            this.PropertyInfo.PropertyType.GetMethod("Remove", new System.Type[] { this.KeyType }).Invoke(oVal, new object[] { key });
-            this.PropertyInfo.PropertyType.GetMethod("Add", new System.Type[] { this.KeyType, this.ValueType }).Invoke(oVal, new object[] { key, value });
+            this.PropertyInfo.PropertyType.GetMethod("Remove", new System.Type[] { this.KeyType }).Invoke(dictionary, new object[] { key });
+            this.PropertyInfo.PropertyType.GetMethod("Add", new System.Type[] { this.KeyType, this.ValueType }).Invoke(dictionary, new object[] { key, value });
 
         }
 

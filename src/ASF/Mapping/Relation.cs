@@ -85,7 +85,7 @@ namespace CALRIBEX.ASF.Mapping
         #region Static Helpers
         private static RelatedCollectionBase CreateCollectionMapping(Class owner, PropertyInfo info)
         {
-            Type ContentType = Mapping.GetCorrectType(info.PropertyType);
+            Type contentType = Mapping.GetCorrectType(info.PropertyType);
             // The dictionary test comes first, since a dictionary may also count as a collection.
             if (ReflectionHelper.IsDictionary(info.PropertyType))
             {
@@ -95,7 +95,7 @@ namespace CALRIBEX.ASF.Mapping
             {
                 // A collection of primary values always becomes a PrimaryRelatedCollection, even
                 // when it carries InverseRelatedPropertyAttribute.
-                if (ReflectionHelper.IsPrimary(ContentType))
+                if (ReflectionHelper.IsPrimary(contentType))
                 {
                     ASF.Diagnostics.Logging.TraceDebug(typeof(MappingStore), ApplicationTranslation.CreatingRelatedInverseLinkedList, new object[] { owner.ContentType, info.Name });
                     return new PrimaryRelatedCollection(owner, info);

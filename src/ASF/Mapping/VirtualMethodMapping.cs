@@ -14,13 +14,13 @@ namespace CALRIBEX.ASF.Mapping
         {
             base.Configure(methodInfo);
             this.IsGlobalMethod = false;
-            ParameterInfo[] pInfo = methodInfo.GetParameters();
+            ParameterInfo[] parameters = methodInfo.GetParameters();
             // The first parameter decides the kind, so a method with no parameters makes First
             // throw InvalidOperationException.
-            ParameterInfo p = pInfo.First<ParameterInfo>();
+            ParameterInfo parameter = parameters.First<ParameterInfo>();
             // A first parameter that is an IQueryable means the method works on a set of items
             // rather than one instance.
-            this.IsInstance = !p.ParameterType.Inherits<IQueryable>();
+            this.IsInstance = !parameter.ParameterType.Inherits<IQueryable>();
         }
     }
 }
