@@ -21,9 +21,9 @@ namespace CALRIBEX.ASF.Model.Attribute
         {
             // The path is lower-cased, and the same value is passed for both path arguments. A
             // null ListenPath throws here.
-            var lisPath = ListenPath.ToLower();
+            var path = ListenPath.ToLower();
 
-            mapping.API.RegisterApi(Type, lisPath, lisPath);
+            mapping.API.RegisterApi(Type, path, path);
         }
     }
 }

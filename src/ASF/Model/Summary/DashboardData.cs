@@ -29,12 +29,12 @@ namespace CALRIBEX.ASF.Model.Summary
 
         public void RegisterTemplate(string type, object context)
         {
-            DashboardItem x = new DashboardItem();
-            x.Type = type;
-            x.Context = context;
-            x.IsVisible = true;
+            DashboardItem item = new DashboardItem();
+            item.Type = type;
+            item.Context = context;
+            item.IsVisible = true;
 
-            _items.Add(x);
+            _items.Add(item);
         }
 
         public void RegisterQuery<T>(string title, string description) where T : IEntity
