@@ -139,8 +139,7 @@ namespace CALRIBEX.ASF.Mapping
             {
                 // A new handler instance is created per request, so the handler type needs a
                 // public parameterless constructor.
-                var result = new ApiItemMapping((IApi)Activator.CreateInstance(item.Type), item.RequestPath);
-                return result;
+                return new ApiItemMapping((IApi)Activator.CreateInstance(item.Type), item.RequestPath);
             }
 
             return null;

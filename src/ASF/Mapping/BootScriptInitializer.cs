@@ -14,7 +14,7 @@ namespace CALRIBEX.ASF.Mapping
             // other types are skipped silently.
             foreach (var bootType in Application.Current.Mapping.Application.BootScripts)
             {
-                if (Activator.CreateInstance(bootType) as IPackage is IPackage boot)
+                if (Activator.CreateInstance(bootType) is IPackage boot)
                 {
                     boot.Apply();
                 }

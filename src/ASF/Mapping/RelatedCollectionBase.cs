@@ -119,7 +119,6 @@ namespace CALRIBEX.ASF.Mapping
             if (listValue != null)
             {
                 System.Type t = listValue.GetType();
-                System.Type[] types = t.GetGenericArguments();
 
                 System.Reflection.MethodInfo method = t.GetMethod("Clear");
                 if (method != null)

@@ -35,10 +35,9 @@ namespace CALRIBEX.ASF.Model
 			// before now raises the event at once.
 			if (date > DateTime.UtcNow)
 			{
-				DateTime defDate = date;
 				// Saved eagerly so the deferred event is stored at once, whatever the configured
 				// eager setting.
-				new EntityEvent { Name = name, OwnerID = sender.ID, Date = defDate  }.SaveEager();
+				new EntityEvent { Name = name, OwnerID = sender.ID, Date = date  }.SaveEager();
 			}
 			else
 			{
