@@ -40,10 +40,10 @@ namespace System.Linq
             {
                 if (item is IRelatedMapping)
                 {
-                    var item2 = item as IRelatedMapping;
+                    var related = item as IRelatedMapping;
                     // A related mapping uses its own name as the prefix. For example, with
                     // Account, its child items give "Account.FirstName.Contains(@0)".
-                    var subResult = GetDLinqString(item.Name, item2.Mapping, searchString, mode, depth + 1);
+                    var subResult = GetDLinqString(item.Name, related.Mapping, searchString, mode, depth + 1);
                     if (!string.IsNullOrEmpty(subResult))
                     {
                         if (string.IsNullOrEmpty(result))
@@ -147,8 +147,8 @@ namespace System.Linq
                 // The search text is written into the query literally. For example, "42" gives
                 // "{0} == 42". Text that is not a number gives null, which leaves the property out
                 // of the search.
-                var obj = Convert.ChangeType(searchString, item.ContentType);
-                return "{0} == " + Convert.ToString(obj, Globalization.CultureInfo.InvariantCulture);
+                var number = Convert.ChangeType(searchString, item.ContentType);
+                return "{0} == " + Convert.ToString(number, Globalization.CultureInfo.InvariantCulture);
             }
             catch
             {

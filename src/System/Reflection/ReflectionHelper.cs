@@ -56,12 +56,12 @@ namespace System.Reflection
             if (baseType.IsInterface)
             {
                 int amount = 0;
-                var end = sender;
+                var current = sender;
                 // The lookup is by FullName, so for a generic interface FullName carries its type
                 // arguments and has to match them exactly.
-                while (!(end.BaseType == null) && end.BaseType.GetInterface(baseType.FullName) != null)
+                while (!(current.BaseType == null) && current.BaseType.GetInterface(baseType.FullName) != null)
                 {
-                    end = end.BaseType;
+                    current = current.BaseType;
                     amount++;
                 }
                 return amount;
@@ -69,12 +69,12 @@ namespace System.Reflection
             else
             {
                 int amount = 0;
-                Type end = sender;
+                Type current = sender;
                 // For a class the count is the number of BaseType steps to reach baseType. For
                 // example, C : B : A gives 2 for A.
-                while (end != null && end != baseType)
+                while (current != null && current != baseType)
                 {
-                    end = end.BaseType;
+                    current = current.BaseType;
                     amount++;
                 }
                 return amount;
@@ -215,8 +215,8 @@ namespace System.Reflection
         {
             // The lambda body must be a method call. For any other body the cast gives null and
             // the next line throws a NullReferenceException.
-            var exp = method.Body as MethodCallExpression;
-            return exp.Method;
+            var call = method.Body as MethodCallExpression;
+            return call.Method;
         }
 
         /// <summary>
@@ -431,17 +431,17 @@ namespace System.Reflection
         /// <returns>The propertyinfo object</returns>
         public static PropertyInfo GetProperty(this Type sender, string propertyName, bool returnFirstMatch)
         {
-            PropertyInfo val = null;
+            PropertyInfo property = null;
             try
             {
                 // The base types are walked explicitly because a private property declared on a
                 // base class is not returned by GetProperty on the derived type.
-                for (Type type = sender; type != null && val == null; type = type.BaseType)
+                for (Type type = sender; type != null && property == null; type = type.BaseType)
                 {
-                    val = type.GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    if (val != null)
+                    property = type.GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (property != null)
                     {
-                        return val;
+                        return property;
                     }
                 }
             }
@@ -451,7 +451,7 @@ namespace System.Reflection
                 {
                     if (current.Name == propertyName)
                     {
-                        val = current;
+                        property = current;
                         break;
                     }
                 }
@@ -460,7 +460,7 @@ namespace System.Reflection
             {
                 throw ex;
             }
-            return val;
+            return property;
         }
         /// <summary>
         /// Gets the short name of the assembly as specified in the full name string.
@@ -800,10 +800,10 @@ namespace System.Reflection
         public static MethodInfo GetMethod<T>(T sender, Expression<Action<T>> lambda)
         {
             var method = GetMethod(lambda);
-            var pi = method.GetParameters().Select(i => i.ParameterType).ToArray();
+            var parameterTypes = method.GetParameters().Select(i => i.ParameterType).ToArray();
             // Only methods declared on the runtime type itself, with the same parameter types, are
             // looked up. An inherited method that is not redeclared gives null.
-            return sender.GetType().GetMethod(method.Name, BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, pi, null);
+            return sender.GetType().GetMethod(method.Name, BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, parameterTypes, null);
         }
         /// <summary>
         /// Determines if the method called from the lambda is overridden (declared on inherited type) by the inherited object
