@@ -74,7 +74,7 @@ namespace CALRIBEX.LANVARO.API
 
                 requestId = (string)id;
 
-                if ((string)version != "2.0")
+                if ((string)version != JsonRpc.VERSION)
                 {
                     throw new RpcException("This server only supports jsonrpc 2.0", ExceptionStatus.InvalidRequest);
                 }
@@ -120,7 +120,7 @@ namespace CALRIBEX.LANVARO.API
                 }
 
                 var result = new SuccessResponse();
-                result.Jsonrpc = "2.0";
+                result.Jsonrpc = JsonRpc.VERSION;
                 result.ID = requestId;
                 result.Result = callMethod.Invoke(this, BindingFlags.DoNotWrapExceptions, null, callParameters.ToArray(), null);
 
@@ -130,7 +130,7 @@ namespace CALRIBEX.LANVARO.API
             catch (RpcException rpcex)
             {
                 var error = new ErrorResponse();
-                error.Jsonrpc = "2.0";
+                error.Jsonrpc = JsonRpc.VERSION;
                 error.ID = requestId;
                 error.Error.Code = (int)rpcex.Status;
                 error.Error.Message = rpcex.Message;
@@ -141,7 +141,7 @@ namespace CALRIBEX.LANVARO.API
             catch (Exception ex)
             {
                 var error = new ErrorResponse();
-                error.Jsonrpc = "2.0";
+                error.Jsonrpc = JsonRpc.VERSION;
                 error.ID = requestId;
                 error.Error.Code = (int)ErrorStatus.InternalError;
                 error.Error.Message = ex.Message;
