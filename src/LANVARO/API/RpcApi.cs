@@ -114,9 +114,7 @@ namespace CALRIBEX.LANVARO.API
                 for (int i = 0; i < methodParameters.Length; i++)
                 {
                     var parameter = methodParameters[i];
-                    var svalue = parameters[i].ToObject(parameter.ParameterType, serializer);
-
-                    callParameters.Add(svalue);
+                    callParameters.Add(parameters[i].ToObject(parameter.ParameterType, serializer));
                 }
 
                 var result = new SuccessResponse();

@@ -53,8 +53,7 @@ namespace CALRIBEX.LANVARO.API.Request
             {
                 if (sender.HasFlag(method))
                 {
-                    var i = method.GetHttpMethod();
-                    items.Add(i);
+                    items.Add(method.GetHttpMethod());
                 }
             }
 
