@@ -13,13 +13,13 @@ public class AuditTrailModule: Module {
  public bool LogRemoteAddress {
   get; private set;
  }
- public override void Apply (CALRIBEX.LANVARO.Mapping.ApplicationMappingConfiguration Mapping) {
+ public override void Apply (CALRIBEX.LANVARO.Mapping.ApplicationMappingConfiguration mapping) {
   // Runs the retention cleanup once a day.
-  Mapping.Application.RegisterDailyProcess<AuditTrailCleanup> (1, 0);
-  Mapping.Model.RegisterSorter<AuditingSorter> ();
-  Mapping.Model.RegisterType<GeneralAuditLogEntry> ();
-  Mapping.Model.RegisterType<MutationAuditLogEntry> ();
-  Mapping.Model.RegisterEventListener<AuditLogEventListener> ();
+  mapping.Application.RegisterDailyProcess<AuditTrailCleanup> (1, 0);
+  mapping.Model.RegisterSorter<AuditingSorter> ();
+  mapping.Model.RegisterType<GeneralAuditLogEntry> ();
+  mapping.Model.RegisterType<MutationAuditLogEntry> ();
+  mapping.Model.RegisterEventListener<AuditLogEventListener> ();
  }
  /// <summary>
  /// Zero or a negative count disables automatic deletion.
