@@ -124,17 +124,17 @@ namespace CALRIBEX.LANVARO.Template
 
 		private static IEnumerable<string> GetTemplateTags(string text, string openingPattern, string closingPattern, params TemplateTag[] extraTags)
 		{
-			TemplateParser t = new TemplateParser(openingPattern, closingPattern);
+			TemplateParser parser = new TemplateParser(openingPattern, closingPattern);
 			// Do we have a template? If so, then let us parse out the tags.
-			t.FindTagsInTemplateString(text);
+			parser.FindTagsInTemplateString(text);
 
 			foreach (TemplateTag tag in extraTags)
-				t.AddTag(tag.Tag, tag.Value);
+				parser.AddTag(tag.Tag, tag.Value);
 
 			List<string> tags = new List<string>();
-			tags.AddRange(t._templateTags.Keys);
+			tags.AddRange(parser._templateTags.Keys);
 
-			foreach (var key in t._additionalTags.Keys)
+			foreach (var key in parser._additionalTags.Keys)
 			{
 				if (!tags.Contains(key))
 					tags.Add(key);
@@ -174,27 +174,27 @@ namespace CALRIBEX.LANVARO.Template
 			if (String.IsNullOrWhiteSpace(text))
 				return text;
 
-			TemplateParser t = new TemplateParser(openingPattern, closingPattern);
+			TemplateParser parser = new TemplateParser(openingPattern, closingPattern);
 			// Do we have a template? If so, then let us parse out the tags.
-			t.FindTagsInTemplateString(text);
+			parser.FindTagsInTemplateString(text);
 
 			if (extraTags != null)
 			{
 				foreach (TemplateTag tag in extraTags)
 				{
 					if (tag != null)
-						t.AddTag(tag.Tag, tag.Value);
+						parser.AddTag(tag.Tag, tag.Value);
 				}
 			}
 
 			// Use the template tags and sync with the instance, but only if not already defined in Extra Tags
 			// Iterate through each of the tags, and set the value.
-			foreach (var item in t.TemplateTags)
+			foreach (var item in parser.TemplateTags)
 			{
 				var tag = item.Value;
 
 				// If the tag already exists in AdditionalTags, just skip this section.
-				if (t._additionalTags.ContainsKey(tag.Tag))
+				if (parser._additionalTags.ContainsKey(tag.Tag))
 					continue;
 
 				if (instance != null)
@@ -233,7 +233,7 @@ namespace CALRIBEX.LANVARO.Template
 				}
 			}
 
-			return t.ParseTemplateString(text);
+			return parser.ParseTemplateString(text);
 		}
 
 		// Used to parse a template file from disk into a string
@@ -262,10 +262,10 @@ namespace CALRIBEX.LANVARO.Template
 		private string ParseTemplateString(string template)
 		{
 			// Create our MatchEvaluator
-			MatchEvaluator myEvaluator = new MatchEvaluator(ReplaceTagHandler);
+			MatchEvaluator evaluator = new MatchEvaluator(ReplaceTagHandler);
 
 			// Use the replace function to build the new text buffer from the parsed buffer.
-			return Regex.Replace(template, this.MatchPattern, myEvaluator);
+			return Regex.Replace(template, this.MatchPattern, evaluator);
 		}
 
 		/// <summary>

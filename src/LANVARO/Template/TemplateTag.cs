@@ -19,12 +19,12 @@ namespace CALRIBEX.LANVARO.Template
 		/// <summary>
 		/// Creates a template tag with specific values.
 		/// </summary>
-		/// <param name="Tag">Tag that is found in a template.</param>
-		/// <param name="Value">Value that is used to replace the tag on output.</param>
-		public TemplateTag(string Tag, string Value)
+		/// <param name="tag">Tag that is found in a template.</param>
+		/// <param name="value">Value that is used to replace the tag on output.</param>
+		public TemplateTag(string tag, string value)
 		{
-			_tag = Tag;
-			_value = Value;
+			_tag = tag;
+			_value = value;
 		}
 
 		/// <summary>
