@@ -98,8 +98,7 @@ namespace CALRIBEX.LANVARO.Net.Mail
             if (System.IO.File.Exists(path))
             {
                 string content = System.IO.File.ReadAllText(path);
-                string result = TemplateParser.Parse(content, context, additionalTags);
-                return result;
+                return TemplateParser.Parse(content, context, additionalTags);
             }
 
             return String.Empty;
@@ -145,10 +144,10 @@ namespace CALRIBEX.LANVARO.Net.Mail
         private static string GetTitle(string html)
         {
             // The lazy match takes the first title element only and does not cross line breaks.
-            Match matches = Regex.Match(html, "<title>\\s*(.+?)\\s*</title>");
-            if (matches.Success)
+            Match match = Regex.Match(html, "<title>\\s*(.+?)\\s*</title>");
+            if (match.Success)
             {
-                return matches.Groups[1].Value;
+                return match.Groups[1].Value;
             }
 
             return "";
