@@ -125,9 +125,9 @@ public class ReportRow {
   return this;
  }
  public ReportRow AddDimension (string dimension) {
-  ReportDimensionValue d = new ReportDimensionValue ();
-  d.Value = dimension;
-  Dimensions.Add (d);
+  ReportDimensionValue dimensionValue = new ReportDimensionValue ();
+  dimensionValue.Value = dimension;
+  Dimensions.Add (dimensionValue);
   return this;
  }
 }
