@@ -15,20 +15,20 @@ namespace CALRIBEX.LANVARO.Bot
         {
             get
             {
-                MessageType t;
+                MessageType type;
                 if (Attachment != null)
                 {
-                    t = MessageType.Photo;
+                    type = MessageType.Photo;
                 }
                 else if (!String.IsNullOrEmpty(Command))
                 {
-                    t = MessageType.Command;
+                    type = MessageType.Command;
                 }
                 else
                 {
-                    t = MessageType.Text;
+                    type = MessageType.Text;
                 }
-                return t;
+                return type;
             }
         }
         public string Bot { get; set; }
