@@ -11,10 +11,10 @@ namespace CALRIBEX.LANVARO.Workflow.Builtin
 		{
 			// Each due event is deleted before it is raised and flushed one at a time, so a
 			// failure partway leaves earlier events already consumed.
-			foreach (EntityEvent e in EntityStore.Query<EntityEvent>().Where(i => i.Date <= DateTime.UtcNow))
+			foreach (EntityEvent entityEvent in EntityStore.Query<EntityEvent>().Where(i => i.Date <= DateTime.UtcNow))
 			{
-				EntityHelper.DeleteEager(e);
-				EntityStore.RaiseEvent(e.OwnerID, e.Name);
+				EntityHelper.DeleteEager(entityEvent);
+				EntityStore.RaiseEvent(entityEvent.OwnerID, entityEvent.Name);
 				EntityStore.Flush();
 			}
 
