@@ -52,9 +52,7 @@ namespace CALRIBEX.LANVARO
             {
                 foreach (var s in value.Split(new[] { ',' }))
                 {
-                    var svalue = (T)ValueConverter.FromStringValue(typeof(T), s);
-
-                    listValue.Add(svalue);
+                    listValue.Add((T)ValueConverter.FromStringValue(typeof(T), s));
                 }
             }
 
