@@ -21,12 +21,12 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
             header.TimeStamp = DateTime.UtcNow.Ticks;
             header.Issuer = "LANVARO";
 
-            var rawToken2 = JsonConvert.SerializeObject(data);
-            var securedToken2 = Application.Current.Encryptor.EncryptString(rawToken2);
-            header.Payload = Hash(securedToken2);
-            var rawToken1 = JsonConvert.SerializeObject(header);
-            var securedToken1 = Application.Current.Encryptor.EncryptString(rawToken1);
-            return string.Format("{0}:{1}", securedToken1, securedToken2);
+            var dataJson = JsonConvert.SerializeObject(data);
+            var encryptedData = Application.Current.Encryptor.EncryptString(dataJson);
+            header.Payload = Hash(encryptedData);
+            var headerJson = JsonConvert.SerializeObject(header);
+            var encryptedHeader = Application.Current.Encryptor.EncryptString(headerJson);
+            return string.Format("{0}:{1}", encryptedHeader, encryptedData);
         }
 
         public static T Decrypt<T>(string token)
@@ -37,22 +37,22 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
                 throw new InvalidTokenException();
             }
 
-            var securedToken1=parts[0];
-            var securedToken2=parts[1];
-            var rawToken1 = Application.Current.Encryptor.DecryptString(securedToken1);
-            var rawToken2 = Application.Current.Encryptor.DecryptString(securedToken2);
+            var encryptedHeader=parts[0];
+            var encryptedData=parts[1];
+            var headerJson = Application.Current.Encryptor.DecryptString(encryptedHeader);
+            var dataJson = Application.Current.Encryptor.DecryptString(encryptedData);
 
             TokenHeaderData header;
             try
             {
-                header = JsonConvert.DeserializeObject<TokenHeaderData>(rawToken1);
+                header = JsonConvert.DeserializeObject<TokenHeaderData>(headerJson);
             }
             catch (Exception)
             {
                 throw new InvalidTokenException();
             }
             // A header from before the payload hash binds no payload.
-            if (header == null || (header.Payload != null && header.Payload != Hash(securedToken2)))
+            if (header == null || (header.Payload != null && header.Payload != Hash(encryptedData)))
             {
                 throw new InvalidTokenException();
             }
@@ -68,7 +68,7 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
 
             try
             {
-                return JsonConvert.DeserializeObject<T>(rawToken2);
+                return JsonConvert.DeserializeObject<T>(dataJson);
             }
             catch (Exception)
             {
