@@ -105,8 +105,6 @@ namespace CALRIBEX.LANVARO.Security {
 
 			byte[] combined = Convert.FromBase64String(encryptedText);
 
-			byte[] buffer = new byte[combined.Length];
-
 			//  Create a hashed key
 
 			SHA512CryptoServiceProvider provider = new SHA512CryptoServiceProvider();
@@ -124,7 +122,7 @@ namespace CALRIBEX.LANVARO.Security {
 				aes.Key = encryptionKeyBytes;
 
                 byte[] iv = new byte[aes.IV.Length];
-                byte[] data = new byte[buffer.Length - iv.Length];
+                byte[] data = new byte[combined.Length - iv.Length];
 
                 Array.ConstrainedCopy(combined, 0, iv, 0, iv.Length);
                 Array.ConstrainedCopy(combined, iv.Length, data, 0, data.Length);
