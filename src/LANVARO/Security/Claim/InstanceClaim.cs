@@ -23,7 +23,7 @@ namespace CALRIBEX.LANVARO.Security.Claim
             {
                 // Only stored items with an identifier reach the loaded-entity check; everything
                 // else is denied.
-                T entity = (T)(object)Model.EntityStore.Load(pointer.Identifier);
+                T entity = (T)Model.EntityStore.Load(pointer.Identifier);
                 return CanApply(entity);
             }
             return false;
