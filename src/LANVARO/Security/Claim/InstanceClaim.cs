@@ -16,7 +16,7 @@ namespace CALRIBEX.LANVARO.Security.Claim
         {
             if (!ReflectionHelper.Inherits(pointer.Mapping.ContentType, typeof(T)))
                 return false;
-            // Pointers into entity collections are refused here, as the existing comment states.
+            // Pointers into entity collections are refused here.
             if (pointer.IsCollectionPointer && pointer.NavigationMapping.IsEntityType) //secured entities cannot have entities
                 return false;
             if (pointer.HasIdentifier && pointer.IsStored)
