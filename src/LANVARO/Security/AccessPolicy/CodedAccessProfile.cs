@@ -45,14 +45,14 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
             // Only registered types that the target inherits from are considered; ordering by
             // distance picks the closest ancestor, so a policy on a subclass wins over one on its
             // root.
-            var derivedTarget = _policies.Keys.Where(i => targetType.Inherits(i)).OrderBy(i => targetType.AmountOfBaseClasses(i)).FirstOrDefault();
-            if (derivedTarget != null)
+            var keyType = _policies.Keys.Where(i => targetType.Inherits(i)).OrderBy(i => targetType.AmountOfBaseClasses(i)).FirstOrDefault();
+            if (keyType != null)
             {
-                var derivedResult = _policies[derivedTarget];
+                var policy = _policies[keyType];
                 // Caches the inherited policy under the target type so the next call hits the
                 // exact match; the dictionary is concurrent, as this writes outside the configure lock.
-                _policies[targetType] = derivedResult;
-                return derivedResult;
+                _policies[targetType] = policy;
+                return policy;
             }
             return _defaultPolicy;
         }
@@ -183,7 +183,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
         protected void RegisterSubSelection<T>(string name, IDataFilter filter)
             where T : IEntity
         {
-            var c = typeof(T).GetMapping();
+            var mapping = typeof(T).GetMapping();
             var t = typeof(T);
             if (!_subSelections.ContainsKey(t))
             {
@@ -191,7 +191,7 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
             }
             // Stores the lower-cased name for lookup plus a key built from the mapped class name
             // and the name as given, e.g. class "Order" and name "Open" give "Order_Open".
-            _subSelections[t].Add(new SubSelection(name.ToLower(), string.Format("{0}_{1}", c.Name, name), filter));
+            _subSelections[t].Add(new SubSelection(name.ToLower(), string.Format("{0}_{1}", mapping.Name, name), filter));
         }
 
         protected void RegisterSubSelection<T>(string name, System.Linq.Expressions.Expression<Func<T, bool>> predicate)
