@@ -55,21 +55,21 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
         private IEnumerable<IAccessPolicy> CalculatePolicies(ContentPointer pointer)
         {
             var policies = new List<IAccessPolicy>();
-            var ups = (from i in _profiles
+            var profilePolicies = (from i in _profiles
                 select i.GetPolicy(pointer.Mapping))
                 .Where(i => i != null);
-            policies.AddRange(ups);
+            policies.AddRange(profilePolicies);
 
             if (pointer.HasIdentifier && pointer.IsStored && pointer.Mapping.IsEntityType)
             {
                 try
                 {
                     var entity = EntityStore.Load(pointer.Identifier);
-                    var p = from i in Application.Current.Mapping.Security.GetClaims(pointer.Mapping.ContentType)
+                    var claimPolicies = from i in Application.Current.Mapping.Security.GetClaims(pointer.Mapping.ContentType)
                         where i.CanApply(entity)
                         select i.GetPolicy();
 
-                    policies.AddRange(p);
+                    policies.AddRange(claimPolicies);
                 }
                 catch (ObjectNotFoundException)
                 {
@@ -81,8 +81,8 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
 
         public IEnumerable<SubSelection> GetSubSelections(ContentPointer pointer)
         {
-            var p = pointer.NavigationClass.GetPointer();
-            var policies = GetPolicies(p);
+            var classPointer = pointer.NavigationClass.GetPointer();
+            var policies = GetPolicies(classPointer);
             if (!pointer.HasNavigationPath)
             {
                 var list = _profiles
@@ -97,8 +97,8 @@ namespace CALRIBEX.LANVARO.Security.AccessPolicy
 
         public IEnumerable<IDataFilter> GetFilters(ContentPointer pointer)
         {
-            var p = pointer.NavigationClass.GetPointer();
-            return GetPolicies(p)
+            var classPointer = pointer.NavigationClass.GetPointer();
+            return GetPolicies(classPointer)
                 .Select(i => i.GetFilters())
                 .Where(i => i != null)
                 .Select(i => i).SelectMany(i => i);
