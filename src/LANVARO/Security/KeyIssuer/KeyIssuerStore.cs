@@ -22,8 +22,8 @@ namespace CALRIBEX.LANVARO.Security.KeyIssuer
         private static IKeyIssuer GetKeyIssuer(string name)
         {
             if (string.IsNullOrEmpty(name)) throw new SecurityException("Key issuer not found");
-            var pname = name.ToLower();
-            return _issuers.ContainsKey(pname) ? _issuers[pname] : throw new SecurityException("Key issuer not found");
+            var lowerName = name.ToLower();
+            return _issuers.ContainsKey(lowerName) ? _issuers[lowerName] : throw new SecurityException("Key issuer not found");
         }
 
         public static bool HasAccess(IAPIContext context, AuthenticationToken key)
