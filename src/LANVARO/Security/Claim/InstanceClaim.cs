@@ -16,14 +16,14 @@ namespace CALRIBEX.LANVARO.Security.Claim
         {
             if (!ReflectionHelper.Inherits(pointer.Mapping.ContentType, typeof(T)))
                 return false;
-            // Pointers into entity collections are refused here, as the existing comment states.
+            // Pointers into entity collections are refused here.
             if (pointer.IsCollectionPointer && pointer.NavigationMapping.IsEntityType) //secured entities cannot have entities
                 return false;
             if (pointer.HasIdentifier && pointer.IsStored)
             {
                 // Only stored items with an identifier reach the loaded-entity check; everything
                 // else is denied.
-                T entity = (T)(object)Model.EntityStore.Load(pointer.Identifier);
+                T entity = (T)Model.EntityStore.Load(pointer.Identifier);
                 return CanApply(entity);
             }
             return false;
