@@ -34,11 +34,11 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
         /// </summary>
         private IEnumerable<IAccessPolicy> GetPolicies(ContentPointer pointer)
         {
-            var p1 = _profiles.Select(i => i.GetPolicy(pointer.Mapping)).Where(i => i != null);
-            var p2 = _claims.Where(i => i.CanApply(pointer)).Select(i => i.GetPolicy());
+            var userPolicies = _profiles.Select(i => i.GetPolicy(pointer.Mapping)).Where(i => i != null);
+            var claimPolicies = _claims.Where(i => i.CanApply(pointer)).Select(i => i.GetPolicy());
             var policies = new List<IAccessPolicy>();
-            policies.AddRange(p1);
-            policies.AddRange(p2);
+            policies.AddRange(userPolicies);
+            policies.AddRange(claimPolicies);
             return policies;
         }
 
@@ -46,8 +46,8 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
         {
             // Sub-selections are only offered at the root of a class; a pointer with a navigation
             // path gets null, not an empty sequence.
-            var p = pointer.NavigationClass.GetPointer();
-            var ps = GetPolicies(p);
+            var classPointer = pointer.NavigationClass.GetPointer();
+            var policies = GetPolicies(classPointer);
             if (!pointer.HasNavigationPath)
                 return _profiles.Select(i => i.GetSubSelections(pointer.NavigationClass)).Where(i => i != null).SelectMany(i => i);
             return null;
@@ -59,8 +59,8 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
         /// </summary>
         public IEnumerable<IDataFilter> GetFilters(ContentPointer pointer)
         {
-            var p = pointer.NavigationClass.GetPointer();
-            return GetPolicies(p).Select(i => i.GetFilters()).Where(i => i != null).SelectMany(i => i);
+            var classPointer = pointer.NavigationClass.GetPointer();
+            return GetPolicies(classPointer).Select(i => i.GetFilters()).Where(i => i != null).SelectMany(i => i);
         }
 
         /// <summary>
@@ -68,10 +68,10 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
         /// </summary>
         public bool IsAllowed(ContentPointer pointer, string name)
         {
-            var ps = GetPolicies(pointer);
-            if (ps.Any(i => i.IsDenied(name)))
+            var policies = GetPolicies(pointer);
+            if (policies.Any(i => i.IsDenied(name)))
                 return false;
-            return ps.Any(i => i.IsAllowed(name));
+            return policies.Any(i => i.IsAllowed(name));
         }
 
         /// <summary>
@@ -80,19 +80,19 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
         /// </summary>
         public bool IsAllowed(ContentPointer pointer, ApplicationAction action)
         {
-            var p = GetPolicies(pointer);
+            var policies = GetPolicies(pointer);
             if(pointer.HasNavigationPath)
             {
-                var np = pointer.NavigationPath.ToString();
-                if (p.Any(i => i.IsDenied(action, np)))
+                var path = pointer.NavigationPath.ToString();
+                if (policies.Any(i => i.IsDenied(action, path)))
                     return false;
-                return p.Any(i => i.IsAllowed(action, np));
+                return policies.Any(i => i.IsAllowed(action, path));
             }
             else
             {
-                if (p.Any(i => i.IsDenied(action)))
+                if (policies.Any(i => i.IsDenied(action)))
                     return false;
-                return p.Any(i => i.IsAllowed(action));
+                return policies.Any(i => i.IsAllowed(action));
             }
         }
     }
