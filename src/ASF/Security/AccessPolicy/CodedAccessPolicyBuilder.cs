@@ -75,19 +75,19 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
             if (!_deniedForPath.ContainsKey(path))
                 _deniedForPath.Add(path, ApplicationAction.None);
             _deniedForPath[path] |= action;
-            var mapping = typeof(T).GetMapping().GetPointer().GetPointer(path);
-            if ((mapping.NavigationMapping is IRelatedMapping) && !(mapping.NavigationMapping.IsEntityType))
+            var pointer = typeof(T).GetMapping().GetPointer().GetPointer(path);
+            if ((pointer.NavigationMapping is IRelatedMapping) && !(pointer.NavigationMapping.IsEntityType))
             {
-                var m = mapping.NavigationMapping as IRelatedMapping;
-                foreach (var p in m.Mapping.Properties)
+                var mapping = pointer.NavigationMapping as IRelatedMapping;
+                foreach (var property in mapping.Mapping.Properties)
                 {
-                    var np = mapping.GetPointer(p.Name);
-                    Deny(action, np.NavigationPath.ToString());
+                    var relatedPointer = pointer.GetPointer(property.Name);
+                    Deny(action, relatedPointer.NavigationPath.ToString());
                 }
-                foreach (var r in m.Mapping.Relations)
+                foreach (var relation in mapping.Mapping.Relations)
                 {
-                    var np = mapping.GetPointer(r.Name);
-                    Deny(action, np.NavigationPath.ToString());
+                    var relatedPointer = pointer.GetPointer(relation.Name);
+                    Deny(action, relatedPointer.NavigationPath.ToString());
                 }
             }
         }
@@ -104,19 +104,19 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
                 _allowedForPath.Add(path, ApplicationAction.None);
             _allowedForPath[path] |= action;
 
-            var mapping = typeof(T).GetMapping().GetPointer().GetPointer(path);
-            if((mapping.NavigationMapping is IRelatedMapping) && !(mapping.NavigationMapping.IsEntityType))
+            var pointer = typeof(T).GetMapping().GetPointer().GetPointer(path);
+            if((pointer.NavigationMapping is IRelatedMapping) && !(pointer.NavigationMapping.IsEntityType))
             {
-                var m = mapping.NavigationMapping as IRelatedMapping;
-                foreach(var p in m.Mapping.Properties)
+                var mapping = pointer.NavigationMapping as IRelatedMapping;
+                foreach(var property in mapping.Mapping.Properties)
                 {
-                    var np = mapping.GetPointer(p.Name);
-                    Allow(action, np.NavigationPath.ToString());
+                    var relatedPointer = pointer.GetPointer(property.Name);
+                    Allow(action, relatedPointer.NavigationPath.ToString());
                 }
-                foreach(var r in m.Mapping.Relations)
+                foreach(var relation in mapping.Mapping.Relations)
                 {
-                    var np = mapping.GetPointer(r.Name);
-                    Allow(action, np.NavigationPath.ToString());
+                    var relatedPointer = pointer.GetPointer(relation.Name);
+                    Allow(action, relatedPointer.NavigationPath.ToString());
                 }
             }
         }
@@ -300,16 +300,16 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
 
         public CodedAccessPolicyBuilder<T> RegisterFilter(string expression, params object[] parameters)
         {
-            var f = new DLinqDataFilter<T>(expression, parameters);
-            RegisterFilter(f);
+            var filter = new DLinqDataFilter<T>(expression, parameters);
+            RegisterFilter(filter);
             return this;
         }
 
 
         public CodedAccessPolicyBuilder<T> RegisterFilter(Expression<Func<T, bool>> predicate)
         {
-            var f = new LinqDataFilter<T>(predicate);
-            RegisterFilter(f);
+            var filter = new LinqDataFilter<T>(predicate);
+            RegisterFilter(filter);
             return this;
         }
 

@@ -28,11 +28,11 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
         IAccessPolicy IUserPolicy.GetPolicy(Class pointer)
         {
             EnsureConfigured();
-            var t = pointer.ContentType;
-            if (_policies.ContainsKey(t))
-                return _policies[t];
+            var targetType = pointer.ContentType;
+            if (_policies.ContainsKey(targetType))
+                return _policies[targetType];
             // If the exact class type is not found, selects the closer type on the inheritance tree.
-            var candidates = _policies.Keys.Where(i => t.Inherits(i)).OrderBy(i => t.AmountOfBaseClasses(i));
+            var candidates = _policies.Keys.Where(i => targetType.Inherits(i)).OrderBy(i => targetType.AmountOfBaseClasses(i));
             var keyType = candidates.FirstOrDefault();
             if (keyType != null)
                 return _policies[keyType];
