@@ -18,8 +18,8 @@ namespace CALRIBEX.ASF.Security.Claim
             if (pointer.IsCollectionPointer == false)
                 return false; //Its not a collection pointer, so we cant apply this claim.
 
-            var _entity = (IQueryable<T>)(object)SecuredEntityStore.Query(pointer);
-            return CanApply(_entity);            
+            var collection = (IQueryable<T>)(object)SecuredEntityStore.Query(pointer);
+            return CanApply(collection);            
         }
     }
 }

@@ -21,8 +21,8 @@ namespace CALRIBEX.ASF.Security.Claim
 
             if(pointer.HasIdentifier && pointer.IsStored)
             {
-                var e = EntityStore.Load<T>(pointer.Identifier);
-                return CanApply(e);
+                var entity = EntityStore.Load<T>(pointer.Identifier);
+                return CanApply(entity);
             }
             return false;
         }
