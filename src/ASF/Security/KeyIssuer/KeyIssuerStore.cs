@@ -9,10 +9,10 @@ namespace CALRIBEX.ASF.Security.KeyIssuer
         private static Dictionary<string, IKeyIssuer> _issuers = new Dictionary<string, IKeyIssuer>();
         static KeyIssuerStore()
         {
-            foreach(var k in Application.Current.Mapping.Security.KeyIssuers)
+            foreach(var item in Application.Current.Mapping.Security.KeyIssuers)
             {
-                var ki = (IKeyIssuer)Activator.CreateInstance(k.Value);
-                _issuers.Add(k.Key, ki);
+                var issuer = (IKeyIssuer)Activator.CreateInstance(item.Value);
+                _issuers.Add(item.Key, issuer);
             }
         }
 
@@ -48,8 +48,8 @@ namespace CALRIBEX.ASF.Security.KeyIssuer
 
         public static GeneratedToken GenerateToken(string name, ISecurityProfile user)
         {
-            var key = GetKeyIssuer(name);
-            var generated = key.GenerateKey(user);
+            var issuer = GetKeyIssuer(name);
+            var generated = issuer.GenerateKey(user);
             var result = new GeneratedToken()
             {
                 Expires = generated.Expires,
