@@ -239,9 +239,7 @@ namespace CALRIBEX.ASF.Security
         {
             if (pointer.IsStored && pointer.HasIdentifier)
             {
-                var row = SecuredEntityStore.Query(pointer).Where("ID = @0", pointer.Identifier).Count() > 0;
-
-                return row;
+                return SecuredEntityStore.Query(pointer).Where("ID = @0", pointer.Identifier).Count() > 0;
             }
 
             return true;
