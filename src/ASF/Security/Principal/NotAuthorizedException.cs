@@ -6,12 +6,12 @@ namespace CALRIBEX.ASF.Security.Principal
     {
         #region Constructors
 
-        public NotAuthorizedException(string messsage)
-            : base(messsage)
+        public NotAuthorizedException(string message)
+            : base(message)
         {
         }
 
-        public NotAuthorizedException(string messsage, Exception innerException) : base(messsage, innerException)
+        public NotAuthorizedException(string message, Exception innerException) : base(message, innerException)
         {
         }
 
