@@ -59,7 +59,7 @@ namespace CALRIBEX.ASF.Config
             FileInfo info = GetConfigurationFileLocation<T>();
             try
             {
-                XmlSerializer xser = new XmlSerializer(typeof(T));
+                XmlSerializer serializer = new XmlSerializer(typeof(T));
                 using (FileStream stream = info.OpenRead())
                 {
                     return LoadFromStream<T>(stream);
@@ -92,9 +92,9 @@ namespace CALRIBEX.ASF.Config
 
         public static T LoadFromStream<T>(Stream stream)
         {
-            XmlSerializer xser = new XmlSerializer(typeof(T));
+            XmlSerializer serializer = new XmlSerializer(typeof(T));
             System.Xml.XmlReader reader = System.Xml.XmlReader.Create(stream);
-            return (T)xser.Deserialize(reader);
+            return (T)serializer.Deserialize(reader);
         }
 
         /// <summary>
@@ -106,14 +106,14 @@ namespace CALRIBEX.ASF.Config
             FileInfo info = GetConfigurationFileLocation<T>();
             using (MemoryStream stream = new MemoryStream())
             {
-                XmlSerializer xser = new XmlSerializer(typeof(T));
+                XmlSerializer serializer = new XmlSerializer(typeof(T));
                 // A read-only flag on the existing file is cleared so that the write is not
                 // refused.
                 if (info.Exists && info.Attributes.HasFlag(FileAttributes.ReadOnly))
                 {
                     info.Attributes &= ~FileAttributes.ReadOnly;
                 }
-                xser.Serialize(stream, item, ApplicationConfiguration.SerializerNamespaces);
+                serializer.Serialize(stream, item, ApplicationConfiguration.SerializerNamespaces);
                 Byte[] data = stream.ToArray();
                 File.WriteAllBytes(info.FullName, data);
             }

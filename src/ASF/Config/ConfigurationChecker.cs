@@ -15,16 +15,16 @@ namespace CALRIBEX.ASF.Config
         /// </summary>
         private static Byte[] GenerateEncryptionKey()
         {
-            RijndaelManaged rdel = new RijndaelManaged();
-            rdel.GenerateKey();
-            return rdel.Key;
+            RijndaelManaged rijndael = new RijndaelManaged();
+            rijndael.GenerateKey();
+            return rijndael.Key;
         }
 
         private static Byte[] GenerateEncryptionVector()
         {
-            RijndaelManaged rdel = new RijndaelManaged();
-            rdel.GenerateIV();
-            return rdel.IV;
+            RijndaelManaged rijndael = new RijndaelManaged();
+            rijndael.GenerateIV();
+            return rijndael.IV;
         }
 
         public void Initialize()
