@@ -12,7 +12,7 @@ namespace CALRIBEX.ASF.Adapter
     /// </summary>
     internal class DummyAdapter : IAdapter
     {
-        public int Delete(IEntity identifier)
+        public int Delete(IEntity entity)
         {
             return 0;
         }
@@ -35,7 +35,7 @@ namespace CALRIBEX.ASF.Adapter
             return null;
         }
 
-        public object Insert(IEntity Object)
+        public object Insert(IEntity entity)
         {
             // Returns Guid.Empty as the identifier, so every "inserted" entity gets the same id.
             return Guid.Empty;
@@ -46,7 +46,7 @@ namespace CALRIBEX.ASF.Adapter
             return false;
         }
 
-        public IEntity Load(Type returnType, object Identifier)
+        public IEntity Load(Type returnType, object identifier)
         {
             return null;
         }
@@ -64,8 +64,8 @@ namespace CALRIBEX.ASF.Adapter
         {
             // Builds an empty List<T> for the runtime type so callers get a typed IQueryable that
             // yields no rows, rather than null.
-            var objs = Activator.CreateInstance(typeof(List<>).MakeGenericType(t)) as System.Collections.IList;
-            return objs.AsQueryable();
+            var list = Activator.CreateInstance(typeof(List<>).MakeGenericType(t)) as System.Collections.IList;
+            return list.AsQueryable();
         }
 
         public void Refresh(IEntity instance)
@@ -76,7 +76,7 @@ namespace CALRIBEX.ASF.Adapter
         {
         }
 
-        public object Save(IEntity Object)
+        public object Save(IEntity entity)
         {
             return Guid.Empty;
         }
