@@ -31,12 +31,12 @@ namespace CALRIBEX.ASF
         /// </summary>
         public T GetValue<T>(string name)
         {
-            string strVal = GetValue(name);
+            string value = GetValue(name);
             // Missing, null and empty values all give default(T), for example 0 for int, without
             // calling the converter.
-            if (string.IsNullOrEmpty(strVal)) return default(T);
+            if (string.IsNullOrEmpty(value)) return default(T);
 
-            return (T)ValueConverter.FromStringValue(typeof(T), strVal);
+            return (T)ValueConverter.FromStringValue(typeof(T), value);
         }
 
         public void SetValue(string name, string value)
