@@ -5,7 +5,7 @@ using CALRIBEX.ASF;
 namespace CALRIBEX.ASF.Statistics
 {
     /// <summary>
-    /// 统计报表生成器。
+    /// Statistics report generator.
     /// </summary>
     public abstract class DefaultReportGenerator : IReportGenerator
     {
