@@ -5,12 +5,12 @@ namespace CALRIBEX.LANVARO.Security.Principal
 {
     public class NotAuthorizedException : SecurityException
     {
-        public NotAuthorizedException(string messsage)
-            : base(messsage)
+        public NotAuthorizedException(string message)
+            : base(message)
         { }
 
-        public NotAuthorizedException(string messsage, Exception innerException)
-            : base(messsage, innerException)
+        public NotAuthorizedException(string message, Exception innerException)
+            : base(message, innerException)
         { }
     }
 }
