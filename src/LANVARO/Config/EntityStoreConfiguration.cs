@@ -54,11 +54,11 @@ namespace CALRIBEX.LANVARO.Config
             }
             if (reader.MoveToAttribute("type"))
             {
-                String str = reader.ReadContentAsString();
-                if (!String.IsNullOrEmpty(str))
+                String typeName = reader.ReadContentAsString();
+                if (!String.IsNullOrEmpty(typeName))
                 {
                     // A type name that cannot be resolved throws rather than leaving Type null.
-                    Type = Type.GetType(str, true);
+                    Type = Type.GetType(typeName, true);
                 }
             }
             reader.MoveToElement();
