@@ -15,9 +15,7 @@ namespace CALRIBEX.LANVARO.Config
         {
             var attribute = typeof(T).GetCustomAttribute<ConfigurationRootAttribute>(false);
             var baseDirectory = Application.Current.ApplicationRootDirectory;
-            var filePath = new FileInfo(System.IO.Path.Combine(baseDirectory, "Config", attribute.Name + ".config"));
-
-            return filePath;
+            return new FileInfo(System.IO.Path.Combine(baseDirectory, "Config", attribute.Name + ".config"));
         }
 
         public static T Load<T>()
@@ -103,9 +101,7 @@ namespace CALRIBEX.LANVARO.Config
 
                 serializer.Serialize(memstream, item, ApplicationConfiguration.SerializerNamespaces);
 
-                var tmpBytes = memstream.ToArray();
-
-                System.IO.File.WriteAllBytes(configFile.FullName, tmpBytes);
+                System.IO.File.WriteAllBytes(configFile.FullName, memstream.ToArray());
             }
         }
 
