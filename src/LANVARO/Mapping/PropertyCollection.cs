@@ -41,12 +41,11 @@ namespace CALRIBEX.LANVARO.Mapping
                 {
                     continue;
                 }
-                // This takes the getter, despite its name. A property without a getter, which
-                // cannot be read, is left out like a static one.
-                var setMethod = propertyInfo.GetGetMethod(true);
+                // A property without a getter, which cannot be read, is left out like a static one.
+                var getMethod = propertyInfo.GetGetMethod(true);
                 var type = Mapping.GetCorrectType(propertyInfo.PropertyType);
 
-                if (!owner.IsStatic && (setMethod == null || setMethod.IsStatic))
+                if (!owner.IsStatic && (getMethod == null || getMethod.IsStatic))
                 {
                     continue;
                 }
