@@ -98,20 +98,20 @@ namespace CALRIBEX.LANVARO.Mapping
             base.Configure(t);
             this.IsEnum = true;
 
-		    // GetValues and GetNames come back in the same order, so the counter x keeps names and
+		    // GetValues and GetNames come back in the same order, so the counter index keeps names and
 		    // values aligned.
-		    Array i = Enum.GetValues(t.PropertyType);
-		    string[] s = Enum.GetNames(t.PropertyType);
+		    Array values = Enum.GetValues(t.PropertyType);
+		    string[] names = Enum.GetNames(t.PropertyType);
 
-		    int x = 0;
+		    int index = 0;
 		    // Casting each item to int requires an int-based enumeration; two constants sharing
 		    // one value make Add throw on a duplicate key.
-		    foreach (int item in i)
+		    foreach (int item in values)
 		    {
 			    // With enumeration Color and constant Red the key becomes "Color_Red".
-			    string l = String.Format("{0}_{1}", t.PropertyType.Name, s[x]);
-                this._values.Add(item, l);
-			    x += 1;
+			    string resourceKey = String.Format("{0}_{1}", t.PropertyType.Name, names[index]);
+                this._values.Add(item, resourceKey);
+			    index += 1;
 		    }
 
             // Enumeration properties are never nullable; a null read is reported as 0.
