@@ -13,21 +13,21 @@ namespace CALRIBEX.LANVARO.Mapping
         protected void Configure(Class owner, IEnumerable<MethodInfo> methods)
         {
 			
-            foreach (MethodInfo mi in methods)
+            foreach (MethodInfo method in methods)
             {
 
                 // Static methods are kept only when declared on the owner's content type; instance
                 // methods are always kept.
-                if (!mi.IsStatic || mi.DeclaringType == owner.ContentType)
+                if (!method.IsStatic || method.DeclaringType == owner.ContentType)
                 {
-				    MethodMapping mm = new MethodMapping(owner,mi);
+				    MethodMapping mapping = new MethodMapping(owner,method);
                 
-                    if (mm != null)
+                    if (mapping != null)
                     {
                         // Add runs before AddIndex, so a duplicate ID fails before the name index
                         // is touched.
-                        this.Add(mm.ID, mm);
-                        this.AddIndex(mm.ID, mm.Name);
+                        this.Add(mapping.ID, mapping);
+                        this.AddIndex(mapping.ID, mapping.Name);
                     }
                 }
             }
