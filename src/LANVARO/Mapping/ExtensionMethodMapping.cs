@@ -19,11 +19,11 @@ namespace CALRIBEX.LANVARO.Mapping
 
             // GetParameters().First() throws when the method has no parameters, so this mapping
             // expects an extension method whose first parameter is the extended type.
-            var  parm0 = methodInfo.GetParameters().First();
+            var  firstParameter = methodInfo.GetParameters().First();
 
             // An IQueryable first parameter marks a query over a set rather than over one object,
             // so only then is the method not an instance method.
-            IsInstance = !ReflectionHelper.Inherits<System.Linq.IQueryable>(parm0.ParameterType);
+            IsInstance = !ReflectionHelper.Inherits<System.Linq.IQueryable>(firstParameter.ParameterType);
 
         }
     }
