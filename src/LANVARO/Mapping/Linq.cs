@@ -22,9 +22,9 @@ namespace CALRIBEX.LANVARO.Mapping
 
     public class PropertyQueryMapping
     {
-        public PropertyQueryMapping(PropertyInfo method, IQueryPropertyTranslator mapping)
+        public PropertyQueryMapping(PropertyInfo property, IQueryPropertyTranslator mapping)
         {
-            this.Property = method;
+            this.Property = property;
             this.QueryMapping = mapping;
         }
 
@@ -85,18 +85,18 @@ namespace CALRIBEX.LANVARO.Mapping
         {
             // The Func<T, object> form is meant for property access such as x => x.Name; any other
             // member gives null.
-            PropertyInfo methodInfo = property.GetMemberInfo() as PropertyInfo;
-            RegisterPropertyTranslator(methodInfo, typeof(TMapping));
+            PropertyInfo propertyInfo = property.GetMemberInfo() as PropertyInfo;
+            RegisterPropertyTranslator(propertyInfo, typeof(TMapping));
         }
 
-        public void RegisterPropertyTranslator(PropertyInfo method, Type type)
+        public void RegisterPropertyTranslator(PropertyInfo property, Type type)
         {
             // Properties are matched by PropertyInfo equality, so the first translator registered
             // for a property stays in effect.
-            if (this._propertyTranslators.Where(i => i.Property == method).Count() == 0)
+            if (this._propertyTranslators.Where(i => i.Property == property).Count() == 0)
             {
                 IQueryPropertyTranslator translator = (IQueryPropertyTranslator)Activator.CreateInstance(type);
-                this._propertyTranslators.Add(new PropertyQueryMapping(method, translator));
+                this._propertyTranslators.Add(new PropertyQueryMapping(property, translator));
             }
         }
     }
