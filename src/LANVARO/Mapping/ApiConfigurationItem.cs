@@ -17,9 +17,9 @@ namespace CALRIBEX.LANVARO.Mapping
     /// <summary>
     /// The request path left after the route, with the API type that serves it.
     /// </summary>
-    public class Tulpe<TRequestPath, TType>
+    public class ApiMatch<TRequestPath, TType>
     {
-        public Tulpe(TRequestPath requestPath, TType type)
+        public ApiMatch(TRequestPath requestPath, TType type)
         {
             RequestPath = requestPath;
             Type = type;

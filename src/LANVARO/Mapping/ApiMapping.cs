@@ -150,11 +150,11 @@ namespace CALRIBEX.LANVARO.Mapping
             // The first registered pattern that matches wins. Removing the matched part leaves the
             // request path that is handed to the handler, e.g. "api/users/5" under "^(api/users)"
             // gives "/5".
-            Tulpe<string, Type> api = _apis
+            ApiMatch<string, Type> api = _apis
                          .Where(i => Regex.IsMatch(relativeUrl, i.ListenPath, RegexOptions.IgnoreCase))
                          .OrderBy(i => _apis.IndexOf(i))
                          .Take(1)
-                         .Select(i => new Tulpe<string, Type>(Regex.Replace(relativeUrl, i.ListenPath, string.Empty, RegexOptions.IgnoreCase), i.Type))
+                         .Select(i => new ApiMatch<string, Type>(Regex.Replace(relativeUrl, i.ListenPath, string.Empty, RegexOptions.IgnoreCase), i.Type))
                          .FirstOrDefault();
             if (api != null)
             {
