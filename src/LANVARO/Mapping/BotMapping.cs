@@ -33,8 +33,8 @@ namespace CALRIBEX.LANVARO.Mapping
         public virtual void RegisterCommand<T>(string commandName, string label)
             where T : ICommand
         {
-            T o = Activator.CreateInstance<T>();
-            RegisterCommand(commandName, label, o);
+            T command = Activator.CreateInstance<T>();
+            RegisterCommand(commandName, label, command);
         }
 
         private Dictionary<string, CommandInfo> _commands = new Dictionary<string, CommandInfo>();
