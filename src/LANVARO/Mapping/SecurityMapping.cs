@@ -67,12 +67,12 @@ namespace CALRIBEX.LANVARO.Mapping
         /// </summary>
         public void RegisterAccessPolicy(Type type, string name, string title)
         {
-            AccessPolicyConfigurationItem i = new AccessPolicyConfigurationItem();
-            i.Policy = type;
-            i.Name = name;
-            i.Title = title;
+            AccessPolicyConfigurationItem item = new AccessPolicyConfigurationItem();
+            item.Policy = type;
+            item.Name = name;
+            item.Title = title;
 
-            _accessPolicies.Add(i);
+            _accessPolicies.Add(item);
         }
 
         public AccessProfile GetAccessProfile(ISecurityProfile user)
