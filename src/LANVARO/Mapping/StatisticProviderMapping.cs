@@ -18,7 +18,7 @@ namespace CALRIBEX.LANVARO.Mapping
         internal void AddProfiles(IEnumerable<string> names)
         {
             // Null is ignored; duplicate names are stored once.
-            if (names != null) foreach (var i in names) AddProfile(i);
+            if (names != null) foreach (var name in names) AddProfile(name);
         }
 
         internal void AddProfile(string name)
