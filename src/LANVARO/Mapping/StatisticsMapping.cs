@@ -47,31 +47,30 @@ namespace CALRIBEX.LANVARO.Mapping
 
         private void RegisterCollectionAnalyticsProvider(Type entityType, Type provider, IEnumerable<string> profiles)
         {
-            RegisterCollectionProvider(_collectionAnalyticsProviders, entityType, provider, profiles);
+            RegisterEntityTypeProvider(_collectionAnalyticsProviders, entityType, provider, profiles);
 
         }
 
         /// <summary>
-        /// Shared by all four per-type tables; the name says collection but instance tables use it
-        /// too.
+        /// Shared by all four per-type tables, those for collections and those for instances.
         /// </summary>
-        private static void RegisterCollectionProvider(Dictionary<Type, List<StatisticProviderMapping>> list, Type entityType, Type provider, IEnumerable<string> profiles)
+        private static void RegisterEntityTypeProvider(Dictionary<Type, List<StatisticProviderMapping>> list, Type entityType, Type provider, IEnumerable<string> profiles)
         {
             if (!list.ContainsKey(entityType))
             {
                 list.Add(entityType, new List<StatisticProviderMapping>());
             }
-            var m = list[entityType];
+            var mappings = list[entityType];
             // Matches on the exact provider type, so one entity type holds at most one mapping per
             // provider type.
-            var mapping = m.Where(i => i.Provider.GetType() == provider).SingleOrDefault();
+            var mapping = mappings.Where(i => i.Provider.GetType() == provider).SingleOrDefault();
 
             if (mapping == null)
             {
                 // The provider is created here, so TProvider needs a public parameterless
                 // constructor even though the generic overloads do not demand new().
                 mapping = new StatisticProviderMapping((IStatisticsProvider)Activator.CreateInstance(provider));
-                m.Add(mapping);
+                mappings.Add(mapping);
             }
             mapping.AddProfiles(profiles);
         }
@@ -85,7 +84,7 @@ namespace CALRIBEX.LANVARO.Mapping
 
         private void RegisterInstanceAnalyticsProvider(Type entityType, Type provider, IEnumerable<string> profiles)
         {
-            RegisterCollectionProvider(_instanceAnalyticsProviders, entityType, provider, profiles);
+            RegisterEntityTypeProvider(_instanceAnalyticsProviders, entityType, provider, profiles);
         }
 
         Dictionary<string, IReportGenerator> _reportGenerators = new Dictionary<string, IReportGenerator>();
@@ -137,8 +136,8 @@ namespace CALRIBEX.LANVARO.Mapping
 
         public void RegisterReportGenerator<T>() where T : IReportGenerator, new()
         {
-            var provider = new T();
-            RegisterReportGenerator(provider);
+            var generator = new T();
+            RegisterReportGenerator(generator);
         }
 
         public void RegisterReportGenerator(IReportGenerator generator)
@@ -159,10 +158,10 @@ namespace CALRIBEX.LANVARO.Mapping
         internal string GetReportName<T>() where T : IReportGenerator
         {
             // Exact type match only; a subclass of T is not found.
-            var gen = _reportGenerators.Where(i => i.Value.GetType() == typeof(T));
-            if (gen.Count() > 0)
+            var generators = _reportGenerators.Where(i => i.Value.GetType() == typeof(T));
+            if (generators.Count() > 0)
             {
-                var item = gen.First().Value;
+                var item = generators.First().Value;
                 if (item != null) return GenerateReportName(item.GetType());
             }
             return null;
@@ -230,12 +229,12 @@ namespace CALRIBEX.LANVARO.Mapping
 
         private void RegisterInstanceStatisticsProvider(Type entityType, Type provider, IEnumerable<string> profiles)
         {
-            RegisterCollectionProvider(_instanceStatisticProvider, entityType, provider, profiles);
+            RegisterEntityTypeProvider(_instanceStatisticProvider, entityType, provider, profiles);
         }
 
         private void RegisterCollectionStatisticsProvider(Type entityType, Type provider, IEnumerable<string> profiles)
         {
-            RegisterCollectionProvider(_collectionStatisticProvider, entityType, provider, profiles);
+            RegisterEntityTypeProvider(_collectionStatisticProvider, entityType, provider, profiles);
         }
 
         private static IEnumerable<IStatisticsProvider> GetProviders(Dictionary<Type, List<StatisticProviderMapping>> list, ContentPointer pointer)
