@@ -39,8 +39,8 @@ namespace CALRIBEX.LANVARO.Mapping
         /// </summary>
         public virtual void RemoveAssociation(object instance)
         {
-            var i = GetValue(instance) as IEnumerable;
-            foreach (var value in i)
+            var items = GetValue(instance) as IEnumerable;
+            foreach (var value in items)
             {
                 if (RelatedProperty is RelatedCollection)
                 {
