@@ -57,9 +57,9 @@ namespace CALRIBEX.LANVARO.Mapping
         /// </summary>
         public void AddValue(object instance, object key, object value)
         {
-            var list = this.PropertyInfo.GetValue(instance, null);
-            this.PropertyInfo.PropertyType.GetMethod("Remove", new Type[] { KeyType }).Invoke(list, new object[] { key });
-            this.PropertyInfo.PropertyType.GetMethod("Add", new Type[] { KeyType, ValueType }).Invoke(list, new object[] { key, value });
+            var dictionary = this.PropertyInfo.GetValue(instance, null);
+            this.PropertyInfo.PropertyType.GetMethod("Remove", new Type[] { KeyType }).Invoke(dictionary, new object[] { key });
+            this.PropertyInfo.PropertyType.GetMethod("Add", new Type[] { KeyType, ValueType }).Invoke(dictionary, new object[] { key, value });
         }
 
         public override NavigatableItem Navigate(string location)
@@ -103,9 +103,9 @@ namespace CALRIBEX.LANVARO.Mapping
 
         public void AddValue(object instance, object key, object value)
         {
-            var list = this.PropertyInfo.GetValue(instance, null);
-            this.PropertyInfo.PropertyType.GetMethod("Remove", new Type[] { KeyType }).Invoke(list, new object[] { key });
-            this.PropertyInfo.PropertyType.GetMethod("Add", new Type[] { KeyType, ValueType }).Invoke(list, new object[] { key, value });
+            var dictionary = this.PropertyInfo.GetValue(instance, null);
+            this.PropertyInfo.PropertyType.GetMethod("Remove", new Type[] { KeyType }).Invoke(dictionary, new object[] { key });
+            this.PropertyInfo.PropertyType.GetMethod("Add", new Type[] { KeyType, ValueType }).Invoke(dictionary, new object[] { key, value });
         }
     }
 }
