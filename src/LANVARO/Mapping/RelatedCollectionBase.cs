@@ -183,30 +183,30 @@ namespace CALRIBEX.LANVARO.Mapping
                 throw new ArgumentException("Property was not found.");
             }
             
-            object valueObject = GetValue(instance, true);
+            object collection = GetValue(instance, true);
 
-            Type valueObjectType = valueObject.GetType();
+            Type collectionType = collection.GetType();
             
-            Type[] typeArguments = valueObjectType.GetGenericArguments();
+            Type[] typeArguments = collectionType.GetGenericArguments();
             
             // Add is resolved on the runtime collection type by its generic arguments. This is why
             // the collection is created first.
-            MethodInfo method = valueObjectType.GetMethod("Add", typeArguments);
+            MethodInfo method = collectionType.GetMethod("Add", typeArguments);
             
             try
             {
-                method.Invoke(valueObject, new[] {value});
+                method.Invoke(collection, new[] {value});
             }
-            catch (TargetInvocationException t)
+            catch (TargetInvocationException invocationException)
             {
                 // The exception raised inside Add is rethrown instead of the reflection wrapper.
-                if (t.InnerException != null)
+                if (invocationException.InnerException != null)
                 {
-                    throw t.InnerException;
+                    throw invocationException.InnerException;
                 }
                 else
                 {
-                    throw t;
+                    throw invocationException;
                 }
             }
             catch (Exception e)
@@ -219,31 +219,31 @@ namespace CALRIBEX.LANVARO.Mapping
         {
             try
             {
-                object valueObject = GetValue(instance, true);
+                object collection = GetValue(instance, true);
 
-                Type valueObjectType = valueObject.GetType();
+                Type collectionType = collection.GetType();
 
                 var types = new List<Type>();
                 types.Add(typeof(int));
                 // Insert is looked up with the signature (int, element type), matching
                 // IList<T>.Insert.
-                types.Add(valueObjectType.GetGenericArguments()[0]);
+                types.Add(collectionType.GetGenericArguments()[0]);
 
 
-                MethodInfo method = valueObjectType.GetMethod("Insert", types.ToArray());
+                MethodInfo method = collectionType.GetMethod("Insert", types.ToArray());
                 try
                 {
-                    method.Invoke(valueObject, new object[] { index, value });
+                    method.Invoke(collection, new object[] { index, value });
                 }
-                catch (TargetInvocationException t)
+                catch (TargetInvocationException invocationException)
                 {
-                    if (t.InnerException != null)
+                    if (invocationException.InnerException != null)
                     {
-                        throw t.InnerException;
+                        throw invocationException.InnerException;
                     }
                     else
                     {
-                        throw t;
+                        throw invocationException;
                     }
                 }
                 catch (Exception e)
