@@ -61,18 +61,18 @@ namespace CALRIBEX.LANVARO.Mapping
         /// </summary>
         public override string GetLabel(object value)
         {
-            object _value = GetValue(value);
-            if (_value == null) return string.Empty;
+            object propertyValue = GetValue(value);
+            if (propertyValue == null) return string.Empty;
             // A FormatString takes priority over the yes/no and date formatting below.
             if (!string.IsNullOrEmpty(FormatString))
             {
-                if (_value != null) return string.Format(FormatString, _value);
+                if (propertyValue != null) return string.Format(FormatString, propertyValue);
                 else return string.Empty;
             }
 
             if (ContentType == typeof(bool))
             {
-                if ((bool)_value) return ApplicationTranslation.Yes;
+                if ((bool)propertyValue) return ApplicationTranslation.Yes;
                 else return ApplicationTranslation.No;
             }
 
@@ -80,9 +80,9 @@ namespace CALRIBEX.LANVARO.Mapping
             // appended after the translated DateAt word.
             if (ContentType == typeof(DateTime))
             {
-                if (_value != null)
+                if (propertyValue != null)
                 {
-                    DateTime dateValue = (DateTime)_value;
+                    DateTime dateValue = (DateTime)propertyValue;
                     if (ContextType == "DateTime")
                     {
                         return string.Format("{0} {1} {2}", dateValue.ToLongDateString(), ApplicationTranslation.DateAt, dateValue.ToShortTimeString());
@@ -91,7 +91,7 @@ namespace CALRIBEX.LANVARO.Mapping
                 }
                 else return string.Empty;
             }
-            return _value.ToString();
+            return propertyValue.ToString();
         }
 
         /// <summary>
@@ -126,8 +126,8 @@ namespace CALRIBEX.LANVARO.Mapping
             // fails the pattern.
             if (value != null && !string.IsNullOrEmpty(ValidationExpression))
             {
-                var str = value.ToString();
-                if (!string.IsNullOrEmpty(str) && !Regex.IsMatch(str, ValidationExpression, RegexOptions.IgnoreCase))
+                var text = value.ToString();
+                if (!string.IsNullOrEmpty(text) && !Regex.IsMatch(text, ValidationExpression, RegexOptions.IgnoreCase))
                 {
                     result.Add(new ValidationIssue(Name, ValidationMessage));
                 }
