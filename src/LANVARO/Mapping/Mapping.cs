@@ -156,24 +156,24 @@ namespace CALRIBEX.LANVARO.Mapping
                     }
 
                     Type tDefinition = t.GetGenericTypeDefinition();
-                    Type tEnumerator = typeof(IEnumerable<>);
+                    Type enumerableDefinition = typeof(IEnumerable<>);
                     // Counts implemented interfaces named like IEnumerable<T> by comparing name
                     // and namespace, because generic definitions are not compared directly.
-                    int enumerator = tDefinition.GetInterfaces().
+                    int enumerableInterfaces = tDefinition.GetInterfaces().
                         Where((item) => { 
-                            return item.Name == tEnumerator.Name && 
-                            item.Namespace == tEnumerator.Namespace; 
+                            return item.Name == enumerableDefinition.Name && 
+                            item.Namespace == enumerableDefinition.Namespace; 
                         }).Count();
 
-                    if (tDefinition.IsAssignableFrom(tEnumerator) || enumerator > 0)
+                    if (tDefinition.IsAssignableFrom(enumerableDefinition) || enumerableInterfaces > 0)
                     {
-                        Type t1 = t.GetGenericArguments().First();
+                        Type argumentType = t.GetGenericArguments().First();
                         // Wenn es sich um eine IEnumerableT<T> Struktur handelt und wenn
                         // T kein Primitiver Datentyp ist, dann muss im Mapping das ContentType 
                         // dem Typ T entsprechen
-                        if (!t1.IsPrimitive)
+                        if (!argumentType.IsPrimitive)
                         {
-                            return t1;
+                            return argumentType;
                         }
                     }
                 }
