@@ -22,41 +22,41 @@ namespace CALRIBEX.LANVARO.Model
         public static DateTime EasterMonday(int year) => EasterSunday(year).AddDays( 1);
 
         /// <summary>
-        /// Gregorian Easter computation: num is the position in the 19-year lunar cycle, num2 the
-        /// century, num3 and num4 solar and lunar corrections.
+        /// Gregorian Easter computation: goldenNumber is the position in the 19-year lunar cycle,
+        /// solarCorrection and lunarCorrection the century's solar and lunar corrections.
         /// </summary>
         public static DateTime EasterSunday(int year)
         {
-            int num = year % 19 + 1;
-            int num2 = year / 100 + 1;
+            int goldenNumber = year % 19 + 1;
+            int century = year / 100 + 1;
 
-            int num3 = (num2 * 3) / 4 - 12;
-            int num4 = (num2 * 8 + 5) / 25 - 5;
-            int num5 = (year * 5) / 4 - num3 - 10;
-            // num6 is the epact-like moon age; the 24/25 adjustment handles the exceptions that
+            int solarCorrection = (century * 3) / 4 - 12;
+            int lunarCorrection = (century * 8 + 5) / 25 - 5;
+            int sundayNumber = (year * 5) / 4 - solarCorrection - 10;
+            // epact is the moon age; the 24/25 adjustment handles the exceptions that
             // would otherwise give a date one week too late.
-            int num6 = (num * 11 + 20 + num4 - num3) % 30;
-            if (num6 == 24 || (num6 == 25 && num > 11))
+            int epact = (goldenNumber * 11 + 20 + lunarCorrection - solarCorrection) % 30;
+            if (epact == 24 || (epact == 25 && goldenNumber > 11))
             {
-                num6++;
+                epact++;
             }
-            // num7 is the March day of the paschal full moon, kept in 21..50 so it never falls
+            // fullMoon is the March day of the paschal full moon, kept in 21..50 so it never falls
             // before 21 March.
-            int num7 = 44 - num6;
-            if (num7 < 21)
+            int fullMoon = 44 - epact;
+            if (fullMoon < 21)
             {
-                num7 += 30;
+                fullMoon += 30;
             }
             // Steps forward to the following Sunday; a full moon on Sunday moves a whole week.
-            // Example: 2024 gives num9 = 31, so 31 March.
-            int num8 = (num5 + num7) % 7;
-            int num9 = num7 + 7 - num8;
-            // Days past 31 become April dates, e.g. num9 = 51 gives 20 April.
-            if (num9 > 31)
+            // Example: 2024 gives easterDay = 31, so 31 March.
+            int weekday = (sundayNumber + fullMoon) % 7;
+            int easterDay = fullMoon + 7 - weekday;
+            // Days past 31 become April dates, e.g. easterDay = 51 gives 20 April.
+            if (easterDay > 31)
             {
-                return new DateTime(year, 4, num9 - 31);
+                return new DateTime(year, 4, easterDay - 31);
             }
-            return new DateTime(year, 3, num9);
+            return new DateTime(year, 3, easterDay);
         }
 
         public static DateTime FirstChristmasDay( int year) => new DateTime(year, 12, 25);
