@@ -54,7 +54,7 @@ namespace CALRIBEX.LANVARO.Model
             var clone = Activator.CreateInstance(cloneType);
 
             var mapping = cloneType.GetMapping();
-            var mapping_source = instance.GetType().GetMapping();
+            var sourceMapping = instance.GetType().GetMapping();
 
             foreach (var item in mapping.Properties)
             {
@@ -68,7 +68,7 @@ namespace CALRIBEX.LANVARO.Model
                 {
                     try
                     {
-                        var valueProperty = mapping_source.GetValue(instance, item.Name);
+                        var valueProperty = sourceMapping.GetValue(instance, item.Name);
                         mapping.SetValue(clone, item.Name, valueProperty);
                     }
                     catch (PathNotFoundException)
@@ -89,7 +89,7 @@ namespace CALRIBEX.LANVARO.Model
                             // dropped, as are items whose type the clone's content type does not
                             // accept; a null collection adds nothing.
                             var itemList = item as RelatedCollection;
-                            var sourceCollection = mapping_source.GetValue(instance, item.Name) as IEnumerable;
+                            var sourceCollection = sourceMapping.GetValue(instance, item.Name) as IEnumerable;
                             foreach (var listItem in sourceCollection ?? new object[0])
                             {
                                 if (listItem != null && ReflectionHelper.Inherits(item.ContentType, listItem.GetType()))
@@ -110,7 +110,7 @@ namespace CALRIBEX.LANVARO.Model
                     {
                         try
                         {
-                            var sourceValue = mapping_source.GetValue(instance, item.Name);
+                            var sourceValue = sourceMapping.GetValue(instance, item.Name);
                             // Single related items are cloned recursively into the relation's
                             // content type. If that type has no parameterless constructor, the
                             // relation is set to null.
@@ -220,13 +220,12 @@ namespace CALRIBEX.LANVARO.Model
                                 continue;
                             }
 
-                            bool isEntity = false;
-                            // The variable is named isEntity but is true for non-entity relations.
-                            // So without deep validation, only owned (non-entity) children are
+                            bool isOwned = false;
+                            // Without deep validation, only owned (non-entity) children are
                             // followed; related entities are treated as validated elsewhere.
                             if (item is IRelatedMapping && !deepValidation)
                             {
-                                isEntity = !(item as IRelatedMapping).Mapping.IsEntityType;
+                                isOwned = !(item as IRelatedMapping).Mapping.IsEntityType;
                             }
 
                             var available = true;
@@ -248,7 +247,7 @@ namespace CALRIBEX.LANVARO.Model
                                 }
                             }
 
-                            if (deepValidation || isEntity)
+                            if (deepValidation || isOwned)
                             {
                                 if (available)
                                 {
@@ -260,7 +259,7 @@ namespace CALRIBEX.LANVARO.Model
                                     }
                                     context.Issues.AddRange(issues);
 
-                                    var value = mapping.GetValue(instance, item.Name, isEntity);
+                                    var value = mapping.GetValue(instance, item.Name, isOwned);
                                     if (value != null)
                                     {
                                         Validate(rootMapping, value, context, path, deepValidation);
