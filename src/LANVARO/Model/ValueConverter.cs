@@ -101,11 +101,11 @@ namespace CALRIBEX.LANVARO.Model
 
         public static object FromDictionary(Type type, IDictionary<string, object> items)
         {
-            var package = type.GetMapping();
+            var mapping = type.GetMapping();
 
             var newItem = Activator.CreateInstance(type);
 
-            foreach (var propertyDescription in package.Properties)
+            foreach (var propertyDescription in mapping.Properties)
             {
                 if (items.ContainsKey(propertyDescription.Name))
                 {
@@ -113,7 +113,7 @@ namespace CALRIBEX.LANVARO.Model
                     if (propertyValue != null)
                     {
                         var value = ValueConverter.FromValue(propertyDescription.Type, propertyValue.ToString());
-                        package.SetValue(newItem, new Path(propertyDescription.Name), value);
+                        mapping.SetValue(newItem, new Path(propertyDescription.Name), value);
                     }
                 }
             }
@@ -163,9 +163,9 @@ namespace CALRIBEX.LANVARO.Model
             if (originalType.IsSet())
             {
                 var genericType = originalType.GetGenericArguments().First();
-                var packetType = typeof(HashSet<>).MakeGenericType(genericType);
-                var newSet = Activator.CreateInstance(packetType);
-                var addMethod = packetType.GetMethod("Add", new Type[] { genericType });
+                var setType = typeof(HashSet<>).MakeGenericType(genericType);
+                var newSet = Activator.CreateInstance(setType);
+                var addMethod = setType.GetMethod("Add", new Type[] { genericType });
 
                 foreach (var item in value as IEnumerable)
                 {
@@ -187,9 +187,9 @@ namespace CALRIBEX.LANVARO.Model
             if (originalType.IsList())
             {
                 var genericType = originalType.GetGenericArguments().First();
-                var packetType = typeof(List<>).MakeGenericType(genericType);
-                var newList = Activator.CreateInstance(packetType);
-                var addMethod = packetType.GetMethod("Add", new Type[] { genericType });
+                var listType = typeof(List<>).MakeGenericType(genericType);
+                var newList = Activator.CreateInstance(listType);
+                var addMethod = listType.GetMethod("Add", new Type[] { genericType });
 
                 foreach (var item in value as IEnumerable)
                 {
