@@ -246,9 +246,9 @@ namespace CALRIBEX.LANVARO.Model
             // Centres the window: a 1000 px wide source cropped to 600 gives an offset of
             // (1000-600)/2 = 200. A source smaller than the target gives a negative offset, and
             // the edges are padded with fillColor.
-            int sufferenceWidth = (image.Width - width) / 2;
-            int sufferenceHeight = (image.Height - height) / 2;
-            return Crop(image, width, height, sufferenceWidth, sufferenceHeight, fillColor);
+            int x = (image.Width - width) / 2;
+            int y = (image.Height - height) / 2;
+            return Crop(image, width, height, x, y, fillColor);
         }
 
         /// <summary>
