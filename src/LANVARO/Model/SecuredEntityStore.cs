@@ -541,13 +541,13 @@ namespace CALRIBEX.LANVARO.Model
         private static void Update(ContentPointer pointer, string subPath, object instance, IDictionary<string, object> receivedInstance)
         {
 
-            var navigationClass = pointer;
+            var targetPointer = pointer;
             if (!string.IsNullOrEmpty(subPath))
             {
-                navigationClass = pointer.GetPointer(subPath);
+                targetPointer = pointer.GetPointer(subPath);
             }
 
-            foreach (var property in navigationClass.NavigationClass.Properties)
+            foreach (var property in targetPointer.NavigationClass.Properties)
             {
                 if (property.CanWrite && receivedInstance != null && receivedInstance.ContainsKey(property.Name))
                 {
@@ -556,12 +556,12 @@ namespace CALRIBEX.LANVARO.Model
                     if (instance != null)
                     {
                         propertyValue = ValueConverter.FromValue(property.Type, propertyValue);
-                        navigationClass.NavigationClass.SetValue(instance, property.Name, propertyValue);
+                        targetPointer.NavigationClass.SetValue(instance, property.Name, propertyValue);
                     }
                 }
             }
 
-            foreach (var relation in navigationClass.NavigationClass.Relations)
+            foreach (var relation in targetPointer.NavigationClass.Relations)
             {
                 if (relation.CanWrite)
                 {
@@ -576,14 +576,14 @@ namespace CALRIBEX.LANVARO.Model
                                 object propertyValue = receivedInstance[relation.Name];
                                 propertyValue = ValueConverter.FromValue(relation.Type, propertyValue);
 
-                                navigationClass.NavigationClass.SetValue(instance, relation.Name, propertyValue);
+                                targetPointer.NavigationClass.SetValue(instance, relation.Name, propertyValue);
                             }
                             else
                             {
                                 relatedPropertyInstance = (IDictionary<string, object>)receivedInstance[relation.Name];
                                 if (relatedPropertyInstance == null)
                                 {
-                                    navigationClass.NavigationClass.SetValue(instance, relation.Name, null);
+                                    targetPointer.NavigationClass.SetValue(instance, relation.Name, null);
                                 }
                                 else
                                 {
@@ -591,7 +591,7 @@ namespace CALRIBEX.LANVARO.Model
 
                                     if (instance != null)
                                     {
-                                        relatedInstance = navigationClass.NavigationClass.GetValue(instance, relation.Name, true);
+                                        relatedInstance = targetPointer.NavigationClass.GetValue(instance, relation.Name, true);
                                     }
                                     var relatedPath = GetSubPath(subPath, relation.Name);
                                     Update(pointer, relatedPath, relatedInstance, relatedPropertyInstance);
