@@ -606,7 +606,7 @@ namespace CALRIBEX.LANVARO.Model
                         if (receivedInstance != null && receivedInstance.ContainsKey(relation.Name))
                         {
                             IEnumerable originalCollection = receivedInstance[relation.Name] as IEnumerable;
-                            (relation as CALRIBEX.LANVARO.Mapping.PrimaryRelatedCollection).ClearValues(instance);
+                            collection.ClearValues(instance);
 
                             foreach (var originalItem in originalCollection ?? new object[0])
                             {
@@ -625,7 +625,7 @@ namespace CALRIBEX.LANVARO.Model
                                 if (collection.Mapping.IsEntityType)
                                 {
                                     IEnumerable items = receivedInstance[relation.Name] as IEnumerable;
-                                    (relation as CALRIBEX.LANVARO.Mapping.RelatedCollection).ClearValues(instance);
+                                    collection.ClearValues(instance);
 
                                     foreach (var item in items ?? new object[0])
                                     {
@@ -639,7 +639,7 @@ namespace CALRIBEX.LANVARO.Model
                                 else if (collection.Mapping.IsPocoType)
                                 {
                                     IEnumerable items = receivedInstance[relation.Name] as IEnumerable;
-                                    (relation as CALRIBEX.LANVARO.Mapping.RelatedCollection).ClearValues(instance);
+                                    collection.ClearValues(instance);
 
                                     foreach (var item in items ?? new object[0])
                                     {
@@ -653,7 +653,7 @@ namespace CALRIBEX.LANVARO.Model
                                 else
                                 {
                                     IEnumerable items = receivedInstance[relation.Name] as IEnumerable;
-                                    (relation as CALRIBEX.LANVARO.Mapping.RelatedCollection).ClearValues(instance);
+                                    collection.ClearValues(instance);
 
                                     foreach (IDictionary<string, object> item in items ?? new object[0])
                                     {
