@@ -92,9 +92,7 @@ namespace CALRIBEX.LANVARO.Model
             // stored.
             string raw = String.Format("{0}${1}${2}", ID, CreatedDate, LastSavedDate);
 
-            int rawHashCode = raw.GetHashCode();
-
-            return rawHashCode;
+            return raw.GetHashCode();
         }
 
         public override bool Equals(object obj)
@@ -155,9 +153,7 @@ namespace CALRIBEX.LANVARO.Model
 
         private EntityOperationEventArgs CreateEventArgs()
         {
-            EntityOperationEventArgs args = new EntityOperationEventArgs(this);
-
-            return args;
+            return new EntityOperationEventArgs(this);
         }
 
         public virtual event EntityOperationEventHandler Saving;

@@ -41,12 +41,11 @@ namespace CALRIBEX.LANVARO.Model
             {
                 sender.ClearEvent(name);
 
-                var d = date;
                 EntityEvent entityEvent = new EntityEvent()
                 {
                     Name = name,
                     OwnerID = sender.ID,
-                    Date = d
+                    Date = date
                 };
                 entityEvent.SaveEager();
             }
