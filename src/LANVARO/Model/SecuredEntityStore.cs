@@ -68,7 +68,6 @@ namespace CALRIBEX.LANVARO.Model
 
             if (navigationInstance != null)
             {
-                var property = pointer.NavigationMapping;
                 var navigationCollection = pointer.Mapping.GetValue(navigationInstance, pointer.NavigationPath) as IEnumerable;
 
                 if (navigationCollection != null)
@@ -90,8 +89,6 @@ namespace CALRIBEX.LANVARO.Model
 
         private static IQueryable GetRelatedMappingQuery(ContentPointer pointer)
         {
-
-            var relation = pointer.NavigationMapping;
 
             return EntityStore.Query(pointer.NavigationClass.ContentType);
         }
@@ -270,7 +267,6 @@ namespace CALRIBEX.LANVARO.Model
             }
 
             IQueryable query = GetBaseQuery(pointer);
-            var path = pointer.NavigationPath.ToString();
 
             if (!string.IsNullOrEmpty(querySettings.Filter))
             {
