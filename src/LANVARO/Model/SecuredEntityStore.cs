@@ -68,7 +68,6 @@ namespace CALRIBEX.LANVARO.Model
 
             if (navigationInstance != null)
             {
-                var property = pointer.NavigationMapping;
                 var navigationCollection = pointer.Mapping.GetValue(navigationInstance, pointer.NavigationPath) as IEnumerable;
 
                 if (navigationCollection != null)
@@ -90,8 +89,6 @@ namespace CALRIBEX.LANVARO.Model
 
         private static IQueryable GetRelatedMappingQuery(ContentPointer pointer)
         {
-
-            var relation = pointer.NavigationMapping;
 
             return EntityStore.Query(pointer.NavigationClass.ContentType);
         }
@@ -270,7 +267,6 @@ namespace CALRIBEX.LANVARO.Model
             }
 
             IQueryable query = GetBaseQuery(pointer);
-            var path = pointer.NavigationPath.ToString();
 
             if (!string.IsNullOrEmpty(querySettings.Filter))
             {
@@ -541,13 +537,13 @@ namespace CALRIBEX.LANVARO.Model
         private static void Update(ContentPointer pointer, string subPath, object instance, IDictionary<string, object> receivedInstance)
         {
 
-            var navigationClass = pointer;
+            var targetPointer = pointer;
             if (!string.IsNullOrEmpty(subPath))
             {
-                navigationClass = pointer.GetPointer(subPath);
+                targetPointer = pointer.GetPointer(subPath);
             }
 
-            foreach (var property in navigationClass.NavigationClass.Properties)
+            foreach (var property in targetPointer.NavigationClass.Properties)
             {
                 if (property.CanWrite && receivedInstance != null && receivedInstance.ContainsKey(property.Name))
                 {
@@ -556,12 +552,12 @@ namespace CALRIBEX.LANVARO.Model
                     if (instance != null)
                     {
                         propertyValue = ValueConverter.FromValue(property.Type, propertyValue);
-                        navigationClass.NavigationClass.SetValue(instance, property.Name, propertyValue);
+                        targetPointer.NavigationClass.SetValue(instance, property.Name, propertyValue);
                     }
                 }
             }
 
-            foreach (var relation in navigationClass.NavigationClass.Relations)
+            foreach (var relation in targetPointer.NavigationClass.Relations)
             {
                 if (relation.CanWrite)
                 {
@@ -576,14 +572,14 @@ namespace CALRIBEX.LANVARO.Model
                                 object propertyValue = receivedInstance[relation.Name];
                                 propertyValue = ValueConverter.FromValue(relation.Type, propertyValue);
 
-                                navigationClass.NavigationClass.SetValue(instance, relation.Name, propertyValue);
+                                targetPointer.NavigationClass.SetValue(instance, relation.Name, propertyValue);
                             }
                             else
                             {
                                 relatedPropertyInstance = (IDictionary<string, object>)receivedInstance[relation.Name];
                                 if (relatedPropertyInstance == null)
                                 {
-                                    navigationClass.NavigationClass.SetValue(instance, relation.Name, null);
+                                    targetPointer.NavigationClass.SetValue(instance, relation.Name, null);
                                 }
                                 else
                                 {
@@ -591,7 +587,7 @@ namespace CALRIBEX.LANVARO.Model
 
                                     if (instance != null)
                                     {
-                                        relatedInstance = navigationClass.NavigationClass.GetValue(instance, relation.Name, true);
+                                        relatedInstance = targetPointer.NavigationClass.GetValue(instance, relation.Name, true);
                                     }
                                     var relatedPath = GetSubPath(subPath, relation.Name);
                                     Update(pointer, relatedPath, relatedInstance, relatedPropertyInstance);
@@ -606,7 +602,7 @@ namespace CALRIBEX.LANVARO.Model
                         if (receivedInstance != null && receivedInstance.ContainsKey(relation.Name))
                         {
                             IEnumerable originalCollection = receivedInstance[relation.Name] as IEnumerable;
-                            (relation as CALRIBEX.LANVARO.Mapping.PrimaryRelatedCollection).ClearValues(instance);
+                            collection.ClearValues(instance);
 
                             foreach (var originalItem in originalCollection ?? new object[0])
                             {
@@ -625,7 +621,7 @@ namespace CALRIBEX.LANVARO.Model
                                 if (collection.Mapping.IsEntityType)
                                 {
                                     IEnumerable items = receivedInstance[relation.Name] as IEnumerable;
-                                    (relation as CALRIBEX.LANVARO.Mapping.RelatedCollection).ClearValues(instance);
+                                    collection.ClearValues(instance);
 
                                     foreach (var item in items ?? new object[0])
                                     {
@@ -639,7 +635,7 @@ namespace CALRIBEX.LANVARO.Model
                                 else if (collection.Mapping.IsPocoType)
                                 {
                                     IEnumerable items = receivedInstance[relation.Name] as IEnumerable;
-                                    (relation as CALRIBEX.LANVARO.Mapping.RelatedCollection).ClearValues(instance);
+                                    collection.ClearValues(instance);
 
                                     foreach (var item in items ?? new object[0])
                                     {
@@ -653,7 +649,7 @@ namespace CALRIBEX.LANVARO.Model
                                 else
                                 {
                                     IEnumerable items = receivedInstance[relation.Name] as IEnumerable;
-                                    (relation as CALRIBEX.LANVARO.Mapping.RelatedCollection).ClearValues(instance);
+                                    collection.ClearValues(instance);
 
                                     foreach (IDictionary<string, object> item in items ?? new object[0])
                                     {
