@@ -197,16 +197,16 @@ namespace CALRIBEX.LANVARO.Mapping
             {
                 method.Invoke(collection, new[] {value});
             }
-            catch (TargetInvocationException invocationException)
+            catch (TargetInvocationException e)
             {
                 // The exception raised inside Add is rethrown instead of the reflection wrapper.
-                if (invocationException.InnerException != null)
+                if (e.InnerException != null)
                 {
-                    throw invocationException.InnerException;
+                    throw e.InnerException;
                 }
                 else
                 {
-                    throw invocationException;
+                    throw e;
                 }
             }
             catch (Exception e)
@@ -235,15 +235,15 @@ namespace CALRIBEX.LANVARO.Mapping
                 {
                     method.Invoke(collection, new object[] { index, value });
                 }
-                catch (TargetInvocationException invocationException)
+                catch (TargetInvocationException e)
                 {
-                    if (invocationException.InnerException != null)
+                    if (e.InnerException != null)
                     {
-                        throw invocationException.InnerException;
+                        throw e.InnerException;
                     }
                     else
                     {
-                        throw invocationException;
+                        throw e;
                     }
                 }
                 catch (Exception e)

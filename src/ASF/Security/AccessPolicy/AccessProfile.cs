@@ -34,10 +34,10 @@ namespace CALRIBEX.ASF.Security.AccessPolicy
         /// </summary>
         private IEnumerable<IAccessPolicy> GetPolicies(ContentPointer pointer)
         {
-            var userPolicies = _profiles.Select(i => i.GetPolicy(pointer.Mapping)).Where(i => i != null);
+            var profilePolicies = _profiles.Select(i => i.GetPolicy(pointer.Mapping)).Where(i => i != null);
             var claimPolicies = _claims.Where(i => i.CanApply(pointer)).Select(i => i.GetPolicy());
             var policies = new List<IAccessPolicy>();
-            policies.AddRange(userPolicies);
+            policies.AddRange(profilePolicies);
             policies.AddRange(claimPolicies);
             return policies;
         }

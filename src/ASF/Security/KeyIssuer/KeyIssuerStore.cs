@@ -22,12 +22,12 @@ namespace CALRIBEX.ASF.Security.KeyIssuer
             {
                 throw new SecurityException("Key issuer not found");
             }
-            var n = name.ToLower();
-            if(_issuers.ContainsKey(n) == false)
+            var lowerName = name.ToLower();
+            if(_issuers.ContainsKey(lowerName) == false)
             {
                 throw new SecurityException("Key issuer not found");
             }
-            return _issuers[n];
+            return _issuers[lowerName];
         }
 
         public static ISecurityProfile GetSigninInformation(AuthenticationToken key)
